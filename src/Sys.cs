@@ -669,6 +669,14 @@ namespace XConsole
 		}
 		
 		/// <summary>
+		/// The least significant base-96 digit of nNum, as one frame byte.
+		/// </summary>
+		public byte ConvNumToAsc(int nNum) // u8 encoding
+		{
+			return ConvNumToAsc(nNum, 0);
+		}
+		
+		/// <summary>
 		/// Reverses ConvNumToAscStr by reading nDigits bytes from nIdx, most significant first.
 		/// Bytes 33 and 36 give 1*96 + 4 = 100. nIdx + nDigits must lie within nBuf.
 		/// </summary>
