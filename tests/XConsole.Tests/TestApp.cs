@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using XConsole;
+
+/// <summary>
+/// Starts the program's main window as WndFrame.OnLoad does, calls its private handlers, and
+/// answers the modal boxes a job shows, so that no test waits on a user.
+/// </summary>
+public static class TestApp
+{
+	public static WndFrame Load()
+	{
+		WndFrame frame = new WndFrame();
+		Call(frame, "OnLoad", null, EventArgs.Empty);
+		return frame;
+	}
+
+	public static object Call(object target, string strMethod, params object[] args)
+	{
+		MethodInfo method = null;
+		foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			if (m.Name == strMethod && m.GetParameters().Length == args.Length)
+				method = m;
+		try { return method.Invoke(target, args); }
+		catch (TargetInvocationException e) { throw e.InnerException; }
+	}
+
+	public static T Field<T>(object target, string strField)
+	{
+		return (T)target.GetType().GetField(strField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	/// <summary>
+	/// Runs action; each modal form it opens gets handle(form) (which may set fields), then
+	/// closes with the result handle returns. Returns the titles and texts seen.
+	/// </summary>
+	public static List<string> Answer(Func<Form, DialogResult> handle, Action action)
+	{
+		List<string> seen = new List<string>();
+		Timer timer = new Timer();
+		timer.Interval = 50;
+		timer.Tick += delegate
+		{
+			foreach (Form form in new List<Form>(EnumForms()))
+			{
+				if (form.Modal && form.Visible && form.Tag == null)
+				{
+					form.Tag = "answered";
+					string str = form.Text;
+					foreach (Control c in form.Controls)
+						str += "|" + c.Text;
+					seen.Add(str);
+					form.DialogResult = handle(form);
+				}
+			}
+		};
+		timer.Start();
+		try { action(); }
+		finally { timer.Stop(); timer.Dispose(); }
+		return seen;
+	}
+
+	public static List<string> Answer(DialogResult result, Action action)
+	{
+		return Answer(delegate (Form f) { return result; }, action);
+	}
+
+	static IEnumerable<Form> EnumForms()
+	{
+		foreach (Form f in Application.OpenForms)
+			yield return f;
+	}
+}
