@@ -579,8 +579,8 @@ namespace XConsole
                     }
                 }
 
-            // The file name after the last backslash is kept for display.
-            int nFileName = strFile.LastIndexOf('\\');
+            // The file name after the last backslash or slash is kept for display.
+            int nFileName = strFile.LastIndexOfAny(new char[] { '\\', '/' });
             if (nFileName < 0)
             {
                 nFileName = 0;
@@ -681,7 +681,7 @@ namespace XConsole
             }
             doc.Save(writer);
             writer.Close();
-            int nFileName = strFile.LastIndexOf('\\');
+            int nFileName = strFile.LastIndexOfAny(new char[] { '\\', '/' });
             if (nFileName < 0)
             {
                 nFileName = 0;
