@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using XConsole;
+using Xunit;
+
+/// <summary>
+/// The device window's process buttons (%P_...) run through WndUsr.ModCtlSignal as a click does,
+/// with every dialog they open answered from here.
+/// </summary>
+public class DeviceDialogTests
+{
+	/// <summary>
+	/// Opens the device window on nDev/nIO (the window takes the device it is opened for) and
+	/// returns the slot of its button running strProc, adding one as setup mode does if the
+	/// layout has none.
+	/// </summary>
+	static int Button(WndFrame frame, string strProc, int nDev, int nIO, out WndUsr wnd)
+	{
+		Doc doc = frame.doc;
+		int nWnd = doc.WndIdx("Str_ID", "%WndDev");
+		doc.wnd[nWnd].SetParamInt("Int_TargetDev", -1);
+		doc.wnd[nWnd].SetParamInt("Int_TargetIO", -1);
+		doc.wnd[nWnd].SetParamInt("Int_TargetCh", -1);
+		frame.WndShow("%WndDev", nDev, nIO, 0, 0, true);
+		wnd = frame.wndUsr[nWnd];
+		for (int j = 0; j < doc.WndCtlCount(nWnd); j++)
+			if (doc.ctl[(int)doc.wnd[nWnd].nChildCtlID[j]].GetParamStr("Str_Process") == strProc) { return j; }
+		wnd.ModCtlNew("Button");
+		int nID = doc.WndCtlCount(nWnd) - 1;
+		doc.ctl[(int)doc.wnd[nWnd].nChildCtlID[nID]].SetParamStr("Str_Process", strProc);
+		wnd.ModCtlLoad();
+		return nID;
+	}
+
+	/// <summary>
+	/// Answers a file dialog (Mono's form of a FileDialog) by typing strFile and pressing its
+	/// Open/Save button; other forms are left alone.
+	/// </summary>
+	static void Pick(Form f, string strFile)
+	{
+		FieldInfo owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+		FileDialog dlg = owner == null ? null : owner.GetValue(f) as FileDialog;
+		if (dlg == null) { return; }
+		BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+		((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dlg)).Text = strFile;
+		// Lets the dialog's folder listing finish first: closing under it throws on its thread.
+		for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+		typeof(FileDialog).GetMethod("OnClickOpenSaveButton", flags).Invoke(dlg, new object[] { null, EventArgs.Empty });
+	}
+
+	static void Check(Form f, string strBox, bool bOn) { TestApp.Field<CheckBox>(f, strBox).Checked = bOn; }
+
+	[Fact]
+	public void ChangeChMovesTheWindowToTheChosenChannel()
+	{
+		WndFrame frame = TestApp.Load();
+		WndUsr wnd;
+		int nID = Button(frame, "%P_CHANGECH", 1, 1, out wnd);
+		var seen = TestApp.Answer(f => { TestApp.Field<ListBox>(f, "listBoxCh").SelectedIndex = 2; return DialogResult.OK; }, () => wnd.ModCtlSignal(nID, 1));
+		Assert.StartsWith("Change Channel|Out 1", seen[0]);
+		Assert.Equal(new[] { 1, 1, 2 }, new[] { wnd.nDev, wnd.nIO, wnd.nCh });
+	}
+
+	[Fact]
+	public void PartialDataFileSavedFromOneDeviceOpensIntoAnother()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		string strFile = Path.Combine(Path.GetTempPath(), "partial.xdat");
+		File.Delete(strFile);
+		doc.DatSet("Int_LVL0", 0, 0, 0, 0, 150, false, false);
+		doc.DatSet("Int_LVL0", 0, 0, 1, 0, 150, false, false);
+		doc.DatSet("Int_MUT0", 0, 0, 0, 0, 1, false, false);
+		WndUsr wnd;
+		int nID = Button(frame, "%P_PRESETS", 0, 0, out wnd);
+		TestApp.Answer(f =>
+		{
+			if (f is DlgSetupProg) { TestApp.Field<RadioButton[]>(f, "radioButton")[2].Checked = true; }
+			if (f is DlgSetupPartialSave)
+			{
+				foreach (FieldInfo box in typeof(DlgSetupPartialSave).GetFields())
+					if (box.FieldType == typeof(CheckBox)) { Check(f, box.Name, box.Name == "checkBoxIn1" || box.Name == "checkBoxGain"); }
+				TestApp.Call(f, "OnOK", null, EventArgs.Empty);
+			}
+			Pick(f, strFile);
+			return DialogResult.OK;
+		}, () => wnd.ModCtlSignal(nID, 1));
+		string strSaved = File.ReadAllText(strFile);
+		Assert.Contains("<In1>", strSaved);
+		Assert.Contains("<Int_LVL0>150</Int_LVL0>", strSaved);
+		Assert.DoesNotContain("<In2>", strSaved);
+		Assert.DoesNotContain("MUT0", strSaved);
+
+		nID = Button(frame, "%P_PRESETS", 1, 0, out wnd);
+		TestApp.Answer(f => { Pick(f, strFile); return DialogResult.OK; }, () => wnd.ModCtlSignal(nID, 1));
+		Assert.Equal(150, doc.DatGet("Int_LVL0", 1, 0, 0, 0));
+		Assert.Equal(190, doc.DatGet("Int_LVL0", 1, 0, 1, 0));
+		Assert.Equal(0, doc.DatGet("Int_MUT0", 1, 0, 0, 0));
+		using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(8, 8))
+			TestApp.Call(wnd, "OnPaint", null, new PaintEventArgs(System.Drawing.Graphics.FromImage(bmp), System.Drawing.Rectangle.Empty));
+		Assert.Contains("File: partial.xdat", wnd.Text);
+	}
+
+	[Fact]
+	public void FIRTapsAreWrittenPerOutputPairAndATotalAbove1600IsRefused()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		WndUsr wnd;
+		int nID = Button(frame, "%P_FIRSETUP", 0, 1, out wnd);
+		var seen = new System.Collections.Generic.List<string>();
+		// Sets the four pairs and presses OK; a refused OK leaves the dialog open, so it is cancelled.
+		Func<decimal[], Func<Form, DialogResult>> taps = n => f =>
+		{
+			for (int i = 0; i < 4; i++) { TestApp.Field<NumericUpDown[]>(f, "numericTaps")[i].Value = n[i]; }
+			f.DialogResult = DialogResult.OK;
+			seen.AddRange(TestApp.Answer(DialogResult.OK, () => TestApp.Call(f, "OnOK", null, EventArgs.Empty)));
+			return f.DialogResult == DialogResult.None ? DialogResult.Cancel : DialogResult.OK;
+		};
+		TestApp.Answer(taps(new decimal[] { 512, 512, 256, 0 }), () => wnd.ModCtlSignal(nID, 1));
+		Assert.Empty(seen);
+		Assert.Equal(new[] { 512, 512, 256, 0 }, new[] { doc.DatGet("Int_XTP0", 0, 1, 0, 0), doc.DatGet("Int_XTP0", 0, 1, 2, 0), doc.DatGet("Int_XTP0", 0, 1, 4, 0), doc.DatGet("Int_XTP0", 0, 1, 6, 0) });
+
+		TestApp.Answer(taps(new decimal[] { 800, 800, 1, 0 }), () => wnd.ModCtlSignal(nID, 1));
+		Assert.Contains("must not exceed 1600", seen[0]);
+		Assert.Equal(512, doc.DatGet("Int_XTP0", 0, 1, 2, 0));
+	}
+
+	[Fact]
+	public void MicSetupLoadsAndKeepsTypePhantomAndGainPerInput()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		doc.nDevChInCount[0] = 4;
+		WndUsr wnd;
+		int nID = Button(frame, "%P_MICSETUP", 0, 0, out wnd);
+		bool bRow5 = true;
+		TestApp.Answer(f =>
+		{
+			DlgSetupMic dlg = (DlgSetupMic)f;
+			bRow5 = dlg.comboBoxType5.Visible;
+			dlg.comboBoxType1.SelectedIndex = 1;
+			dlg.checkBoxPhantom1.Checked = true;
+			dlg.comboBoxGain1.SelectedIndex = 4;
+			return DialogResult.OK;
+		}, () => wnd.ModCtlSignal(nID, 1));
+		Assert.False(bRow5);
+		Assert.True(doc.bDevMicEnable[0, 0] && doc.bDevMicPhantom[0, 0] && !doc.bDevMicEnable[0, 1]);
+		Assert.Equal(4, doc.DatGet("Int_MIC0", 0, 0, 0, 0));
+		Assert.Equal("40dB", doc.DatGetStr("Int_MIC0", 0, 0, 0, 0, true));
+
+		string strGain = "";
+		TestApp.Answer(f => { DlgSetupMic dlg = (DlgSetupMic)f; strGain = dlg.comboBoxType1.Text + dlg.checkBoxPhantom1.Checked + dlg.comboBoxGain1.Text; return DialogResult.Cancel; }, () => wnd.ModCtlSignal(nID, 1));
+		Assert.Equal("MicTrue40dB", strGain);
+	}
+
+	[Fact]
+	public void GraphOptionShowsARowPerChannelOfTheWindowsDevice()
+	{
+		WndFrame frame = TestApp.Load();
+		frame.doc.nDevChOutCount[1] = 4;
+		WndUsr wnd;
+		int nID = Button(frame, "%P_GRAPHOPTION", 1, 1, out wnd);
+		wnd.ModCtlNew("Graph");
+		string strRows = "";
+		TestApp.Answer(f =>
+		{
+			for (int i = 1; i <= 8; i++) { if (TestApp.Field<CheckBox>(f, "checkBoxPlot" + i).Visible) { strRows += i; } }
+			return DialogResult.Cancel;
+		}, () => wnd.ModCtlSignal(nID, 1));
+		Assert.Equal("1234", strRows);
+	}
+}
