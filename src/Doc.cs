@@ -866,8 +866,7 @@ namespace XConsole
             XmlElement preset, aIO, aCH;
             XmlDocument doc = new XmlDocument();
 
-            // With no backslash the folder is empty, so DirectoryInfo works on a relative path.
-            int nIdx = strFile.LastIndexOf('\\');
+            int nIdx = Math.Max(strFile.LastIndexOf('\\'), strFile.LastIndexOf('/'));
             string Pathh = "";
             if (nIdx >= 0)
             {

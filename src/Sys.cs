@@ -806,7 +806,7 @@ namespace XConsole
 			{
 				if(strRet[i] != ' ') 
 					break;
-				strRet = SubString(strRet, 0, i);
+				strRet = strRet.Substring(0, i);
 			}
 			return strRet;
 		}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using XConsole;
+using Xunit;
+
+/// <summary>
+/// The program's ports against the device stand-in (stubs/DeviceStub, started here on a free
+/// loopback port), and the frame parser against a raw socket.
+/// </summary>
+public class PortTests
+{
+	static byte[] ipLoop = { 127, 0, 0, 1 };
+
+	class Stub : IDisposable
+	{
+		public int nPort;
+		Process proc;
+		List<string> lines = new List<string>();
+
+		public Stub(string args)
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			nPort = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe");
+			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" --port " + nPort + " " + args);
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			proc = Process.Start(psi);
+			proc.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+			proc.BeginOutputReadLine();
+			Assert.True(Pump(delegate { return Has("Device stand-in on"); }, 10000));
+		}
+
+		public bool Has(string str)
+		{
+			lock (lines) return lines.Exists(delegate (string l) { return l.Contains(str); });
+		}
+
+		public void Dispose()
+		{
+			try { proc.Kill(); proc.WaitForExit(2000); } catch (Exception) { }
+		}
+	}
+
+	static bool Pump(Func<bool> cond, int ms = 3000)
+	{
+		DateTime t = DateTime.Now;
+		while (!cond() && (DateTime.Now - t).TotalMilliseconds < ms)
+		{
+			Application.DoEvents();
+			Thread.Sleep(5);
+		}
+		return cond();
+	}
+
+	static WndFrame Connect(Stub stub)
+	{
+		WndFrame frame = TestApp.Load();
+		frame.doc.bPortConnect = true;
+		frame.port[0].OpenPort(ipLoop, stub.nPort);
+		frame.UpSync(0, true);
+		return frame;
+	}
+
+	static void Close(WndFrame frame)
+	{
+		foreach (Port port in frame.port)
+			port.ClosePort();
+	}
+
+	static string DevListText(WndFrame frame, int nDev)
+	{
+		frame.WndDatUpdateAll();
+		return TestApp.Field<TreeNode[]>(frame.wndDevList, "treeNode")[nDev].Text;
+	}
+
+	[Fact]
+	public void ConnectSyncsWhatTheDeviceHolds()
+	{
+		using (Stub stub = new Stub("--in 4 --version 9.05 --set 0,LVL0,0,0,0=150 --set 0,EQF0,1,2,3=700"))
+		{
+			WndFrame frame = Connect(stub);
+			Doc doc = frame.doc;
+			Assert.True(frame.port[0].bConnect);
+			Assert.True(doc.bUpsyncPass[0]);
+			Assert.Equal(4, doc.nDevChInCount[0]);
+			Assert.Equal("9.05", doc.strDevVer);
+			Assert.True(frame.bVersionOK[0]);
+			Assert.Equal("XD", doc.strProduct[0]);
+			Assert.Equal(150, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			Assert.Equal(700, doc.DatGet("Int_EQF0", 0, 1, 2, 3));
+			// A blank master password and device name read as empty, so Master level is granted.
+			Assert.Equal("", doc.strDevMasterPassword);
+			Assert.Equal("", doc.strDevName[0]);
+			Assert.Equal(2, doc.nSecurityLevel);
+			Assert.EndsWith("Device 1 (Connected)", DevListText(frame, 0));
+			Close(frame);
+		}
+	}
+
+	[Fact]
+	public void WrittenValueReachesDeviceAndIsReadAfterRestart()
+	{
+		using (Stub stub = new Stub(""))
+		{
+			WndFrame frame = Connect(stub);
+			frame.doc.DatSet("Int_LVL0", 0, 0, 1, 0, 170, true, true);
+			Assert.True(Pump(delegate { return stub.Has("dev 0: LVL0 io 0 ch 1 aux 0 = 170"); }));
+			Close(frame);
+			WndFrame frame2 = Connect(stub);
+			Assert.Equal(170, frame2.doc.DatGet("Int_LVL0", 0, 0, 1, 0));
+			Close(frame2);
+		}
+	}
+
+	[Fact]
+	public void SynchronizeMenuRereadsDevice()
+	{
+		using (Stub stub = new Stub("--set 0,MUT0,1,0,0=1"))
+		{
+			WndFrame frame = Connect(stub);
+			frame.doc.dat[0, 1, 0].SetParamInt("Int_MUT0", 0, 0);
+			TestApp.Call(frame, "OnMenuSync", null, EventArgs.Empty);
+			Assert.Equal(1, frame.doc.DatGet("Int_MUT0", 0, 1, 0, 0));
+			Close(frame);
+		}
+	}
+
+	[Fact]
+	public void StoppedDeviceShowsNotConnectedWithoutHanging()
+	{
+		Stub stub = new Stub("");
+		WndFrame frame;
+		try { frame = Connect(stub); }
+		finally { stub.Dispose(); }
+		Assert.True(Pump(delegate { return frame.port[0].bCommError; }, 4000));
+		DateTime t = DateTime.Now;
+		frame.UpSync(0, true);
+		frame.port[1].OpenPort(ipLoop, stub.nPort);
+		Assert.True((DateTime.Now - t).TotalSeconds < 3);
+		Assert.False(frame.port[1].bConnect);
+		Assert.EndsWith("(Not Connected)", DevListText(frame, 0));
+		Assert.EndsWith("(Not Connected)", DevListText(frame, 1));
+		Close(frame);
+	}
+
+	[Fact]
+	public void UploadPacksPresetsAndDownloadStoresThemInFreshDevice()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "xpdt" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		string file = dir + "/all.xpdt";
+		Sys sys = new Sys();
+		List<string> seen;
+		using (Stub stub = new Stub(""))
+		{
+			WndFrame frame = Connect(stub);
+			for (int n = 0; n < 2; n++)
+			{
+				frame.doc.DatSet("Int_LVL0", 0, 0, 0, 0, 100 + n, true, true);
+				string strName = n == 0 ? "Quiet" : "Loud";
+				for (int i = 0; i < 12; i++)
+					frame.ProgName(0, i, sys.CharEncode(i < strName.Length ? strName[i] : ' '));
+				frame.ProgStore(0, n);
+			}
+			seen = TestApp.Answer(DialogResult.OK, delegate { frame.port[0].Upload(file); });
+			Assert.Empty(seen);
+			string xml = File.ReadAllText(file);
+			Assert.Contains("<Preset01_Quiet>", xml);
+			Assert.Contains("<Preset02_Loud>", xml);
+			Assert.True(stub.Has("dev 0: preset 1 recalled"));
+			Close(frame);
+		}
+		using (Stub stub = new Stub(""))
+		{
+			WndFrame frame = Connect(stub);
+			seen = TestApp.Answer(DialogResult.OK, delegate { frame.port[0].Download(file); });
+			Assert.Empty(seen);
+			Assert.True(stub.Has("dev 0: preset 2 stored"));
+			Assert.True(stub.Has("dev 0: preset 1 recalled"));
+			Assert.Equal(100, frame.doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			Assert.Equal("Loud", frame.doc.strDevProgName[0, 1]);
+			Assert.Equal(0, frame.doc.nProgNum[0]);
+			Close(frame);
+		}
+		Directory.Delete(dir, true);
+	}
+
+	[Fact]
+	public void UpgradeSendsImageAndDeviceCountsBytes()
+	{
+		string file = Path.GetTempFileName();
+		File.WriteAllBytes(file, new byte[1000]);
+		using (Stub stub = new Stub(""))
+		{
+			WndFrame frame = Connect(stub);
+			frame.port[0].Upgrade(file);
+			Assert.True(Pump(delegate { return frame.doc.strStatus[0].StartsWith("Upgrade Complete"); }, 10000));
+			Assert.True(stub.Has("upgrade: 1000 bytes received"));
+			Close(frame);
+		}
+		File.Delete(file);
+	}
+
+	// One command: module (null keeps the last one), channel and value.
+	static void Add(List<byte> f, string strMod, int nCh, int nDat)
+	{
+		Sys sys = new Sys();
+		if (strMod != null)
+		{
+			f.Add(3);
+			foreach (char c in strMod) f.Add((byte)c);
+		}
+		f.AddRange(new byte[] { 9, sys.ConvNumToAsc(0), 10, sys.ConvNumToAsc(nCh), 11, sys.ConvNumToAsc(0) });
+		string s = sys.ConvNumToAscStr(nDat);
+		f.Add((byte)(16 + s.Length - 1));
+		foreach (char c in s) f.Add((byte)c);
+		f.Add(31);
+	}
+
+	static byte[] Frame(List<byte> f)
+	{
+		byte nSum = 0;
+		foreach (byte b in f) nSum += b;
+		f.Add(new Sys().ConvNumToAsc(nSum));
+		f.Add(2);
+		return f.ToArray();
+	}
+
+	static List<byte> Head()
+	{
+		return new List<byte> { 1, (byte)'W', 127 };
+	}
+
+	[Fact]
+	public void ParserTakesSeveralCommandsDropsBadChecksumAndJoinsSplitFrames()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		doc.bPortConnect = true;
+		frame.port[0].OpenPort(ipLoop, ((IPEndPoint)l.LocalEndpoint).Port);
+		Socket dev = l.AcceptSocket();
+		l.Stop();
+
+		// Several commands in one frame; the second keeps the module of the first.
+		List<byte> f = Head();
+		Add(f, "LVL0", 0, 111);
+		Add(f, null, 1, 112);
+		Add(f, "MUT0", 2, 1);
+		dev.Send(Frame(f));
+		Assert.True(Pump(delegate { return doc.DatGet("Int_MUT0", 0, 0, 2, 0) == 1; }));
+		Assert.Equal(111, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+		Assert.Equal(112, doc.DatGet("Int_LVL0", 0, 0, 1, 0));
+
+		// A frame whose checksum fails is dropped; the good frame after it is taken.
+		f = Head();
+		Add(f, "LVL0", 0, 50);
+		byte[] bad = Frame(f);
+		bad[bad.Length - 2]++;
+		f = Head();
+		Add(f, "LVL0", 2, 60);
+		dev.Send(bad);
+		dev.Send(Frame(f));
+		Assert.True(Pump(delegate { return doc.DatGet("Int_LVL0", 0, 0, 2, 0) == 60; }));
+		Assert.Equal(111, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+
+		// A frame split over two reads is put together.
+		f = Head();
+		Add(f, "LVL0", 3, 77);
+		byte[] split = Frame(f);
+		dev.Send(split, 6, SocketFlags.None);
+		Pump(delegate { return false; }, 200);
+		Assert.NotEqual(77, doc.DatGet("Int_LVL0", 0, 0, 3, 0));
+		dev.Send(split, 6, split.Length - 6, SocketFlags.None);
+		Assert.True(Pump(delegate { return doc.DatGet("Int_LVL0", 0, 0, 3, 0) == 77; }));
+
+		dev.Close();
+		Close(frame);
+	}
+}
