@@ -71,7 +71,6 @@ namespace XConsole
 			}
 			catch(Exception)
 			{
-				serialPort = null;
 				PortFailed(strCom + " not Available");
 			}
 		}
@@ -90,8 +89,6 @@ namespace XConsole
 			}
 			catch(Exception)
 			{
-				socket.Close();
-				socket = null;
 				PortFailed("Not Connected");
 			}
 		}

@@ -6,13 +6,15 @@
 //
 // Frame: 0x01, 'W' or 'R', 127, then per command [0x03 + 4 chars] [0x08 dev] [0x09 io]
 // [0x0A ch] [0x0B aux] [0x0C col] [0x10+len-1 + base-96 digits] 0x1F; checksum; 0x02.
-// A field left out keeps its last value in the frame. Writes are stored; reads are answered with
-// a 'W' frame holding the stored (or computed) value, or nothing when nothing is held.
+// A field left out keeps its last value in the frame. Writes are stored; reads (and writes
+// without a value) are answered with a 'W' frame holding the stored (or computed) value, or
+// nothing when nothing is held.
 // Device commands: %SU0/%SD0/%SP0 sync up/down/poll, %PS0/%PR0 store/recall a preset of all
 // module values, %PN0 name of the next stored preset (read: ch = preset), %Pn0/%Pb0 current
 // preset and modified flag, %nI0/%nO0 channel counts, %NP0 product name, %NV0 version (905 =
 // 9.05), %UG0 firmware upgrade (aux 0 starts, aux n adds n bytes; read gives the byte count),
-// MTR0 meters (computed from LVL0, 0 when MUT0 is on); any other command is kept as written.
+// MTR0 meters (the LVL0 level in dB on a -60..0 dB scale, 0 when MUT0 is on); any other
+// command is kept as written.
 //
 // Usage: mono DeviceStub.exe [--port 10001] [--in 8] [--out 8] [--product XD] [--version 9.05]
 //        [--password TEXT] [--mic] [--set DEV,MOD,IO,CH,AUX=VALUE ...]
@@ -189,7 +191,7 @@ namespace DeviceStub
 						{
 							Dev d = GetDev(dev);
 							if (bWrite && bDat) { Write(d, dev, cmd, io, ch, aux, dat); }
-							else if (!bWrite)
+							else // a read, or a write without a value (the meter request is one)
 							{
 								int? nVal = Read(d, cmd, io, ch, aux);
 								if (nVal.HasValue)
@@ -276,7 +278,8 @@ namespace DeviceStub
 				case "%UG0": Console.WriteLine("upgrade: " + d.nUpgrade + " bytes received"); return d.nUpgrade;
 				case "MTR0":
 					if (d.val.TryGetValue(Key("MUT0", io, ch, 0), out n) && n != 0) { return 0; }
-					if (d.val.TryGetValue(Key("LVL0", io, ch, 0), out n)) { return n; }
+					// Level step n is -94.5 dB + (n-1)/2 dB; the meter shows -60..0 dB in 61 steps.
+					if (d.val.TryGetValue(Key("LVL0", io, ch, 0), out n)) { return Math.Max(0, Math.Min(60, (int)Math.Round(-94.5 + (n - 1) * 0.5) + 60)); }
 					return null;
 			}
 			if (d.val.TryGetValue(Key(cmd, io, ch, aux), out n)) { return n; }

@@ -122,6 +122,18 @@ public class PortTests
 	}
 
 	[Fact]
+	public void MeterReadShowsDeviceLevel()
+	{
+		using (Stub stub = new Stub("--set 0,LVL0,1,3,0=150"))
+		{
+			WndFrame frame = Connect(stub);
+			frame.ReadMeter(0);
+			Assert.True(Pump(delegate { return frame.doc.DatGet("Int_MTR0", 0, 1, 3, 0) == 40; })); // -20 dB
+			Close(frame);
+		}
+	}
+
+	[Fact]
 	public void SynchronizeMenuRereadsDevice()
 	{
 		using (Stub stub = new Stub("--set 0,MUT0,1,0,0=1"))
