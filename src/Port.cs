@@ -371,10 +371,9 @@ namespace XConsole
 					break;
 				case Sys.strPortDevNetworkID:	doc.nDevNetworkID = nDat; break;
 				case Sys.strPortOemProgNum:		doc.nDevOemProgNum[nDev] = nDat; break;
-				case Sys.strPortFIRTaps:		// one value for a channel pair, see WndFrame.Send
-					for(int i=nCh; i<nCh+2 && nIO<2 && i<Sys.nChMax; i++)
-						if(doc.dat[nDev, nIO, i].GetParamCount("Int_XTP0")>0)
-							doc.dat[nDev, nIO, i].SetParamInt("Int_XTP0", nDat, 0);
+				case Sys.strPortFIRTaps:		// taps of a channel pair, kept on its first channel (WndFrame.Send)
+					if(nIO<2 && nCh<Sys.nChMax && doc.dat[nDev, nIO, nCh].GetParamCount("Int_XTP0")>0)
+						doc.dat[nDev, nIO, nCh].SetParamInt("Int_XTP0", nDat, 0);
 					break;
 				case strPortUpgrade:
 					if(nDat == nUpgradeSize)
