@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using XConsole;
@@ -7,10 +11,63 @@ using Xunit;
 
 /// <summary>
 /// The device window's process buttons (%P_...) run through WndUsr.ModCtlSignal as a click does,
-/// with every dialog they open answered from here.
+/// with every dialog they open answered from here; the online jobs against the device stand-in.
 /// </summary>
 public class DeviceDialogTests
 {
+	/// <summary>The device stand-in on a free loopback port; Has looks through what it printed.</summary>
+	class Stand : IDisposable
+	{
+		public int nPort;
+		Process proc;
+		List<string> lines = new List<string>();
+
+		public Stand(string strArgs)
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			nPort = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe") + "\" --port " + nPort + " " + strArgs);
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			proc = Process.Start(psi);
+			proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+			proc.BeginOutputReadLine();
+			Assert.True(Pump(() => Has("Device stand-in on"), 10000));
+		}
+
+		public bool Has(string str) { lock (lines) return lines.Exists(l => l.Contains(str)); }
+
+		/// <summary>A program connected to the stand-in as device 1, synced.</summary>
+		public WndFrame Connect()
+		{
+			WndFrame frame = TestApp.Load();
+			frame.doc.bPortConnect = true;
+			frame.port[0].OpenPort(new byte[] { 127, 0, 0, 1 }, nPort);
+			frame.UpSync(0, true);
+			return frame;
+		}
+
+		public void Dispose() { try { proc.Kill(); proc.WaitForExit(2000); } catch (Exception) { } }
+	}
+
+	static bool Pump(Func<bool> cond, int ms = 3000)
+	{
+		DateTime t = DateTime.Now;
+		while (!cond() && (DateTime.Now - t).TotalMilliseconds < ms) { Application.DoEvents(); System.Threading.Thread.Sleep(5); }
+		return cond();
+	}
+
+	static void Close(WndFrame frame) { foreach (Port port in frame.port) port.ClosePort(); }
+
+	static string Title(WndUsr wnd)
+	{
+		using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(8, 8))
+			TestApp.Call(wnd, "OnPaint", null, new PaintEventArgs(System.Drawing.Graphics.FromImage(bmp), System.Drawing.Rectangle.Empty));
+		return wnd.Text;
+	}
+
 	/// <summary>
 	/// Opens the device window on nDev/nIO (the window takes the device it is opened for) and
 	/// returns the slot of its button running strProc, adding one as setup mode does if the
@@ -98,62 +155,141 @@ public class DeviceDialogTests
 		Assert.Equal(150, doc.DatGet("Int_LVL0", 1, 0, 0, 0));
 		Assert.Equal(190, doc.DatGet("Int_LVL0", 1, 0, 1, 0));
 		Assert.Equal(0, doc.DatGet("Int_MUT0", 1, 0, 0, 0));
-		using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(8, 8))
-			TestApp.Call(wnd, "OnPaint", null, new PaintEventArgs(System.Drawing.Graphics.FromImage(bmp), System.Drawing.Rectangle.Empty));
-		Assert.Contains("File: partial.xdat", wnd.Text);
+		Assert.Contains("File: partial.xdat", Title(wnd));
 	}
 
 	[Fact]
-	public void FIRTapsAreWrittenPerOutputPairAndATotalAbove1600IsRefused()
+	public void FIRTapsReachTheDeviceAndATotalAbove1600IsRefused()
 	{
-		WndFrame frame = TestApp.Load();
-		Doc doc = frame.doc;
-		WndUsr wnd;
-		int nID = Button(frame, "%P_FIRSETUP", 0, 1, out wnd);
-		var seen = new System.Collections.Generic.List<string>();
-		// Sets the four pairs and presses OK; a refused OK leaves the dialog open, so it is cancelled.
-		Func<decimal[], Func<Form, DialogResult>> taps = n => f =>
+		using (Stand stand = new Stand(""))
 		{
-			for (int i = 0; i < 4; i++) { TestApp.Field<NumericUpDown[]>(f, "numericTaps")[i].Value = n[i]; }
-			f.DialogResult = DialogResult.OK;
-			seen.AddRange(TestApp.Answer(DialogResult.OK, () => TestApp.Call(f, "OnOK", null, EventArgs.Empty)));
-			return f.DialogResult == DialogResult.None ? DialogResult.Cancel : DialogResult.OK;
-		};
-		TestApp.Answer(taps(new decimal[] { 512, 512, 256, 0 }), () => wnd.ModCtlSignal(nID, 1));
-		Assert.Empty(seen);
-		Assert.Equal(new[] { 512, 512, 256, 0 }, new[] { doc.DatGet("Int_XTP0", 0, 1, 0, 0), doc.DatGet("Int_XTP0", 0, 1, 2, 0), doc.DatGet("Int_XTP0", 0, 1, 4, 0), doc.DatGet("Int_XTP0", 0, 1, 6, 0) });
+			WndFrame frame = stand.Connect();
+			Doc doc = frame.doc;
+			WndUsr wnd;
+			int nID = Button(frame, "%P_FIRSETUP", 0, 1, out wnd);
+			var seen = new List<string>();
+			// Sets the four pairs and presses OK; a refused OK leaves the dialog open, so it is cancelled.
+			Func<decimal[], Func<Form, DialogResult>> taps = n => f =>
+			{
+				for (int i = 0; i < 4; i++) { TestApp.Field<NumericUpDown[]>(f, "numericTaps")[i].Value = n[i]; }
+				f.DialogResult = DialogResult.OK;
+				seen.AddRange(TestApp.Answer(DialogResult.OK, () => TestApp.Call(f, "OnOK", null, EventArgs.Empty)));
+				return f.DialogResult == DialogResult.None ? DialogResult.Cancel : DialogResult.OK;
+			};
+			TestApp.Answer(taps(new decimal[] { 512, 512, 256, 0 }), () => wnd.ModCtlSignal(nID, 1));
+			Assert.Empty(seen);
+			Assert.Equal(new[] { 512, 512, 256, 0 }, new[] { doc.DatGet("Int_XTP0", 0, 1, 0, 0), doc.DatGet("Int_XTP0", 0, 1, 2, 0), doc.DatGet("Int_XTP0", 0, 1, 4, 0), doc.DatGet("Int_XTP0", 0, 1, 6, 0) });
+			Assert.True(Pump(() => stand.Has("dev 0: %TP0 io 1 ch 2 aux 1 = 512") && stand.Has("dev 0: %TP0 io 1 ch 4 aux 2 = 256")));
 
-		TestApp.Answer(taps(new decimal[] { 800, 800, 1, 0 }), () => wnd.ModCtlSignal(nID, 1));
-		Assert.Contains("must not exceed 1600", seen[0]);
-		Assert.Equal(512, doc.DatGet("Int_XTP0", 0, 1, 2, 0));
+			TestApp.Answer(taps(new decimal[] { 800, 800, 1, 0 }), () => wnd.ModCtlSignal(nID, 1));
+			Assert.Contains("must not exceed 1600", seen[0]);
+			Assert.Equal(512, doc.DatGet("Int_XTP0", 0, 1, 2, 0));
+			Close(frame);
+		}
 	}
 
 	[Fact]
-	public void MicSetupLoadsAndKeepsTypePhantomAndGainPerInput()
+	public void MicSetupTurnsInput1IntoAMicWithPhantomAndGainThatTheDeviceHolds()
 	{
-		WndFrame frame = TestApp.Load();
-		Doc doc = frame.doc;
-		doc.nDevChInCount[0] = 4;
-		WndUsr wnd;
-		int nID = Button(frame, "%P_MICSETUP", 0, 0, out wnd);
-		bool bRow5 = true;
-		TestApp.Answer(f =>
+		using (Stand stand = new Stand("--mic --in 4"))
 		{
-			DlgSetupMic dlg = (DlgSetupMic)f;
-			bRow5 = dlg.comboBoxType5.Visible;
-			dlg.comboBoxType1.SelectedIndex = 1;
-			dlg.checkBoxPhantom1.Checked = true;
-			dlg.comboBoxGain1.SelectedIndex = 4;
-			return DialogResult.OK;
-		}, () => wnd.ModCtlSignal(nID, 1));
-		Assert.False(bRow5);
-		Assert.True(doc.bDevMicEnable[0, 0] && doc.bDevMicPhantom[0, 0] && !doc.bDevMicEnable[0, 1]);
-		Assert.Equal(4, doc.DatGet("Int_MIC0", 0, 0, 0, 0));
-		Assert.Equal("40dB", doc.DatGetStr("Int_MIC0", 0, 0, 0, 0, true));
+			WndFrame frame = stand.Connect();
+			WndUsr wnd;
+			int nID = Button(frame, "%P_MICSETUP", 0, 0, out wnd);
+			bool bRow5 = true;
+			TestApp.Answer(f =>
+			{
+				DlgSetupMic dlg = (DlgSetupMic)f;
+				bRow5 = dlg.comboBoxType5.Visible;
+				dlg.comboBoxType1.SelectedIndex = 1;
+				dlg.checkBoxPhantom1.Checked = true;
+				dlg.comboBoxGain1.SelectedIndex = 4;
+				return DialogResult.OK;
+			}, () => wnd.ModCtlSignal(nID, 1));
+			Assert.False(bRow5);
+			Assert.True(Pump(() => stand.Has("dev 0: MIC0 io 0 ch 0 aux 0 = 4")));
+			Close(frame);
 
-		string strGain = "";
-		TestApp.Answer(f => { DlgSetupMic dlg = (DlgSetupMic)f; strGain = dlg.comboBoxType1.Text + dlg.checkBoxPhantom1.Checked + dlg.comboBoxGain1.Text; return DialogResult.Cancel; }, () => wnd.ModCtlSignal(nID, 1));
-		Assert.Equal("MicTrue40dB", strGain);
+			frame = stand.Connect();
+			Doc doc = frame.doc;
+			Assert.True(doc.bDevMicEnable[0, 0] && doc.bDevMicPhantom[0, 0] && !doc.bDevMicEnable[0, 1] && !doc.bDevMicPhantom[0, 1]);
+			Assert.Equal("40dB", doc.DatGetStr("Int_MIC0", 0, 0, 0, 0, true));
+			nID = Button(frame, "%P_MICSETUP", 0, 0, out wnd);
+			string strRow1 = "";
+			TestApp.Answer(f => { DlgSetupMic dlg = (DlgSetupMic)f; strRow1 = dlg.comboBoxType1.Text + dlg.checkBoxPhantom1.Checked + dlg.comboBoxGain1.Text; return DialogResult.Cancel; }, () => wnd.ModCtlSignal(nID, 1));
+			Assert.Equal("MicTrue40dB", strRow1);
+			Close(frame);
+		}
+	}
+
+	[Fact]
+	public void PresetStoredAsLIVEComesBackAfterRecallingAnother()
+	{
+		using (Stand stand = new Stand(""))
+		{
+			WndFrame frame = stand.Connect();
+			Doc doc = frame.doc;
+			WndUsr wnd;
+			int nID = Button(frame, "%P_PRESETS", 0, 0, out wnd);
+			string strList = "";
+			Action<int, int, string> prog = (nOption, nNum, strName) => TestApp.Answer(f =>
+			{
+				DlgSetupProg dlg = (DlgSetupProg)f;
+				TestApp.Field<RadioButton[]>(f, "radioButton")[nOption].Checked = true;
+				dlg.comboBoxNum.SelectedIndex = nNum;
+				if (strName != null) { dlg.textBoxName.Text = strName; }
+				strList = (string)dlg.comboBoxNum.Items[2];
+				return DialogResult.OK;
+			}, () => wnd.ModCtlSignal(nID, 1));
+			doc.DatSet("Int_LVL0", 0, 0, 0, 0, 100, true, true);
+			prog(5, 0, "BASE");
+			doc.DatSet("Int_LVL0", 0, 0, 0, 0, 150, true, true);
+			prog(5, 2, "LIVE");
+			Assert.True(Pump(() => stand.Has("dev 0: preset 3 stored")));
+
+			prog(4, 0, null);
+			Assert.True(Pump(() => stand.Has("dev 0: preset 1 recalled")));
+			TestApp.Call(frame, "OnMenuSync", null, EventArgs.Empty);
+			Assert.Equal(100, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			prog(4, 2, null);
+			Assert.True(Pump(() => stand.Has("dev 0: preset 3 recalled")));
+			TestApp.Call(frame, "OnMenuSync", null, EventArgs.Empty);
+			Assert.Equal(150, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			Assert.Equal("LIVE", doc.strDevProgName[0, 2]);
+			Assert.Equal("03  LIVE", strList);
+			Assert.Contains("Preset 3", Title(wnd));
+			Close(frame);
+		}
+	}
+
+	[Fact]
+	public void DeviceSetupRenamesTheDeviceAndSetsItsAddress()
+	{
+		using (Stand stand = new Stand(""))
+		{
+			WndFrame frame = stand.Connect();
+			WndUsr wnd;
+			int nID = Button(frame, "%P_DEVICE", 0, 0, out wnd);
+			string strShown = "";
+			TestApp.Answer(f =>
+			{
+				DlgSetupDevice dlg = (DlgSetupDevice)f;
+				strShown = dlg.textBoxIP1.Text + "." + dlg.textBoxIP4.Text + " " + dlg.comboBoxDevNum.Text + " " + dlg.comboBoxPresets.Enabled;
+				dlg.textBoxName.Text = "Stage Left";
+				dlg.textBoxIP1.Text = "192"; dlg.textBoxIP2.Text = "168"; dlg.textBoxIP3.Text = "1"; dlg.textBoxIP4.Text = "50";
+				return DialogResult.OK;
+			}, () => wnd.ModCtlSignal(nID, 1));
+			Assert.Equal("127.1 1 False", strShown);
+			Assert.Contains("Device 1 - Stage Left", TestApp.Field<TreeNode[]>(frame.wndDevList, "treeNode")[0].Text);
+			Assert.Contains(" - Stage Left", Title(wnd));
+			Assert.True(Pump(() => stand.Has("dev 0: %EN0 io 0 ch 0 aux 3 = 50")));
+			Close(frame);
+
+			frame = stand.Connect();
+			Assert.Equal("Stage Left", frame.doc.strDevName[0]);
+			Assert.Equal(new[] { 192, 168, 1, 50 }, frame.doc.nDevIP);
+			Close(frame);
+		}
 	}
 
 	[Fact]
