@@ -605,11 +605,11 @@ namespace XConsole
 			int ChCount;
 			if (parent.nIO == 0)
 			{
-				ChCount = doc.nDevChInCount[parent.nCh];
+				ChCount = doc.nDevChInCount[nDev];
 			}
 			else
 			{
-				ChCount = doc.nDevChOutCount[parent.nCh];
+				ChCount = doc.nDevChOutCount[nDev];
 			}
 
 			// The tests cascade, so each lower count also hides every row above it; with 4

@@ -236,6 +236,24 @@ public class ModCtlTests
 	}
 
 	[Fact]
+	public void GraphOptionsChooseWhatIsPlottedForTheDevicesChannels()
+	{
+		WndUsr w = OpenDevice();
+		doc.nDevChInCount[0] = 4;
+		Click(Find(w, "Button", "", "EQ", 0, 2, 0));
+		WndUsr peq = Wnd(Sys.strWndGraphPEQ);
+		doc.DatSet("Int_EQL0", 0, 0, 2, 0, 180, false, false);
+		bool bRow5 = true;
+		TestApp.Answer(delegate (Form f) { DlgSetupSysWnd dlg = (DlgSetupSysWnd)f; bRow5 = dlg.checkBoxPlot5.Visible; dlg.checkBoxPEQ.Checked = false; return DialogResult.OK; },
+			delegate { Click(Find(peq, "Button", "", "Options", 0, 2, 0)); });
+		// The rows follow the device's 4 inputs, not the channel number.
+		Assert.False(bRow5);
+		Assert.False(doc.bGraphPlotPEQ);
+		double fPhase;
+		Assert.Equal(0, ModCtl.Response((ArrayList)TestApp.Call(Find(peq, "Graph", "EQL0", "", 0, 2, 0), "ChSections", 2), 1000, 96000, out fPhase), 6);
+	}
+
+	[Fact]
 	public void SetupModeDragMovesTheControl()
 	{
 		WndUsr w = OpenDevice();
