@@ -38,6 +38,7 @@ namespace XConsole
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer | ControlStyles.ResizeRedraw, true);
 			textBox.Visible = false;
 			textBox.Leave += new EventHandler(this.OnTextLeave);
+			textBox.VisibleChanged += new EventHandler(this.OnTextVisible);
 			Controls.Add(textBox);
 			timer.Interval = 300;
 			timer.Tick += new EventHandler(this.OnTimer);
@@ -137,6 +138,9 @@ namespace XConsole
 		}
 
 		private void OnTextLeave(object sender, EventArgs e) { TextCommit(); }
+
+		// WndUsr.TextClicked opens the box; typing is held to Int_TextLength characters (0: any).
+		private void OnTextVisible(object sender, EventArgs e) { textBox.MaxLength = (nTextLength > 0) ? nTextLength : 32767; }
 
 		private void FaderSet(int n)
 		{
@@ -388,9 +392,8 @@ namespace XConsole
 			else if (strType == "Graph")
 			{
 				if (sys.SubString(GraphMod(), 0, 2) == "CM" || sys.SubString(GraphMod(), 0, 2) == "LM") { PaintComp(g, r); } else { PaintGraph(g, r); }
-				r = Rectangle.Empty;
 			}
-			if (strType != "Meter" && (strType != "Shuttle" || strName != "")) { g.DrawString(strName, Font, brushText, r, format); }
+			if (strType != "Meter" && strType != "Graph" && (strType != "Shuttle" || strName != "")) { g.DrawString(strName, Font, brushText, r, format); }
 			if (bHighlight) { g.DrawRectangle(Pens.Red, 0, 0, Width - 1, Height - 1); }
 		}
 
