@@ -117,7 +117,9 @@ namespace XConsole
 				foreach (Control c in parent.Controls)
 				{
 					ModCtl m = c as ModCtl;
-					if (m != null && m.StrType() == "Graph") { m.nEQCtlNum = nEQCtlNum; m.nXCtlNum = nXCtlNum; m.Invalidate(); }
+					if (m == null || m.StrType() != "Graph") { continue; }
+					if (strProc == Sys.strProcTargetEQAux) { m.nEQCtlNum = nEQCtlNum; } else { m.nXCtlNum = nXCtlNum; }
+					m.Invalidate();
 				}
 			}
 			Invalidate();
@@ -516,6 +518,8 @@ namespace XConsole
 				for (int x = 0; x < ptMag.Length; x++)
 				{
 					double fMag = Response(sect, Sys.nFreqMin * Math.Exp(fLog * x / r.Width), Sampling(), out fPhase);
+					// A band at exactly half the sampling rate has no defined response.
+					if (double.IsNaN(fMag)) { fMag = 0; fPhase = 0; }
 					ptMag[x] = new PointF(x, (float)Math.Max(-1, Math.Min(r.Height + 1, r.Height * (fMax - fMag) / (fMax - fMin))));
 					ptPhase[x] = new PointF(x, (float)(r.Height * (180 - fPhase) / 360));
 				}
