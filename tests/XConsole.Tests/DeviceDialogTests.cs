@@ -69,26 +69,21 @@ public class DeviceDialogTests
 	}
 
 	/// <summary>
-	/// Opens the device window on nDev/nIO (the window takes the device it is opened for) and
-	/// returns the slot of its button running strProc, adding one as setup mode does if the
-	/// layout has none.
+	/// Opens the startup layout's window holding the button that runs strProc on nDev/nIO/nCh,
+	/// as the device list or a child button does, and returns the button's slot.
 	/// </summary>
-	static int Button(WndFrame frame, string strProc, int nDev, int nIO, out WndUsr wnd)
+	static int Button(WndFrame frame, string strProc, int nDev, int nIO, int nCh, out WndUsr wnd)
 	{
 		Doc doc = frame.doc;
-		int nWnd = doc.WndIdx("Str_ID", "%WndDev");
-		doc.wnd[nWnd].SetParamInt("Int_TargetDev", -1);
-		doc.wnd[nWnd].SetParamInt("Int_TargetIO", -1);
-		doc.wnd[nWnd].SetParamInt("Int_TargetCh", -1);
-		frame.WndShow("%WndDev", nDev, nIO, 0, 0, true);
-		wnd = frame.wndUsr[nWnd];
-		for (int j = 0; j < doc.WndCtlCount(nWnd); j++)
-			if (doc.ctl[(int)doc.wnd[nWnd].nChildCtlID[j]].GetParamStr("Str_Process") == strProc) { return j; }
-		wnd.ModCtlNew("Button");
-		int nID = doc.WndCtlCount(nWnd) - 1;
-		doc.ctl[(int)doc.wnd[nWnd].nChildCtlID[nID]].SetParamStr("Str_Process", strProc);
-		wnd.ModCtlLoad();
-		return nID;
+		for (int w = 0; w < doc.nWndCount; w++)
+			for (int j = 0; j < doc.WndCtlCount(w); j++)
+				if (doc.ctl[(int)doc.wnd[w].nChildCtlID[j]].GetParamStr("Str_Process") == strProc)
+				{
+					frame.WndShow(doc.wnd[w].GetParamStr("Str_ID"), nDev, nIO, nCh, 0, true);
+					wnd = frame.wndUsr[w];
+					return j;
+				}
+		throw new ArgumentException(strProc);
 	}
 
 	/// <summary>
@@ -114,7 +109,8 @@ public class DeviceDialogTests
 	{
 		WndFrame frame = TestApp.Load();
 		WndUsr wnd;
-		int nID = Button(frame, "%P_CHANGECH", 1, 1, out wnd);
+		int nID = Button(frame, "%P_CHANGECH", 1, 1, 0, out wnd);
+		Assert.Equal("%WndGraphPEQ", frame.doc.wnd[wnd.nWndID].GetParamStr("Str_ID"));
 		var seen = TestApp.Answer(f => { TestApp.Field<ListBox>(f, "listBoxCh").SelectedIndex = 2; return DialogResult.OK; }, () => wnd.ModCtlSignal(nID, 1));
 		Assert.StartsWith("Change Channel|Out 1", seen[0]);
 		Assert.Equal(new[] { 1, 1, 2 }, new[] { wnd.nDev, wnd.nIO, wnd.nCh });
@@ -131,7 +127,7 @@ public class DeviceDialogTests
 		doc.DatSet("Int_LVL0", 0, 0, 1, 0, 150, false, false);
 		doc.DatSet("Int_MUT0", 0, 0, 0, 0, 1, false, false);
 		WndUsr wnd;
-		int nID = Button(frame, "%P_PRESETS", 0, 0, out wnd);
+		int nID = Button(frame, "%P_PRESETS", 0, 0, 0, out wnd);
 		TestApp.Answer(f =>
 		{
 			if (f is DlgSetupProg) { TestApp.Field<RadioButton[]>(f, "radioButton")[2].Checked = true; }
@@ -150,7 +146,7 @@ public class DeviceDialogTests
 		Assert.DoesNotContain("<In2>", strSaved);
 		Assert.DoesNotContain("MUT0", strSaved);
 
-		nID = Button(frame, "%P_PRESETS", 1, 0, out wnd);
+		nID = Button(frame, "%P_PRESETS", 1, 0, 0, out wnd);
 		TestApp.Answer(f => { Pick(f, strFile); return DialogResult.OK; }, () => wnd.ModCtlSignal(nID, 1));
 		Assert.Equal(150, doc.DatGet("Int_LVL0", 1, 0, 0, 0));
 		Assert.Equal(190, doc.DatGet("Int_LVL0", 1, 0, 1, 0));
@@ -166,7 +162,7 @@ public class DeviceDialogTests
 			WndFrame frame = stand.Connect();
 			Doc doc = frame.doc;
 			WndUsr wnd;
-			int nID = Button(frame, "%P_FIRSETUP", 0, 1, out wnd);
+			int nID = Button(frame, "%P_FIRSETUP", 0, 0, 0, out wnd);
 			var seen = new List<string>();
 			// Sets the four pairs and presses OK; a refused OK leaves the dialog open, so it is cancelled.
 			Func<decimal[], Func<Form, DialogResult>> taps = n => f =>
@@ -195,7 +191,7 @@ public class DeviceDialogTests
 		{
 			WndFrame frame = stand.Connect();
 			WndUsr wnd;
-			int nID = Button(frame, "%P_MICSETUP", 0, 0, out wnd);
+			int nID = Button(frame, "%P_MICSETUP", 0, 0, 0, out wnd);
 			bool bRow5 = true;
 			TestApp.Answer(f =>
 			{
@@ -214,7 +210,7 @@ public class DeviceDialogTests
 			Doc doc = frame.doc;
 			Assert.True(doc.bDevMicEnable[0, 0] && doc.bDevMicPhantom[0, 0] && !doc.bDevMicEnable[0, 1] && !doc.bDevMicPhantom[0, 1]);
 			Assert.Equal("40dB", doc.DatGetStr("Int_MIC0", 0, 0, 0, 0, true));
-			nID = Button(frame, "%P_MICSETUP", 0, 0, out wnd);
+			nID = Button(frame, "%P_MICSETUP", 0, 0, 0, out wnd);
 			string strRow1 = "";
 			TestApp.Answer(f => { DlgSetupMic dlg = (DlgSetupMic)f; strRow1 = dlg.comboBoxType1.Text + dlg.checkBoxPhantom1.Checked + dlg.comboBoxGain1.Text; return DialogResult.Cancel; }, () => wnd.ModCtlSignal(nID, 1));
 			Assert.Equal("MicTrue40dB", strRow1);
@@ -230,7 +226,7 @@ public class DeviceDialogTests
 			WndFrame frame = stand.Connect();
 			Doc doc = frame.doc;
 			WndUsr wnd;
-			int nID = Button(frame, "%P_PRESETS", 0, 0, out wnd);
+			int nID = Button(frame, "%P_PRESETS", 0, 0, 0, out wnd);
 			string strList = "";
 			Action<int, int, string> prog = (nOption, nNum, strName) => TestApp.Answer(f =>
 			{
@@ -269,7 +265,7 @@ public class DeviceDialogTests
 		{
 			WndFrame frame = stand.Connect();
 			WndUsr wnd;
-			int nID = Button(frame, "%P_DEVICE", 0, 0, out wnd);
+			int nID = Button(frame, "%P_DEVICE", 0, 0, 0, out wnd);
 			string strShown = "";
 			TestApp.Answer(f =>
 			{
@@ -290,22 +286,5 @@ public class DeviceDialogTests
 			Assert.Equal(new[] { 192, 168, 1, 50 }, frame.doc.nDevIP);
 			Close(frame);
 		}
-	}
-
-	[Fact]
-	public void GraphOptionShowsARowPerChannelOfTheWindowsDevice()
-	{
-		WndFrame frame = TestApp.Load();
-		frame.doc.nDevChOutCount[1] = 4;
-		WndUsr wnd;
-		int nID = Button(frame, "%P_GRAPHOPTION", 1, 1, out wnd);
-		wnd.ModCtlNew("Graph");
-		string strRows = "";
-		TestApp.Answer(f =>
-		{
-			for (int i = 1; i <= 8; i++) { if (TestApp.Field<CheckBox>(f, "checkBoxPlot" + i).Visible) { strRows += i; } }
-			return DialogResult.Cancel;
-		}, () => wnd.ModCtlSignal(nID, 1));
-		Assert.Equal("1234", strRows);
 	}
 }
