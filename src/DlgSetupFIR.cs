@@ -7,7 +7,8 @@ namespace XConsole
 	/// <summary>
 	/// FIR tap count of each output channel pair, kept in Int_XTP0 of the pair's first channel
 	/// (WndFrame.Send sends it as %TP0 with aux = pair). The pairs share Sys.nFIRTapsMax taps; OK
-	/// writes them with DatSet, or refuses a larger total and stays open.
+	/// writes them with DatSet and closes, or refuses a larger total and stays open (so the OK
+	/// button sets DialogResult itself).
 	/// </summary>
 	public class DlgSetupFIR : System.Windows.Forms.Form
 	{
@@ -64,7 +65,6 @@ namespace XConsole
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Location = new System.Drawing.Point(12, 164);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(90, 30);
@@ -110,6 +110,11 @@ namespace XConsole
 				int nTaps = doc.DatGet("Int_XTP0", nDev, 1, 2 * i, 0);
 				if (2 * i < doc.nDevChOutCount[nDev] && nTaps > 0) { numericTaps[i].Value = Math.Min(nTaps, Sys.nFIRTapsMax); }
 			}
+			// The total and the buttons move up under the pairs shown.
+			int nPairs = Math.Min((doc.nDevChOutCount[nDev] + 1) / 2, 4);
+			labelTotal.Top = 15 + 30 * nPairs;
+			buttonOK.Top = buttonCancel.Top = 44 + 30 * nPairs;
+			ClientSize = new Size(ClientSize.Width, 86 + 30 * nPairs);
 			OnTaps(null, null);
 		}
 
@@ -132,13 +137,13 @@ namespace XConsole
 			{
 				DlgMsgBox dlg = new DlgMsgBox("The FIR taps of all pairs must not exceed " + sys.NumToStr(Sys.nFIRTapsMax) + " in total.", "Error", Color.Red, DlgMsgBox.BTN_OK);
 				dlg.ShowDialog();
-				DialogResult = DialogResult.None;
 				return;
 			}
 			for (int i = 0; i < 4; i++)
 			{
 				if (2 * i < doc.nDevChOutCount[nDev]) { doc.DatSet("Int_XTP0", nDev, 1, 2 * i, 0, (int)numericTaps[i].Value, true, true); }
 			}
+			DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -164,13 +164,12 @@ public class DeviceDialogTests
 			WndUsr wnd;
 			int nID = Button(frame, "%P_FIRSETUP", 0, 0, 0, out wnd);
 			var seen = new List<string>();
-			// Sets the four pairs and presses OK; a refused OK leaves the dialog open, so it is cancelled.
+			// Sets the four pairs and presses OK; a refused OK leaves the dialog open, so it is then cancelled.
 			Func<decimal[], Func<Form, DialogResult>> taps = n => f =>
 			{
 				for (int i = 0; i < 4; i++) { TestApp.Field<NumericUpDown[]>(f, "numericTaps")[i].Value = n[i]; }
-				f.DialogResult = DialogResult.OK;
 				seen.AddRange(TestApp.Answer(DialogResult.OK, () => TestApp.Call(f, "OnOK", null, EventArgs.Empty)));
-				return f.DialogResult == DialogResult.None ? DialogResult.Cancel : DialogResult.OK;
+				return f.DialogResult == DialogResult.OK ? DialogResult.OK : DialogResult.Cancel;
 			};
 			TestApp.Answer(taps(new decimal[] { 512, 512, 256, 0 }), () => wnd.ModCtlSignal(nID, 1));
 			Assert.Empty(seen);
