@@ -121,8 +121,7 @@ public class DeviceDialogTests
 	{
 		WndFrame frame = TestApp.Load();
 		Doc doc = frame.doc;
-		string strFile = Path.Combine(Path.GetTempPath(), "partial.xdat");
-		File.Delete(strFile);
+		string strFile = Path.Combine(Path.GetTempPath(), "partial" + Guid.NewGuid().ToString("N") + ".xdat");
 		doc.DatSet("Int_LVL0", 0, 0, 0, 0, 150, false, false);
 		doc.DatSet("Int_LVL0", 0, 0, 1, 0, 150, false, false);
 		doc.DatSet("Int_MUT0", 0, 0, 0, 0, 1, false, false);
@@ -151,7 +150,8 @@ public class DeviceDialogTests
 		Assert.Equal(150, doc.DatGet("Int_LVL0", 1, 0, 0, 0));
 		Assert.Equal(190, doc.DatGet("Int_LVL0", 1, 0, 1, 0));
 		Assert.Equal(0, doc.DatGet("Int_MUT0", 1, 0, 0, 0));
-		Assert.Contains("File: partial.xdat", Title(wnd));
+		Assert.Contains("File: " + Path.GetFileName(strFile), Title(wnd));
+		File.Delete(strFile);
 	}
 
 	[Fact]
