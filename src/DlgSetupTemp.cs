@@ -77,7 +77,7 @@ namespace XConsole
 			// comboBoxUnit
 			// 
 			this.comboBoxUnit.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.comboBoxUnit.Items.AddRange(new object[] {"Time (module unit)", "Metres (m)", "Feet (ft)"});
+			this.comboBoxUnit.Items.AddRange(new object[] {"Module unit", "Metres (m)", "Feet (ft)"});
 			this.comboBoxUnit.Location = new System.Drawing.Point(148, 45);
 			this.comboBoxUnit.Name = "comboBoxUnit";
 			this.comboBoxUnit.Size = new System.Drawing.Size(120, 21);
