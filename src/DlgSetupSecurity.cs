@@ -48,7 +48,7 @@ namespace XConsole
 			this.labelMasterPassword.Location = new System.Drawing.Point(12, 18);
 			this.labelMasterPassword.Name = "labelMasterPassword";
 			this.labelMasterPassword.Size = new System.Drawing.Size(120, 16);
-			this.labelMasterPassword.Text = "New master password";
+			this.labelMasterPassword.Text = "New password";
 			// 
 			// textBoxMasterPassword
 			// 
