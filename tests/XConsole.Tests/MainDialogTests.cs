@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using XConsole;
 using Xunit;
@@ -89,18 +92,60 @@ public class MainDialogTests
 		Assert.Equal("m", frame.doc.config.GetParamStr("Str_DelayUnit"));
 	}
 
+	/// <summary>Starts the device stand-in on a free loopback port and connects device 1 to it.</summary>
+	static Process Connect(WndFrame frame)
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int nPort = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe") + "\" --port " + nPort);
+		psi.UseShellExecute = false;
+		psi.RedirectStandardOutput = true;
+		Process proc = Process.Start(psi);
+		proc.StandardOutput.ReadLine(); // "Device stand-in on ..." once it listens
+		frame.doc.bPortConnect = true;
+		frame.doc.config.SetParamInt("Int_DevMax", 1);
+		frame.port[0].OpenPort(new byte[] { 127, 0, 0, 1 }, nPort);
+		frame.UpSync(0, true);
+		return proc;
+	}
+
 	[Fact]
-	public void PasswordNeedsBothEntriesToMatch()
+	public void PasswordSetOnDeviceIsNeededToLogOn()
 	{
 		WndFrame frame = TestApp.Load();
-		bool bOK = true;
-		Menu(frame, "OnMenuSecurity", Fill<DlgSetupSecurity>(d =>
+		using (Process stub = Connect(frame))
 		{
-			d.textBoxMasterPassword.Text = "ab12";
-			TestApp.Field<TextBox>(d, "textBoxConfirm").Text = "ab13";
-			bOK = TestApp.Field<Button>(d, "buttonOK").Enabled;
-		}));
-		Assert.False(bOK);
+			try
+			{
+				Assert.Equal("", frame.doc.strDevMasterPassword);
+				bool bOKOnMismatch = true;
+				Menu(frame, "OnMenuSecurity", Fill<DlgSetupSecurity>(d =>
+				{
+					d.textBoxMasterPassword.Text = "ab12";
+					TextBox textBoxConfirm = TestApp.Field<TextBox>(d, "textBoxConfirm");
+					textBoxConfirm.Text = "ab13";
+					bOKOnMismatch = d.AcceptButton is Button && ((Button)d.AcceptButton).Enabled;
+					textBoxConfirm.Text = "ab12";
+				}));
+				Assert.False(bOKOnMismatch);
+				// OnMenuSecurity syncs again, so the password comes back from the device
+				DateTime t = DateTime.Now;
+				while (frame.doc.strDevMasterPassword != "ab12" && (DateTime.Now - t).TotalSeconds < 3)
+				{ Application.DoEvents(); System.Threading.Thread.Sleep(5); }
+				Assert.Equal("ab12", frame.doc.strDevMasterPassword);
+				Assert.Contains("different", Menu(frame, "OnMenuLogOn", Fill<DlgSetupLogon>(d => d.textBoxPassword.Text = "")));
+				Assert.Contains("[User]", frame.Text);
+				Menu(frame, "OnMenuLogOn", Fill<DlgSetupLogon>(d => d.textBoxPassword.Text = "ab12"));
+				Assert.Contains("[Master]", frame.Text);
+			}
+			finally
+			{
+				frame.port[0].ClosePort();
+				stub.Kill();
+			}
+		}
 	}
 
 	[Fact]
