@@ -80,16 +80,25 @@ public class MainDialogTests
 	}
 
 	[Fact]
-	public void DelaySetsTemperatureAndMetres()
+	public void DelayAt20CInMetresShowsDelayLabelInMetres()
 	{
 		WndFrame frame = TestApp.Load();
+		frame.doc.DatSet("Int_DLY0", 0, 0, 0, 0, 960, false, false);
+		frame.WndShow("WndGain", 0, 0, 0, 0, true);
 		Menu(frame, "OnMenuTemp", Fill<DlgSetupTemp>(d =>
 		{
-			TestApp.Field<NumericUpDown>(d, "numericTemp").Value = 25;
+			TestApp.Field<NumericUpDown>(d, "numericTemp").Value = 20;
 			TestApp.Field<ComboBox>(d, "comboBoxUnit").SelectedIndex = 1;
 		}));
-		Assert.Equal(25, frame.doc.config.GetParamInt("Int_DelayTemp"));
+		Assert.Equal(20, frame.doc.config.GetParamInt("Int_DelayTemp"));
 		Assert.Equal("m", frame.doc.config.GetParamStr("Str_DelayUnit"));
+		string strLabel = null;
+		for (int i = 0; i < frame.doc.nWndCount; i++)
+			if (frame.doc.wnd[i].GetParamStr("Str_ID") == "WndGain")
+				foreach (ModCtl ctl in frame.wndUsr[i].modCtl)
+					if (ctl != null && ctl.nCh == 0 && frame.doc.ctl[ctl.nCtlID].GetParamStr("Str_Name") == "%V_DELAY")
+						strLabel = ctl.strName;
+		Assert.Matches(@"^3\.4[23] m$", strLabel); // about 3.43 m; NumToStr cuts the decimals
 	}
 
 	/// <summary>Starts the device stand-in on a free loopback port and connects device 1 to it.</summary>
