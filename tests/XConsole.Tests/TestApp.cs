@@ -10,6 +10,25 @@ using XConsole;
 /// </summary>
 public static class TestApp
 {
+	static int nAnswering;
+	static System.Threading.Timer watchdog;
+
+	/// <summary>
+	/// A modal box that no Answer is handling is cancelled after a few seconds, so that a test
+	/// that fails before its answer cannot leave the run waiting.
+	/// </summary>
+	static TestApp()
+	{
+		watchdog = new System.Threading.Timer(delegate
+		{
+			if (nAnswering > 0)
+				return;
+			foreach (Form form in new List<Form>(EnumForms()))
+				if (form.Modal && form.Visible)
+					form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = DialogResult.Cancel; });
+		}, null, 5000, 5000);
+	}
+
 	public static WndFrame Load()
 	{
 		WndFrame frame = new WndFrame();
@@ -57,8 +76,9 @@ public static class TestApp
 			}
 		};
 		timer.Start();
+		nAnswering++;
 		try { action(); }
-		finally { timer.Stop(); timer.Dispose(); }
+		finally { nAnswering--; timer.Stop(); timer.Dispose(); }
 		return seen;
 	}
 
