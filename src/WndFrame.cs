@@ -1349,7 +1349,7 @@ namespace XConsole
 			int i;
 			int j;
 			ArrayList strClip;
-			strClip = (ArrayList)iData.GetData("XConsole");
+			strClip = (ArrayList)iData.GetData("LM CONTROL");
 			// The window is created before the clipboard is checked, so a failed paste still
 			// leaves an extra window.
 			doc.WndNew();
