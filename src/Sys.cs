@@ -298,7 +298,7 @@ namespace XConsole
 
 		// Standard Settings Dialog
 		public ColorDialog dlgColor = new ColorDialog();
-		public int[] colorCustom = new int[20];
+		public int[] colorCustom = new int[16];
 		/// <summary>
 		/// One frequency in Hz per graphic EQ band, with 31 entries to match nGEQBandMax.
 		/// </summary>
