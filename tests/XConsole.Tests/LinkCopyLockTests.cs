@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using XConsole;
+using Xunit;
+
+public class LinkCopyLockTests
+{
+	static T F<T>(object o, string strField) { return TestApp.Field<T>(o, strField); }
+
+	[Fact]
+	public void CopyInputGainEqMuteToOtherDevice()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		doc.DatSet("Int_LVL0", 0, 0, 0, 0, 150, false, false);
+		doc.DatSet("Int_MUT0", 0, 0, 0, 0, 1, false, false);
+		doc.DatSet("Int_EQL0", 0, 0, 0, 3, 90, false, false);
+		doc.DatSet("Int_EQF0", 0, 0, 0, 5, 500, false, false);
+		doc.DatSet("Int_POL0", 0, 0, 0, 0, 1, false, false);
+		int nPol = doc.DatGet("Int_POL0", 1, 0, 2, 0);
+
+		TestApp.Answer(delegate (Form f) {
+			F<ComboBox>(f, "comboBoxSrcDev").SelectedIndex = 0;
+			F<ComboBox>(f, "comboBoxTrgDev").SelectedIndex = 1;
+			F<ComboBox>(f, "comboBoxIO").SelectedIndex = 0;
+			F<ComboBox>(f, "comboBoxSrcCh").SelectedIndex = 0;
+			F<ComboBox>(f, "comboBoxTrgCh").SelectedIndex = 2;
+			F<CheckBox>(f, "checkBoxGain").Checked = true;
+			F<CheckBox>(f, "checkBoxEQ").Checked = true;
+			F<CheckBox>(f, "checkBoxMute").Checked = true;
+			F<Button>(f, "buttonCopy").PerformClick();
+			return DialogResult.Cancel;
+		}, delegate { TestApp.Call(frame, "OnMenuCopy", null, EventArgs.Empty); });
+
+		foreach (string strTitle in new string[] { "Int_LVL0", "Int_MUT0", "Int_EQT0", "Int_EQL0", "Int_EQF0", "Int_EQB0", "Int_EQb0" })
+			for (int i=0; i<doc.DatGetCount(strTitle, 0, 0, 0); i++)
+				Assert.Equal(doc.DatGet(strTitle, 0, 0, 0, i), doc.DatGet(strTitle, 1, 0, 2, i));
+		Assert.Equal(nPol, doc.DatGet("Int_POL0", 1, 0, 2, 0));
+	}
+
+	/// <summary>Fills link 1 through Setup > Link: enabled, inputs, the given family, members dev 1 ch 1 and ch 2.</summary>
+	static void SetLink1(WndFrame frame, bool bEnable, string strFamily)
+	{
+		TestApp.Answer(delegate (Form f) {
+			F<CheckBox>(f, "checkBoxEnable").Checked = bEnable;
+			F<ComboBox>(f, "comboBoxIO").SelectedIndex = 0;
+			F<CheckBox>(f, strFamily).Checked = true;
+			F<ComboBox>(f, "comboBoxDev1").SelectedIndex = 1;
+			F<ComboBox>(f, "comboBoxCh1").SelectedIndex = 1;
+			F<ComboBox>(f, "comboBoxDev2").SelectedIndex = 1;
+			F<ComboBox>(f, "comboBoxCh2").SelectedIndex = 2;
+			F<Button>(f, "buttonOK").PerformClick();
+			return DialogResult.OK;
+		}, delegate { TestApp.Call(frame, "OnMenuLink", null, EventArgs.Empty); });
+	}
+
+	/// <summary>Adds a level fader on input 1 of device 1 to window 0 and moves it to nDat.</summary>
+	static void MoveFader(WndFrame frame, int nDat)
+	{
+		WndUsr wnd = frame.wndUsr[0];
+		wnd.ModCtlNew("Fader");
+		int nSlot = frame.doc.WndCtlCount(0) - 1;
+		frame.doc.ctl[wnd.modCtl[nSlot].nCtlID].SetParamStr("Str_Module", "LVL0");
+		wnd.ModCtlLoad();
+		wnd.ModCtlSignal(nSlot, nDat);
+	}
+
+	[Fact]
+	public void LinkedGainMovesOtherMemberAndSurvivesConfigSaveOpen()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		SetLink1(frame, true, "checkBoxGain");
+		Assert.Equal(1, doc.config.GetParamInt("Int_LinkModGain", 0));
+		MoveFader(frame, 77);
+		Assert.Equal(77, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+		Assert.Equal(77, doc.DatGet("Int_LVL0", 0, 0, 1, 0));
+		Assert.NotEqual(77, doc.DatGet("Int_LVL0", 0, 0, 2, 0));
+
+		string path = Path.Combine(Path.GetTempPath(), "LinkTest.xcfg");
+		File.Delete(path);
+		TestApp.Answer(f => CadTests.FileAnswer(f, path), delegate { TestApp.Call(frame, "OnMenuConfigSave", null, EventArgs.Empty); });
+		doc.config.Init();
+		TestApp.Answer(f => CadTests.FileAnswer(f, path), delegate { TestApp.Call(frame, "OnMenuConfigOpen", null, EventArgs.Empty); });
+		Assert.Equal(1, doc.config.GetParamInt("Int_LinkEnable", 0));
+		Assert.Equal(1, doc.config.GetParamInt("Int_LinkModGain", 0));
+		Assert.Equal(2, doc.config.GetParamInt("Int_LinkCh2", 0));
+	}
+
+	[Fact]
+	public void LinkNotEnabledOrOtherFamilyDoesNothing()
+	{
+		foreach (bool bEnable in new bool[] { false, true })
+		{
+			WndFrame frame = TestApp.Load();
+			SetLink1(frame, bEnable, bEnable ? "checkBoxMute" : "checkBoxGain");
+			int nDat = frame.doc.DatGet("Int_LVL0", 0, 0, 1, 0);
+			MoveFader(frame, 77);
+			Assert.Equal(77, frame.doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			Assert.Equal(nDat, frame.doc.DatGet("Int_LVL0", 0, 0, 1, 0));
+		}
+	}
+
+	[Fact]
+	public void LockedEqAndMuteHideBelowMaster()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		doc.nSecurityLevel = 2;
+		TestApp.Answer(delegate (Form f) {
+			F<CheckBox>(f, "checkBoxInEQ").Checked = true;
+			F<CheckBox>(f, "checkBoxMute").Checked = true;
+			F<Button>(f, "buttonOK").PerformClick();
+			return DialogResult.OK;
+		}, delegate { TestApp.Call(frame, "OnMenuLockDev", null, EventArgs.Empty); });
+		Assert.Equal(1, doc.nDevLock[0, 2]);
+		Assert.Equal(1, doc.nDevLock[1, 17]);
+		Assert.Equal(0, doc.nDevLock[0, 1]);
+
+		WndUsr wnd = frame.wndUsr[0];
+		foreach (string strMod in new string[] { "EQL0", "MUT0", "LVL0" })
+		{
+			wnd.ModCtlNew("Fader");
+			doc.ctl[(int)doc.wnd[0].nChildCtlID[doc.WndCtlCount(0) - 1]].SetParamStr("Str_Module", strMod);
+		}
+		int n = doc.WndCtlCount(0);
+		doc.strDevMasterPassword = "ab12";
+		foreach (string strPass in new string[] { "wrong", "ab12" })
+		{
+			TestApp.Answer(delegate (Form f) {
+				if (f is DlgSetupLogon) { ((DlgSetupLogon)f).textBoxPassword.Text = strPass; }
+				return DialogResult.OK;
+			}, delegate { TestApp.Call(frame, "OnMenuLogOn", null, EventArgs.Empty); });
+			frame.WndDevOpen(0, false);
+			wnd = frame.wndUsr[0];
+			Control[] shown = wnd.Controls.Cast<Control>().ToArray();
+			Assert.Equal(strPass == "ab12", shown.Contains(wnd.modCtl[n - 3]));
+			Assert.Equal(strPass == "ab12", shown.Contains(wnd.modCtl[n - 2]));
+			Assert.Contains(wnd.modCtl[n - 1], shown);
+		}
+		Assert.Equal(2, doc.nSecurityLevel);
+	}
+}
