@@ -142,4 +142,29 @@ public class LinkCopyLockTests
 		}
 		Assert.Equal(2, doc.nSecurityLevel);
 	}
+
+	[Fact]
+	public void GraphOptionSavesRangeAndColoursToConfig()
+	{
+		WndFrame frame = TestApp.Load();
+		Doc doc = frame.doc;
+		Sys sys = F<Sys>(frame, "sys");
+		WndUsr wnd = frame.wndUsr[0];
+		wnd.ModCtlNew("Graph");
+		wnd.ModCtlNew("Button");
+		int nSlot = doc.WndCtlCount(0) - 1;
+		doc.ctl[(int)doc.wnd[0].nChildCtlID[nSlot]].SetParamStr("Str_Process", "%P_GRAPHOPTION");
+		wnd.ModCtlLoad();
+		TestApp.Answer(delegate (Form f) {
+			DlgSetupSysWnd dlg = (DlgSetupSysWnd)f;
+			dlg.comboBoxdBMin.SelectedIndex = 5;
+			dlg.comboBoxdBMax.SelectedIndex = 7;
+			TestApp.Answer(delegate (Form c) { sys.dlgColor.Color = System.Drawing.Color.FromArgb(1, 2, 3); return DialogResult.OK; }, delegate { dlg.buttonColorMag2.PerformClick(); });
+			F<Button>(f, "buttonOK").PerformClick();
+			return DialogResult.OK;
+		}, delegate { wnd.ModCtlSignal(nSlot, 1); });
+		Assert.Equal(-30, doc.config.GetParamInt("Int_GraphPlotMin"));
+		Assert.Equal(40, doc.config.GetParamInt("Int_GraphPlotMax"));
+		Assert.Equal(System.Drawing.Color.FromArgb(1, 2, 3), doc.config.GetParamColor("Color_GraphMag2"));
+	}
 }
