@@ -22,12 +22,13 @@ public class CadTests
 		return f.DialogResult;
 	}
 
-	/// <summary>Loads the program and enters CAD mode through its own menu handler.</summary>
+	/// <summary>Loads the program, enters CAD mode and shows all windows through its own menu handlers.</summary>
 	static WndFrame LoadCad()
 	{
 		WndFrame frame = TestApp.Load();
 		TestApp.Answer(DialogResult.OK, delegate { TestApp.Call(frame, "OnMenuCAD", null, EventArgs.Empty); });
 		Assert.True(frame.doc.bSetup);
+		TestApp.Call(frame, "OnMenuWndShowAll", null, EventArgs.Empty);
 		return frame;
 	}
 
