@@ -50,6 +50,26 @@ public class LinkCopyLockTests
 		}
 	}
 
+	static WndUsr Wnd(WndFrame frame, string strWnd) { return frame.wndUsr[frame.doc.WndIdx("Str_ID", strWnd)]; }
+
+	/// <summary>The slot of the window's control of that type, module and name aimed at nIO/nCh.</summary>
+	static int Slot(WndFrame frame, WndUsr wnd, string strType, string strMod, string strName, int nIO, int nCh)
+	{
+		Doc doc = frame.doc;
+		for (int j=0; j<doc.WndCtlCount(wnd.nWndID); j++)
+		{
+			ModCtl m = wnd.modCtl[j];
+			if (m.StrType() == strType && doc.ctl[m.nCtlID].GetParamStr("Str_Module") == strMod && doc.ctl[m.nCtlID].GetParamStr("Str_Name") == strName && m.nIO == nIO && m.nCh == nCh) { return j; }
+		}
+		return -1;
+	}
+
+	/// <summary>Modules of the controls a window shows.</summary>
+	static string[] Shown(WndFrame frame, WndUsr wnd)
+	{
+		return wnd.Controls.Cast<ModCtl>().Select(m => frame.doc.ctl[m.nCtlID].GetParamStr("Str_Module")).ToArray();
+	}
+
 	static void Close(WndFrame frame)
 	{
 		foreach (Port port in frame.port) { port.ClosePort(); }
@@ -104,15 +124,12 @@ public class LinkCopyLockTests
 		}, delegate { TestApp.Call(frame, "OnMenuLink", null, EventArgs.Empty); });
 	}
 
-	/// <summary>Adds a level fader on input 1 of device 1 to window 0 and moves it to nDat.</summary>
+	/// <summary>Opens device 1 as the Device List does and moves the level fader of input 1 to nDat.</summary>
 	static void MoveFader(WndFrame frame, int nDat)
 	{
-		WndUsr wnd = frame.wndUsr[0];
-		wnd.ModCtlNew("Fader");
-		int nSlot = frame.doc.WndCtlCount(0) - 1;
-		frame.doc.ctl[wnd.modCtl[nSlot].nCtlID].SetParamStr("Str_Module", "LVL0");
-		wnd.ModCtlLoad();
-		wnd.ModCtlSignal(nSlot, nDat);
+		frame.WndDevOpen(0, false);
+		WndUsr wnd = Wnd(frame, "%WndDev");
+		wnd.ModCtlSignal(Slot(frame, wnd, "Fader", "LVL0", "", 0, 0), nDat);
 	}
 
 	[Fact]
@@ -184,49 +201,56 @@ public class LinkCopyLockTests
 			for (int j=0; j<18; j++)
 				Assert.Single(keys, l => l.EndsWith(" aux " + j + " = " + (j == 2 || j == 17 ? 1 : 0)));
 
-			WndUsr wnd = frame.wndUsr[0];
-			foreach (string strMod in new string[] { "EQL0", "MUT0", "LVL0" })
-			{
-				wnd.ModCtlNew("Fader");
-				doc.ctl[(int)doc.wnd[0].nChildCtlID[doc.WndCtlCount(0) - 1]].SetParamStr("Str_Module", strMod);
-			}
-			int n = doc.WndCtlCount(0);
 			foreach (string strPass in new string[] { "wrong", "ab12" })
 			{
 				LogOn(frame, strPass);
 				frame.WndDevOpen(0, false);
-				wnd = frame.wndUsr[0];
-				Control[] shown = wnd.Controls.Cast<Control>().ToArray();
-				Assert.Equal(strPass == "ab12", shown.Contains(wnd.modCtl[n - 3]));
-				Assert.Equal(strPass == "ab12", shown.Contains(wnd.modCtl[n - 2]));
-				Assert.Contains(wnd.modCtl[n - 1], shown);
+				WndUsr wnd = Wnd(frame, "%WndDev");
+				string[] strDev = Shown(frame, wnd);
+				wnd.ModCtlSignal(Slot(frame, wnd, "Button", "", "EQ", 0, 0), 1);
+				string[] strPEQ = Shown(frame, Wnd(frame, "%WndGraphPEQ"));
+				Assert.Equal(strPass == "ab12", strDev.Contains("MUT0"));
+				Assert.Equal(strPass == "ab12", strPEQ.Contains("EQL0") && strPEQ.Contains("EQF0") && strPEQ.Contains("EQb0"));
+				Assert.Contains("LVL0", strDev);
 			}
 			Close(frame);
 		}
 	}
 
 	[Fact]
-	public void GraphOptionSavesRangeAndColoursToConfig()
+	public void GraphOptionSavesRangeAndColoursAndGraphRedrawsWithThem()
 	{
 		WndFrame frame = TestApp.Load();
 		Doc doc = frame.doc;
 		Sys sys = F<Sys>(frame, "sys");
-		WndUsr wnd = frame.wndUsr[0];
-		wnd.ModCtlNew("Graph");
-		wnd.ModCtlNew("Button");
-		int nSlot = doc.WndCtlCount(0) - 1;
-		doc.ctl[(int)doc.wnd[0].nChildCtlID[nSlot]].SetParamStr("Str_Process", "%P_GRAPHOPTION");
-		wnd.ModCtlLoad();
+		System.Drawing.Color color = System.Drawing.Color.FromArgb(10, 200, 30);
+		frame.WndDevOpen(0, false);
+		WndUsr wnd = Wnd(frame, "%WndDev");
+		wnd.ModCtlSignal(Slot(frame, wnd, "Button", "", "EQ", 0, 0), 1);
+		WndUsr peq = Wnd(frame, "%WndGraphPEQ");
+		int nOptions = Slot(frame, peq, "Button", "", "Options", 0, 0);
+		ModCtl graph = peq.modCtl[Slot(frame, peq, "Graph", "EQL0", "", 0, 0)];
+		// The flat response of input 1 drawn at 0 dB in its magnitude colour.
+		Func<int, bool> flat = delegate (int nMax) {
+			System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(graph.Width, graph.Height);
+			TestApp.Call(graph, "OnPaint", new PaintEventArgs(System.Drawing.Graphics.FromImage(bmp), graph.ClientRectangle));
+			int y = graph.Height * nMax / (nMax + 30);
+			for (int d=-1; d<=1; d++) { if (bmp.GetPixel(graph.Width / 2, y + d).ToArgb() == color.ToArgb()) { return true; } }
+			return false;
+		};
+		Assert.False(flat(40));
+
 		TestApp.Answer(delegate (Form f) {
 			DlgSetupSysWnd dlg = (DlgSetupSysWnd)f;
 			dlg.comboBoxdBMin.SelectedIndex = 5;
 			dlg.comboBoxdBMax.SelectedIndex = 7;
-			TestApp.Answer(delegate (Form c) { sys.dlgColor.Color = System.Drawing.Color.FromArgb(1, 2, 3); return DialogResult.OK; }, delegate { dlg.buttonColorMag2.PerformClick(); });
+			TestApp.Answer(delegate (Form c) { sys.dlgColor.Color = color; return DialogResult.OK; }, delegate { dlg.buttonColorMag1.PerformClick(); });
 			F<Button>(f, "buttonOK").PerformClick();
 			return DialogResult.OK;
-		}, delegate { wnd.ModCtlSignal(nSlot, 1); });
+		}, delegate { peq.ModCtlSignal(nOptions, 1); });
 		Assert.Equal(-30, doc.config.GetParamInt("Int_GraphPlotMin"));
 		Assert.Equal(40, doc.config.GetParamInt("Int_GraphPlotMax"));
-		Assert.Equal(System.Drawing.Color.FromArgb(1, 2, 3), doc.config.GetParamColor("Color_GraphMag2"));
+		Assert.Equal(color, doc.config.GetParamColor("Color_GraphMag1"));
+		Assert.True(flat(40));
 	}
 }
