@@ -10,7 +10,8 @@
 // without a value) are answered with a 'W' frame holding the stored (or computed) value, or
 // nothing when nothing is held.
 // Device commands: %SU0/%SD0/%SP0 sync up/down/poll, %PS0/%PR0 store/recall a preset of all
-// module values, %PN0 name of the next stored preset (read: ch = preset), %Pn0/%Pb0 current
+// module values (reporting back the stored name, or the recalled values, and the preset number),
+// %PN0 name of the next stored preset (read: ch = preset), %Pn0/%Pb0 current
 // preset and modified flag, %nI0/%nO0 channel counts, %NP0 product name, %NV0 version (905 =
 // 9.05), %UG0 firmware upgrade (aux 0 starts, aux n adds n bytes; read gives the byte count),
 // MTR0 meters (the LVL0 level in dB on a -60..0 dB scale, 0 when MUT0 is on); any other
@@ -166,6 +167,15 @@ namespace DeviceStub
 			int dev = 0, io = 0, ch = 0, aux = 0, col = 0, dat = 0;
 			bool bDat = false;
 			List<byte> frame = null;
+			Action<string, int, int, int, int> Add = (c, nIO, nCh, nAux, nVal) =>
+			{
+				if (frame == null || frame.Count > 900) { Close(frame, reply); frame = new List<byte> { 1, (byte)'W', 127 }; frame.Add(3); frame.AddRange(Encoding.ASCII.GetBytes(c)); frame.Add(8); frame.Add(Asc(dev)); }
+				else { frame.Add(3); frame.AddRange(Encoding.ASCII.GetBytes(c)); }
+				string str = AscStr(nVal);
+				frame.AddRange(new byte[] { 9, Asc(nIO), 10, Asc(nCh), 11, Asc(nAux), 12, Asc(col), (byte)(0x10 + str.Length - 1) });
+				frame.AddRange(Encoding.ASCII.GetBytes(str));
+				frame.Add(0x1F);
+			};
 			for (int i = s + 3; i < e - 1; )
 			{
 				byte b = buf[i];
@@ -190,19 +200,29 @@ namespace DeviceStub
 						lock (lockDevs)
 						{
 							Dev d = GetDev(dev);
-							if (bWrite && bDat) { Write(d, dev, cmd, io, ch, aux, dat); }
+							if (bWrite && bDat)
+							{
+								Write(d, dev, cmd, io, ch, aux, dat);
+								// A store or recall reports the device's new state: the preset's name, or its values.
+								if ((cmd == "%PS0" || cmd == "%PR0") && dat < 30 && d.preset[dat] != null)
+								{
+									if (cmd == "%PS0") { for (int k = 0; k < 12; k++) { Add("%PN0", 0, dat, k, d.nPresetName[dat, k]); } }
+									else
+									{
+										foreach (KeyValuePair<string, int> kv in d.preset[dat])
+										{
+											string[] k = kv.Key.Split(',');
+											Add(k[0], int.Parse(k[1]), int.Parse(k[2]), int.Parse(k[3]), kv.Value);
+										}
+									}
+									Add("%Pn0", 0, 0, 0, dat);
+									Add("%Pb0", 0, 0, 0, 0);
+								}
+							}
 							else // a read, or a write without a value (the meter request is one)
 							{
 								int? nVal = Read(d, cmd, io, ch, aux);
-								if (nVal.HasValue)
-								{
-									if (frame == null || frame.Count > 900) { Close(frame, reply); frame = new List<byte> { 1, (byte)'W', 127 }; frame.Add(3); frame.AddRange(Encoding.ASCII.GetBytes(cmd)); frame.Add(8); frame.Add(Asc(dev)); }
-									else { frame.Add(3); frame.AddRange(Encoding.ASCII.GetBytes(cmd)); }
-									string str = AscStr(nVal.Value);
-									frame.AddRange(new byte[] { 9, Asc(io), 10, Asc(ch), 11, Asc(aux), 12, Asc(col), (byte)(0x10 + str.Length - 1) });
-									frame.AddRange(Encoding.ASCII.GetBytes(str));
-									frame.Add(0x1F);
-								}
+								if (nVal.HasValue) { Add(cmd, io, ch, aux, nVal.Value); }
 							}
 						}
 					}

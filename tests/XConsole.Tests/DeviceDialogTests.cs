@@ -244,12 +244,10 @@ public class DeviceDialogTests
 
 			prog(4, 0, null);
 			Assert.True(Pump(() => stand.Has("dev 0: preset 1 recalled")));
-			TestApp.Call(frame, "OnMenuSync", null, EventArgs.Empty);
-			Assert.Equal(100, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			Assert.True(Pump(() => doc.DatGet("Int_LVL0", 0, 0, 0, 0) == 100));
 			prog(4, 2, null);
 			Assert.True(Pump(() => stand.Has("dev 0: preset 3 recalled")));
-			TestApp.Call(frame, "OnMenuSync", null, EventArgs.Empty);
-			Assert.Equal(150, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
+			Assert.True(Pump(() => doc.DatGet("Int_LVL0", 0, 0, 0, 0) == 150));
 			Assert.Equal("LIVE", doc.strDevProgName[0, 2]);
 			Assert.Equal("03  LIVE", strList);
 			Assert.Contains("Preset 3", Title(wnd));
