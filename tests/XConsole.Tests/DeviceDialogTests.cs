@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using XConsole;
@@ -16,50 +13,9 @@ using Xunit;
 public class DeviceDialogTests
 {
 	/// <summary>The device stand-in on a free loopback port; Has looks through what it printed.</summary>
-	class Stand : IDisposable
-	{
-		public int nPort;
-		Process proc;
-		List<string> lines = new List<string>();
+	static bool Pump(Func<bool> cond, int ms = 3000) { return Stand.Pump(cond, ms); }
 
-		public Stand(string strArgs)
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			nPort = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe") + "\" --port " + nPort + " " + strArgs);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			proc = Process.Start(psi);
-			proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
-			proc.BeginOutputReadLine();
-			Assert.True(Pump(() => Has("Device stand-in on"), 10000));
-		}
-
-		public bool Has(string str) { lock (lines) return lines.Exists(l => l.Contains(str)); }
-
-		/// <summary>A program connected to the stand-in as device 1, synced.</summary>
-		public WndFrame Connect()
-		{
-			WndFrame frame = TestApp.Load();
-			frame.doc.bPortConnect = true;
-			frame.port[0].OpenPort(new byte[] { 127, 0, 0, 1 }, nPort);
-			frame.UpSync(0, true);
-			return frame;
-		}
-
-		public void Dispose() { try { proc.Kill(); proc.WaitForExit(2000); } catch (Exception) { } }
-	}
-
-	static bool Pump(Func<bool> cond, int ms = 3000)
-	{
-		DateTime t = DateTime.Now;
-		while (!cond() && (DateTime.Now - t).TotalMilliseconds < ms) { Application.DoEvents(); System.Threading.Thread.Sleep(5); }
-		return cond();
-	}
-
-	static void Close(WndFrame frame) { foreach (Port port in frame.port) port.ClosePort(); }
+	static void Close(WndFrame frame) { Stand.Close(frame); }
 
 	static string Title(WndUsr wnd)
 	{

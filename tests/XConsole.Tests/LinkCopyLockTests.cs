@@ -16,40 +16,6 @@ public class LinkCopyLockTests
 {
 	static T F<T>(object o, string strField) { return TestApp.Field<T>(o, strField); }
 
-	/// <summary>The stand-in that PortTests starts on a free loopback port.</summary>
-	static IDisposable Stub(string args)
-	{
-		return (IDisposable)Activator.CreateInstance(typeof(PortTests).GetNestedType("Stub", BindingFlags.NonPublic), args);
-	}
-
-	/// <summary>Connects the first nDevs devices to the stand-in and syncs them, as PortConnect and OnShown do.</summary>
-	static WndFrame Connect(IDisposable stub, int nDevs)
-	{
-		WndFrame frame = TestApp.Load();
-		frame.doc.bPortConnect = true;
-		for (int i=0; i<nDevs; i++)
-		{
-			frame.port[i].OpenPort(new byte[] { 127, 0, 0, 1 }, F<int>(stub, "nPort"));
-			frame.UpSync(i, true);
-		}
-		return frame;
-	}
-
-	/// <summary>Lines the stand-in printed that contain str, waiting up to 3 s for nWant of them.</summary>
-	static string[] Lines(IDisposable stub, string str, int nWant = 1)
-	{
-		List<string> lines = F<List<string>>(stub, "lines");
-		string[] found;
-		DateTime t = DateTime.Now;
-		while (true)
-		{
-			lock (lines) { found = lines.Where(l => l.Contains(str)).ToArray(); }
-			if (found.Length >= nWant || (DateTime.Now - t).TotalSeconds > 3) { return found; }
-			Application.DoEvents();
-			Thread.Sleep(5);
-		}
-	}
-
 	static WndUsr Wnd(WndFrame frame, string strWnd) { return frame.wndUsr[frame.doc.WndIdx("Str_ID", strWnd)]; }
 
 	/// <summary>The slot of the window's control of that type, module and name aimed at nIO/nCh.</summary>
@@ -70,17 +36,12 @@ public class LinkCopyLockTests
 		return wnd.Controls.Cast<ModCtl>().Select(m => frame.doc.ctl[m.nCtlID].GetParamStr("Str_Module")).ToArray();
 	}
 
-	static void Close(WndFrame frame)
-	{
-		foreach (Port port in frame.port) { port.ClosePort(); }
-	}
-
 	[Fact]
 	public void CopyInputGainEqMuteToOtherDevice()
 	{
-		using (IDisposable stub = Stub("--set 0,LVL0,0,0,0=150 --set 0,MUT0,0,0,0=1 --set 0,EQL0,0,0,3=90 --set 0,POL0,0,0,0=1"))
+		using (Stand stand = new Stand("--set 0,LVL0,0,0,0=150 --set 0,MUT0,0,0,0=1 --set 0,EQL0,0,0,3=90 --set 0,POL0,0,0,0=1"))
 		{
-			WndFrame frame = Connect(stub, 2);
+			WndFrame frame = stand.Connect(2);
 			Doc doc = frame.doc;
 			int nPol = doc.DatGet("Int_POL0", 1, 0, 2, 0);
 			TestApp.Answer(delegate (Form f) {
@@ -100,11 +61,11 @@ public class LinkCopyLockTests
 				for (int i=0; i<doc.DatGetCount(strTitle, 0, 0, 0); i++)
 					Assert.Equal(doc.DatGet(strTitle, 0, 0, 0, i), doc.DatGet(strTitle, 1, 0, 2, i));
 			Assert.Equal(nPol, doc.DatGet("Int_POL0", 1, 0, 2, 0));
-			Assert.NotEmpty(Lines(stub, "dev 1: LVL0 io 0 ch 2 aux 0 = 150"));
-			Assert.NotEmpty(Lines(stub, "dev 1: MUT0 io 0 ch 2 aux 0 = 1"));
-			Assert.NotEmpty(Lines(stub, "dev 1: EQL0 io 0 ch 2 aux 3 = 90"));
-			Assert.Empty(Lines(stub, "dev 1: POL0", 0));
-			Close(frame);
+			Assert.NotEmpty(stand.Lines("dev 1: LVL0 io 0 ch 2 aux 0 = 150"));
+			Assert.NotEmpty(stand.Lines("dev 1: MUT0 io 0 ch 2 aux 0 = 1"));
+			Assert.NotEmpty(stand.Lines("dev 1: EQL0 io 0 ch 2 aux 3 = 90"));
+			Assert.Empty(stand.Lines("dev 1: POL0", 0));
+			Stand.Close(frame);
 		}
 	}
 
@@ -135,18 +96,18 @@ public class LinkCopyLockTests
 	[Fact]
 	public void LinkedGainMovesOtherMemberAndSurvivesConfigSaveOpen()
 	{
-		using (IDisposable stub = Stub(""))
+		using (Stand stand = new Stand(""))
 		{
-			WndFrame frame = Connect(stub, 1);
+			WndFrame frame = stand.Connect(1);
 			Doc doc = frame.doc;
 			SetLink1(frame, true, "checkBoxGain");
 			MoveFader(frame, 77);
 			Assert.Equal(77, doc.DatGet("Int_LVL0", 0, 0, 0, 0));
 			Assert.Equal(77, doc.DatGet("Int_LVL0", 0, 0, 1, 0));
 			Assert.NotEqual(77, doc.DatGet("Int_LVL0", 0, 0, 2, 0));
-			Assert.NotEmpty(Lines(stub, "dev 0: LVL0 io 0 ch 0 aux 0 = 77"));
-			Assert.NotEmpty(Lines(stub, "dev 0: LVL0 io 0 ch 1 aux 0 = 77"));
-			Close(frame);
+			Assert.NotEmpty(stand.Lines("dev 0: LVL0 io 0 ch 0 aux 0 = 77"));
+			Assert.NotEmpty(stand.Lines("dev 0: LVL0 io 0 ch 1 aux 0 = 77"));
+			Stand.Close(frame);
 
 			string path = Path.Combine(Path.GetTempPath(), "LinkTest.xcfg");
 			File.Delete(path);
@@ -184,9 +145,9 @@ public class LinkCopyLockTests
 	[Fact]
 	public void LockedEqAndMuteAreSentAndHideBelowMaster()
 	{
-		using (IDisposable stub = Stub("--password ab12"))
+		using (Stand stand = new Stand("--password ab12"))
 		{
-			WndFrame frame = Connect(stub, 1);
+			WndFrame frame = stand.Connect(1);
 			Doc doc = frame.doc;
 			LogOn(frame, "ab12");
 			Assert.Equal(2, doc.nSecurityLevel);
@@ -196,7 +157,7 @@ public class LinkCopyLockTests
 				F<Button>(f, "buttonOK").PerformClick();
 				return DialogResult.OK;
 			}, delegate { TestApp.Call(frame, "OnMenuLockDev", null, EventArgs.Empty); });
-			string[] keys = Lines(stub, "dev 0: %LK0", 18);
+			string[] keys = stand.Lines("dev 0: %LK0", 18);
 			Assert.Equal(18, keys.Length);
 			for (int j=0; j<18; j++)
 				Assert.Single(keys, l => l.EndsWith(" aux " + j + " = " + (j == 2 || j == 17 ? 1 : 0)));
@@ -213,7 +174,7 @@ public class LinkCopyLockTests
 				Assert.Equal(strPass == "ab12", strPEQ.Contains("EQL0") && strPEQ.Contains("EQF0") && strPEQ.Contains("EQb0"));
 				Assert.Contains("LVL0", strDev);
 			}
-			Close(frame);
+			Stand.Close(frame);
 		}
 	}
 

@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using XConsole;
 using Xunit;
@@ -101,59 +98,31 @@ public class MainDialogTests
 		Assert.Matches(@"^3\.4[23] m$", strLabel); // about 3.43 m; NumToStr cuts the decimals
 	}
 
-	/// <summary>Starts the device stand-in on a free loopback port and connects device 1 to it.</summary>
-	static Process Connect(WndFrame frame)
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int nPort = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe") + "\" --port " + nPort);
-		psi.UseShellExecute = false;
-		psi.RedirectStandardOutput = true;
-		Process proc = Process.Start(psi);
-		proc.StandardOutput.ReadLine(); // "Device stand-in on ..." once it listens
-		frame.doc.bPortConnect = true;
-		frame.doc.config.SetParamInt("Int_DevMax", 1);
-		frame.port[0].OpenPort(new byte[] { 127, 0, 0, 1 }, nPort);
-		frame.UpSync(0, true);
-		return proc;
-	}
-
 	[Fact]
 	public void PasswordSetOnDeviceIsNeededToLogOn()
 	{
-		WndFrame frame = TestApp.Load();
-		using (Process stub = Connect(frame))
+		using (Stand stand = new Stand(""))
 		{
-			try
+			WndFrame frame = stand.Connect();
+			frame.doc.config.SetParamInt("Int_DevMax", 1);
+			Assert.Equal("", frame.doc.strDevMasterPassword);
+			bool bOKOnMismatch = true;
+			Menu(frame, "OnMenuSecurity", Fill<DlgSetupSecurity>(d =>
 			{
-				Assert.Equal("", frame.doc.strDevMasterPassword);
-				bool bOKOnMismatch = true;
-				Menu(frame, "OnMenuSecurity", Fill<DlgSetupSecurity>(d =>
-				{
-					d.textBoxMasterPassword.Text = "ab12";
-					TextBox textBoxConfirm = TestApp.Field<TextBox>(d, "textBoxConfirm");
-					textBoxConfirm.Text = "ab13";
-					bOKOnMismatch = d.AcceptButton is Button && ((Button)d.AcceptButton).Enabled;
-					textBoxConfirm.Text = "ab12";
-				}));
-				Assert.False(bOKOnMismatch);
-				// OnMenuSecurity syncs again, so the password comes back from the device
-				DateTime t = DateTime.Now;
-				while (frame.doc.strDevMasterPassword != "ab12" && (DateTime.Now - t).TotalSeconds < 3)
-				{ Application.DoEvents(); System.Threading.Thread.Sleep(5); }
-				Assert.Equal("ab12", frame.doc.strDevMasterPassword);
-				Assert.Contains("different", Menu(frame, "OnMenuLogOn", Fill<DlgSetupLogon>(d => d.textBoxPassword.Text = "")));
-				Assert.Contains("[User]", frame.Text);
-				Menu(frame, "OnMenuLogOn", Fill<DlgSetupLogon>(d => d.textBoxPassword.Text = "ab12"));
-				Assert.Contains("[Master]", frame.Text);
-			}
-			finally
-			{
-				frame.port[0].ClosePort();
-				stub.Kill();
-			}
+				d.textBoxMasterPassword.Text = "ab12";
+				TextBox textBoxConfirm = TestApp.Field<TextBox>(d, "textBoxConfirm");
+				textBoxConfirm.Text = "ab13";
+				bOKOnMismatch = d.AcceptButton is Button && ((Button)d.AcceptButton).Enabled;
+				textBoxConfirm.Text = "ab12";
+			}));
+			Assert.False(bOKOnMismatch);
+			// OnMenuSecurity syncs again, so the password comes back from the device
+			Assert.True(Stand.Pump(() => frame.doc.strDevMasterPassword == "ab12"));
+			Assert.Contains("different", Menu(frame, "OnMenuLogOn", Fill<DlgSetupLogon>(d => d.textBoxPassword.Text = "")));
+			Assert.Contains("[User]", frame.Text);
+			Menu(frame, "OnMenuLogOn", Fill<DlgSetupLogon>(d => d.textBoxPassword.Text = "ab12"));
+			Assert.Contains("[Master]", frame.Text);
+			Stand.Close(frame);
 		}
 	}
 
