@@ -419,8 +419,9 @@ namespace XConsole
 				wndFrame.Send(false, Sys.strPortSyncPoll, nDev, 0, 0, 0, 0, 0);
 			}
 
-			// Meters are read while a window of this device holding a meter is open.
-			if(nTick%(100/nTimerInterval) == 0 && (!bMeterWait || nTick%(1000/nTimerInterval) == 0) && txQueue.Count == 0 && MeterOpen())
+			// Meters are read while a window of this device holding a meter is open; an unanswered
+			// read is retried once a second, half a second away from the poll that fills the queue.
+			if(nTick%(100/nTimerInterval) == 0 && (!bMeterWait || nTick%(1000/nTimerInterval) == 500/nTimerInterval) && txQueue.Count == 0 && MeterOpen())
 			{
 				bMeterWait = true;
 				wndFrame.ReadMeter(nDev);

@@ -207,9 +207,9 @@ public class LinkCopyLockTests
 				frame.WndDevOpen(0, false);
 				WndUsr wnd = Wnd(frame, "%WndDev");
 				string[] strDev = Shown(frame, wnd);
-				wnd.ModCtlSignal(Slot(frame, wnd, "Button", "", "EQ", 0, 0), 1);
+				wnd.ModCtlSignal(Slot(frame, wnd, "Button", "EQL0", "EQ", 0, 0), 1);
 				string[] strPEQ = Shown(frame, Wnd(frame, "%WndGraphPEQ"));
-				Assert.Equal(strPass == "ab12", strDev.Contains("MUT0"));
+				Assert.Equal(strPass == "ab12", strDev.Contains("MUT0") && strDev.Contains("EQL0"));
 				Assert.Equal(strPass == "ab12", strPEQ.Contains("EQL0") && strPEQ.Contains("EQF0") && strPEQ.Contains("EQb0"));
 				Assert.Contains("LVL0", strDev);
 			}
@@ -226,7 +226,7 @@ public class LinkCopyLockTests
 		System.Drawing.Color color = System.Drawing.Color.FromArgb(10, 200, 30);
 		frame.WndDevOpen(0, false);
 		WndUsr wnd = Wnd(frame, "%WndDev");
-		wnd.ModCtlSignal(Slot(frame, wnd, "Button", "", "EQ", 0, 0), 1);
+		wnd.ModCtlSignal(Slot(frame, wnd, "Button", "EQL0", "EQ", 0, 0), 1);
 		WndUsr peq = Wnd(frame, "%WndGraphPEQ");
 		int nOptions = Slot(frame, peq, "Button", "", "Options", 0, 0);
 		ModCtl graph = peq.modCtl[Slot(frame, peq, "Graph", "EQL0", "", 0, 0)];

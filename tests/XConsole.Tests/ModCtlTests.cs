@@ -149,7 +149,7 @@ public class ModCtlTests
 	public void ChildButtonOpensAndClosesItsWindow()
 	{
 		WndUsr w = OpenDevice();
-		ModCtl eq1 = Find(w, "Button", "", "EQ", 0, 0, 0), eq2 = Find(w, "Button", "", "EQ", 0, 1, 0);
+		ModCtl eq1 = Find(w, "Button", "EQL0", "EQ", 0, 0, 0), eq2 = Find(w, "Button", "EQL0", "EQ", 0, 1, 0);
 		Click(eq1);
 		WndUsr peq = Wnd(Sys.strWndGraphPEQ);
 		Assert.True(peq.Visible);
@@ -168,7 +168,7 @@ public class ModCtlTests
 	public void PEQResetAsksThenResetsTheBands()
 	{
 		WndUsr w = OpenDevice();
-		Click(Find(w, "Button", "", "EQ", 0, 0, 0));
+		Click(Find(w, "Button", "EQL0", "EQ", 0, 0, 0));
 		WndUsr peq = Wnd(Sys.strWndGraphPEQ);
 		ModCtl reset = Find(peq, "Button", "", "PEQ Reset", 0, 0, 0);
 		doc.DatSet("Int_EQL0", 0, 0, 0, 2, 150, false, false);
@@ -186,7 +186,7 @@ public class ModCtlTests
 	public void GraphIsFlatThenBumpsWhereABandIsRaised()
 	{
 		WndUsr w = OpenDevice();
-		Click(Find(w, "Button", "", "EQ", 0, 0, 0));
+		Click(Find(w, "Button", "EQL0", "EQ", 0, 0, 0));
 		WndUsr peq = Wnd(Sys.strWndGraphPEQ);
 		ModCtl graph = Find(peq, "Graph", "EQL0", "", 0, 0, 0);
 		double fPhase;
@@ -210,7 +210,7 @@ public class ModCtlTests
 	public void TargetButtonsPickTheBandAndFilterTheGraphMarks()
 	{
 		WndUsr w = OpenDevice();
-		Click(Find(w, "Button", "", "EQ", 1, 0, 0));
+		Click(Find(w, "Button", "EQL0", "EQ", 1, 0, 0));
 		WndUsr peq = Wnd(Sys.strWndGraphPEQ);
 		Click(Find(peq, "Button", "", "Band 3", 1, 0, 2));
 		Assert.Equal(2, Find(peq, "Graph", "EQL0", "", 1, 0, 0).nEQCtlNum);
@@ -224,7 +224,7 @@ public class ModCtlTests
 	public void GraphMenuTogglesPhaseAndBypassesTheMarkedBand()
 	{
 		WndUsr w = OpenDevice();
-		Click(Find(w, "Button", "", "EQ", 0, 0, 0));
+		Click(Find(w, "Button", "EQL0", "EQ", 0, 0, 0));
 		ModCtl graph = Find(Wnd(Sys.strWndGraphPEQ), "Graph", "EQL0", "", 0, 0, 0);
 		graph.nEQCtlNum = 4;
 		ContextMenu menu = new ContextMenu(new MenuItem[] { new MenuItem("a"), new MenuItem("b"), new MenuItem("c") });
@@ -240,7 +240,7 @@ public class ModCtlTests
 	{
 		WndUsr w = OpenDevice();
 		doc.nDevChInCount[0] = 4;
-		Click(Find(w, "Button", "", "EQ", 0, 2, 0));
+		Click(Find(w, "Button", "EQL0", "EQ", 0, 2, 0));
 		WndUsr peq = Wnd(Sys.strWndGraphPEQ);
 		doc.DatSet("Int_EQL0", 0, 0, 2, 0, 180, false, false);
 		bool bRow5 = true;

@@ -124,10 +124,18 @@ public class PortTests
 	[Fact]
 	public void MeterReadShowsDeviceLevel()
 	{
-		using (Stub stub = new Stub("--set 0,LVL0,1,3,0=150"))
+		using (Stub stub = new Stub(""))
 		{
-			WndFrame frame = Connect(stub);
-			frame.ReadMeter(0);
+			// The port reads the meters of the device window a user opened; a read the device
+			// leaves unanswered (it holds no level yet) does not stop the reading.
+			WndFrame frame = new WndFrame();
+			TestApp.Answer(DialogResult.Cancel, delegate { frame.Show(); Application.DoEvents(); });
+			frame.doc.bPortConnect = true;
+			frame.port[0].OpenPort(ipLoop, stub.nPort);
+			frame.UpSync(0, true);
+			frame.WndDevOpen(0, false);
+			Assert.True(Pump(delegate { return TestApp.Field<bool>(frame.port[0], "bMeterWait"); }));
+			frame.doc.DatSet("Int_LVL0", 0, 1, 3, 0, 150, true, true);
 			Assert.True(Pump(delegate { return frame.doc.DatGet("Int_MTR0", 0, 1, 3, 0) == 40; })); // -20 dB
 			Close(frame);
 		}
