@@ -17,64 +17,9 @@ public class PortTests
 {
 	static byte[] ipLoop = { 127, 0, 0, 1 };
 
-	class Stub : IDisposable
-	{
-		public int nPort;
-		Process proc;
-		List<string> lines = new List<string>();
+	static bool Pump(Func<bool> cond, int ms = 3000) { return Stand.Pump(cond, ms); }
 
-		public Stub(string args)
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			nPort = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe");
-			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" --port " + nPort + " " + args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			proc = Process.Start(psi);
-			proc.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { if (e.Data != null) lock (lines) lines.Add(e.Data); };
-			proc.BeginOutputReadLine();
-			Assert.True(Pump(delegate { return Has("Device stand-in on"); }, 10000));
-		}
-
-		public bool Has(string str)
-		{
-			lock (lines) return lines.Exists(delegate (string l) { return l.Contains(str); });
-		}
-
-		public void Dispose()
-		{
-			try { proc.Kill(); proc.WaitForExit(2000); } catch (Exception) { }
-		}
-	}
-
-	static bool Pump(Func<bool> cond, int ms = 3000)
-	{
-		DateTime t = DateTime.Now;
-		while (!cond() && (DateTime.Now - t).TotalMilliseconds < ms)
-		{
-			Application.DoEvents();
-			Thread.Sleep(5);
-		}
-		return cond();
-	}
-
-	static WndFrame Connect(Stub stub)
-	{
-		WndFrame frame = TestApp.Load();
-		frame.doc.bPortConnect = true;
-		frame.port[0].OpenPort(ipLoop, stub.nPort);
-		frame.UpSync(0, true);
-		return frame;
-	}
-
-	static void Close(WndFrame frame)
-	{
-		foreach (Port port in frame.port)
-			port.ClosePort();
-	}
+	static void Close(WndFrame frame) { Stand.Close(frame); }
 
 	static string DevListText(WndFrame frame, int nDev)
 	{
@@ -85,9 +30,9 @@ public class PortTests
 	[Fact]
 	public void ConnectSyncsWhatTheDeviceHolds()
 	{
-		using (Stub stub = new Stub("--in 4 --version 9.05 --set 0,LVL0,0,0,0=150 --set 0,EQF0,1,2,3=700"))
+		using (Stand stub = new Stand("--in 4 --version 9.05 --set 0,LVL0,0,0,0=150 --set 0,EQF0,1,2,3=700"))
 		{
-			WndFrame frame = Connect(stub);
+			WndFrame frame = stub.Connect();
 			Doc doc = frame.doc;
 			Assert.True(frame.port[0].bConnect);
 			Assert.True(doc.bUpsyncPass[0]);
@@ -109,13 +54,13 @@ public class PortTests
 	[Fact]
 	public void WrittenValueReachesDeviceAndIsReadAfterRestart()
 	{
-		using (Stub stub = new Stub(""))
+		using (Stand stub = new Stand(""))
 		{
-			WndFrame frame = Connect(stub);
+			WndFrame frame = stub.Connect();
 			frame.doc.DatSet("Int_LVL0", 0, 0, 1, 0, 170, true, true);
 			Assert.True(Pump(delegate { return stub.Has("dev 0: LVL0 io 0 ch 1 aux 0 = 170"); }));
 			Close(frame);
-			WndFrame frame2 = Connect(stub);
+			WndFrame frame2 = stub.Connect();
 			Assert.Equal(170, frame2.doc.DatGet("Int_LVL0", 0, 0, 1, 0));
 			Close(frame2);
 		}
@@ -124,7 +69,7 @@ public class PortTests
 	[Fact]
 	public void MeterReadShowsDeviceLevel()
 	{
-		using (Stub stub = new Stub(""))
+		using (Stand stub = new Stand(""))
 		{
 			// The port reads the meters of the device window a user opened; a read the device
 			// leaves unanswered (it holds no level yet) does not stop the reading.
@@ -144,9 +89,9 @@ public class PortTests
 	[Fact]
 	public void SynchronizeMenuRereadsDevice()
 	{
-		using (Stub stub = new Stub("--set 0,MUT0,1,0,0=1"))
+		using (Stand stub = new Stand("--set 0,MUT0,1,0,0=1"))
 		{
-			WndFrame frame = Connect(stub);
+			WndFrame frame = stub.Connect();
 			frame.doc.dat[0, 1, 0].SetParamInt("Int_MUT0", 0, 0);
 			TestApp.Call(frame, "OnMenuSync", null, EventArgs.Empty);
 			Assert.Equal(1, frame.doc.DatGet("Int_MUT0", 0, 1, 0, 0));
@@ -157,9 +102,9 @@ public class PortTests
 	[Fact]
 	public void StoppedDeviceShowsNotConnectedWithoutHanging()
 	{
-		Stub stub = new Stub("");
+		Stand stub = new Stand("");
 		WndFrame frame;
-		try { frame = Connect(stub); }
+		try { frame = stub.Connect(); }
 		finally { stub.Dispose(); }
 		Assert.True(Pump(delegate { return frame.port[0].bCommError; }, 4000));
 		DateTime t = DateTime.Now;
@@ -180,9 +125,9 @@ public class PortTests
 		string file = dir + "/all.xpdt";
 		Sys sys = new Sys();
 		List<string> seen;
-		using (Stub stub = new Stub(""))
+		using (Stand stub = new Stand(""))
 		{
-			WndFrame frame = Connect(stub);
+			WndFrame frame = stub.Connect();
 			for (int n = 0; n < 2; n++)
 			{
 				frame.doc.DatSet("Int_LVL0", 0, 0, 0, 0, 100 + n, true, true);
@@ -199,9 +144,9 @@ public class PortTests
 			Assert.True(stub.Has("dev 0: preset 1 recalled"));
 			Close(frame);
 		}
-		using (Stub stub = new Stub(""))
+		using (Stand stub = new Stand(""))
 		{
-			WndFrame frame = Connect(stub);
+			WndFrame frame = stub.Connect();
 			seen = TestApp.Answer(DialogResult.OK, delegate { frame.port[0].Download(file); });
 			Assert.Empty(seen);
 			Assert.True(stub.Has("dev 0: preset 2 stored"));
@@ -219,9 +164,9 @@ public class PortTests
 	{
 		string file = Path.GetTempFileName();
 		File.WriteAllBytes(file, new byte[1000]);
-		using (Stub stub = new Stub(""))
+		using (Stand stub = new Stand(""))
 		{
-			WndFrame frame = Connect(stub);
+			WndFrame frame = stub.Connect();
 			frame.port[0].Upgrade(file);
 			Assert.True(Pump(delegate { return frame.doc.strStatus[0].StartsWith("Upgrade Complete"); }, 10000));
 			Assert.True(stub.Has("upgrade: 1000 bytes received"));
