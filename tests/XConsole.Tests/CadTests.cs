@@ -8,20 +8,6 @@ using Xunit;
 
 public class CadTests
 {
-	/// <summary>Answers a file dialog with the given path, or any other modal box with OK.</summary>
-	public static DialogResult FileAnswer(Form f, string path)
-	{
-		if (f.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm") { return DialogResult.OK; }
-		Button ok = null;
-		foreach (Control c in f.Controls)
-		{
-			if (c.GetType() == typeof(ComboBox) && !c.Text.Contains("*.")) { c.Text = path; }
-			if (c is Button && (c.Text == "Save" || c.Text == "Open")) { ok = (Button)c; }
-		}
-		ok.PerformClick();
-		return f.DialogResult;
-	}
-
 	/// <summary>Loads the program, enters CAD mode and shows all windows through its own menu handlers.</summary>
 	static WndFrame LoadCad()
 	{
@@ -58,9 +44,9 @@ public class CadTests
 
 		string path = Path.Combine(Path.GetTempPath(), "CadTest.xcad");
 		File.Delete(path);
-		TestApp.Answer(f => FileAnswer(f, path), delegate { TestApp.Call(frame, "menuSetupFileSave_Click", null, EventArgs.Empty); });
+		TestApp.Answer(f => TestApp.FileAnswer(f, path), delegate { TestApp.Call(frame, "menuSetupFileSave_Click", null, EventArgs.Empty); });
 		doc.ctl[nCtl].SetParamStr("Str_Name", "");
-		TestApp.Answer(f => FileAnswer(f, path), delegate { TestApp.Call(frame, "menuSetupFileOpen_Click", null, EventArgs.Empty); });
+		TestApp.Answer(f => TestApp.FileAnswer(f, path), delegate { TestApp.Call(frame, "menuSetupFileOpen_Click", null, EventArgs.Empty); });
 		nCtl = (int)doc.wnd[0].nChildCtlID[nCount];
 		Assert.Equal("Fader", doc.ctl[nCtl].strType);
 		Assert.Equal("LVL0", doc.ctl[nCtl].GetParamStr("Str_Module"));

@@ -15,17 +15,17 @@ public class ControlWindowTests
 		TestApp.Answer(DialogResult.Cancel, delegate { frame.Show(); Application.DoEvents(); });
 		Doc doc = frame.doc;
 		frame.WndDevOpen(0, false);
-		WndUsr dev = Wnd(frame, "%WndDev");
+		WndUsr dev = TestApp.Wnd(frame, "%WndDev");
 		foreach (ModCtl m in dev.modCtl)
 			if (m != null && doc.ctl[m.nCtlID].GetParamStr("Str_Name") == "Comp" && m.nCh == 2) { dev.ModCtlSignal(m.nID, 1); }
 		ModCtl graph = null;
-		foreach (Control c in Wnd(frame, Sys.strWndComp).Controls)
+		foreach (Control c in TestApp.Wnd(frame, Sys.strWndComp).Controls)
 			if (((ModCtl)c).StrType() == "Graph") { graph = (ModCtl)c; }
 		doc.DatSet("Int_CMT0", 0, 0, 2, 0, 100, false, false);
 		// The menu as the graph shows it: "Plot Phase", then "Compressor Parameters".
 		ContextMenu menu = new ContextMenu(new MenuItem[] { new MenuItem("Plot Phase"), new MenuItem("Compressor Parameters") });
 		TestApp.Call(graph, "OnGraphMenu", menu.MenuItems[1], EventArgs.Empty);
-		WndUsr comp = Wnd(frame, Sys.strWndCompControls);
+		WndUsr comp = TestApp.Wnd(frame, Sys.strWndCompControls);
 		Assert.True(comp.Visible);
 		Assert.Equal(2, comp.nCh);
 		ModCtl fader = null;
@@ -35,12 +35,5 @@ public class ControlWindowTests
 		Assert.Equal("10.0dB", fader.strName);
 		// Name, value and fader of threshold, attack, release and ratio, and the shuttle.
 		Assert.Equal(13, comp.Controls.Count);
-	}
-
-	static WndUsr Wnd(WndFrame frame, string strID)
-	{
-		for (int i = 0; i < frame.doc.nWndCount; i++)
-			if (frame.doc.wnd[i].GetParamStr("Str_ID") == strID) return frame.wndUsr[i];
-		return null;
 	}
 }

@@ -42,22 +42,6 @@ public class DeviceDialogTests
 		throw new ArgumentException(strProc);
 	}
 
-	/// <summary>
-	/// Answers a file dialog (Mono's form of a FileDialog) by typing strFile and pressing its
-	/// Open/Save button; other forms are left alone.
-	/// </summary>
-	static void Pick(Form f, string strFile)
-	{
-		FieldInfo owner = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
-		FileDialog dlg = owner == null ? null : owner.GetValue(f) as FileDialog;
-		if (dlg == null) { return; }
-		BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-		((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dlg)).Text = strFile;
-		// Lets the dialog's folder listing finish first: closing under it throws on its thread.
-		for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-		typeof(FileDialog).GetMethod("OnClickOpenSaveButton", flags).Invoke(dlg, new object[] { null, EventArgs.Empty });
-	}
-
 	static void Check(Form f, string strBox, bool bOn) { TestApp.Field<CheckBox>(f, strBox).Checked = bOn; }
 
 	[Fact]
@@ -92,8 +76,7 @@ public class DeviceDialogTests
 					if (box.FieldType == typeof(CheckBox)) { Check(f, box.Name, box.Name == "checkBoxIn1" || box.Name == "checkBoxGain"); }
 				TestApp.Call(f, "OnOK", null, EventArgs.Empty);
 			}
-			Pick(f, strFile);
-			return DialogResult.OK;
+			return TestApp.FileAnswer(f, strFile);
 		}, () => wnd.ModCtlSignal(nID, 1));
 		string strSaved = File.ReadAllText(strFile);
 		Assert.Contains("<In1>", strSaved);
@@ -102,7 +85,7 @@ public class DeviceDialogTests
 		Assert.DoesNotContain("MUT0", strSaved);
 
 		nID = Button(frame, "%P_PRESETS", 1, 0, 0, out wnd);
-		TestApp.Answer(f => { Pick(f, strFile); return DialogResult.OK; }, () => wnd.ModCtlSignal(nID, 1));
+		TestApp.Answer(f => TestApp.FileAnswer(f, strFile), () => wnd.ModCtlSignal(nID, 1));
 		Assert.Equal(150, doc.DatGet("Int_LVL0", 1, 0, 0, 0));
 		Assert.Equal(190, doc.DatGet("Int_LVL0", 1, 0, 1, 0));
 		Assert.Equal(0, doc.DatGet("Int_MUT0", 1, 0, 0, 0));

@@ -16,20 +16,6 @@ public class LinkCopyLockTests
 {
 	static T F<T>(object o, string strField) { return TestApp.Field<T>(o, strField); }
 
-	static WndUsr Wnd(WndFrame frame, string strWnd) { return frame.wndUsr[frame.doc.WndIdx("Str_ID", strWnd)]; }
-
-	/// <summary>The slot of the window's control of that type, module and name aimed at nIO/nCh.</summary>
-	static int Slot(WndFrame frame, WndUsr wnd, string strType, string strMod, string strName, int nIO, int nCh)
-	{
-		Doc doc = frame.doc;
-		for (int j=0; j<doc.WndCtlCount(wnd.nWndID); j++)
-		{
-			ModCtl m = wnd.modCtl[j];
-			if (m.StrType() == strType && doc.ctl[m.nCtlID].GetParamStr("Str_Module") == strMod && doc.ctl[m.nCtlID].GetParamStr("Str_Name") == strName && m.nIO == nIO && m.nCh == nCh) { return j; }
-		}
-		return -1;
-	}
-
 	/// <summary>Modules of the controls a window shows.</summary>
 	static string[] Shown(WndFrame frame, WndUsr wnd)
 	{
@@ -89,8 +75,8 @@ public class LinkCopyLockTests
 	static void MoveFader(WndFrame frame, int nDat)
 	{
 		frame.WndDevOpen(0, false);
-		WndUsr wnd = Wnd(frame, "%WndDev");
-		wnd.ModCtlSignal(Slot(frame, wnd, "Fader", "LVL0", "", 0, 0), nDat);
+		WndUsr wnd = TestApp.Wnd(frame, "%WndDev");
+		wnd.ModCtlSignal(TestApp.Find(frame, wnd, "Fader", "LVL0", "", 0, 0, 0).nID, nDat);
 	}
 
 	[Fact]
@@ -111,9 +97,9 @@ public class LinkCopyLockTests
 
 			string path = Path.Combine(Path.GetTempPath(), "LinkTest.xcfg");
 			File.Delete(path);
-			TestApp.Answer(f => CadTests.FileAnswer(f, path), delegate { TestApp.Call(frame, "OnMenuConfigSave", null, EventArgs.Empty); });
+			TestApp.Answer(f => TestApp.FileAnswer(f, path), delegate { TestApp.Call(frame, "OnMenuConfigSave", null, EventArgs.Empty); });
 			doc.config.Init();
-			TestApp.Answer(f => CadTests.FileAnswer(f, path), delegate { TestApp.Call(frame, "OnMenuConfigOpen", null, EventArgs.Empty); });
+			TestApp.Answer(f => TestApp.FileAnswer(f, path), delegate { TestApp.Call(frame, "OnMenuConfigOpen", null, EventArgs.Empty); });
 			Assert.Equal(1, doc.config.GetParamInt("Int_LinkEnable", 0));
 			Assert.Equal(1, doc.config.GetParamInt("Int_LinkModGain", 0));
 			Assert.Equal(2, doc.config.GetParamInt("Int_LinkCh2", 0));
@@ -166,10 +152,10 @@ public class LinkCopyLockTests
 			{
 				LogOn(frame, strPass);
 				frame.WndDevOpen(0, false);
-				WndUsr wnd = Wnd(frame, "%WndDev");
+				WndUsr wnd = TestApp.Wnd(frame, "%WndDev");
 				string[] strDev = Shown(frame, wnd);
-				wnd.ModCtlSignal(Slot(frame, wnd, "Button", "EQL0", "EQ", 0, 0), 1);
-				string[] strPEQ = Shown(frame, Wnd(frame, "%WndGraphPEQ"));
+				wnd.ModCtlSignal(TestApp.Find(frame, wnd, "Button", "EQL0", "EQ", 0, 0, 0).nID, 1);
+				string[] strPEQ = Shown(frame, TestApp.Wnd(frame, "%WndGraphPEQ"));
 				Assert.Equal(strPass == "ab12", strDev.Contains("MUT0") && strDev.Contains("EQL0"));
 				Assert.Equal(strPass == "ab12", strPEQ.Contains("EQL0") && strPEQ.Contains("EQF0") && strPEQ.Contains("EQb0"));
 				Assert.Contains("LVL0", strDev);
@@ -186,11 +172,11 @@ public class LinkCopyLockTests
 		Sys sys = F<Sys>(frame, "sys");
 		System.Drawing.Color color = System.Drawing.Color.FromArgb(10, 200, 30);
 		frame.WndDevOpen(0, false);
-		WndUsr wnd = Wnd(frame, "%WndDev");
-		wnd.ModCtlSignal(Slot(frame, wnd, "Button", "EQL0", "EQ", 0, 0), 1);
-		WndUsr peq = Wnd(frame, "%WndGraphPEQ");
-		int nOptions = Slot(frame, peq, "Button", "", "Options", 0, 0);
-		ModCtl graph = peq.modCtl[Slot(frame, peq, "Graph", "EQL0", "", 0, 0)];
+		WndUsr wnd = TestApp.Wnd(frame, "%WndDev");
+		wnd.ModCtlSignal(TestApp.Find(frame, wnd, "Button", "EQL0", "EQ", 0, 0, 0).nID, 1);
+		WndUsr peq = TestApp.Wnd(frame, "%WndGraphPEQ");
+		int nOptions = TestApp.Find(frame, peq, "Button", "", "Options", 0, 0, 0).nID;
+		ModCtl graph = TestApp.Find(frame, peq, "Graph", "EQL0", "", 0, 0, 0);
 		// The flat response of input 1 drawn at 0 dB in its magnitude colour.
 		Func<int, bool> flat = delegate (int nMax) {
 			System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(graph.Width, graph.Height);

@@ -24,25 +24,9 @@ public class ModCtlTests
 		return Wnd("%WndDev");
 	}
 
-	WndUsr Wnd(string strID)
-	{
-		for (int i = 0; i < doc.nWndCount; i++)
-			if (doc.wnd[i].GetParamStr("Str_ID") == strID) return frame.wndUsr[i];
-		return null;
-	}
+	WndUsr Wnd(string strID) { return TestApp.Wnd(frame, strID); }
 
-	// The control of the given type and module (and name, when not null) aimed at nIO/nCh/nAux.
-	ModCtl Find(WndUsr w, string strType, string strMod, string strName, int nIO, int nCh, int nAux)
-	{
-		foreach (Control c in w.Controls)
-		{
-			ModCtl m = (ModCtl)c;
-			Ctl ctl = doc.ctl[m.nCtlID];
-			if (m.StrType() == strType && ctl.GetParamStr("Str_Module") == strMod && (strName == null || ctl.GetParamStr("Str_Name") == strName)
-				&& m.nIO == nIO && m.nCh == nCh && m.nAux == nAux) return m;
-		}
-		return null;
-	}
+	ModCtl Find(WndUsr w, string strType, string strMod, string strName, int nIO, int nCh, int nAux) { return TestApp.Find(frame, w, strType, strMod, strName, nIO, nCh, nAux); }
 
 	static void Mouse(ModCtl m, string strEvent, int x, int y, MouseButtons button = MouseButtons.Left)
 	{

@@ -87,6 +87,41 @@ public static class TestApp
 		return Answer(delegate (Form f) { return result; }, action);
 	}
 
+	/// <summary>
+	/// Answers a file dialog (Mono's form of a FileDialog) by typing path and pressing its Open or
+	/// Save button; any other modal box gets OK.
+	/// </summary>
+	public static DialogResult FileAnswer(Form f, string path)
+	{
+		if (f.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm") { return DialogResult.OK; }
+		Button ok = null;
+		foreach (Control c in f.Controls)
+		{
+			if (c.GetType() == typeof(ComboBox) && !c.Text.Contains("*.")) { c.Text = path; }
+			if (c is Button && (c.Text == "Save" || c.Text == "Open")) { ok = (Button)c; }
+		}
+		// Lets the dialog's folder listing finish first: closing under it throws on its thread.
+		for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+		ok.PerformClick();
+		return f.DialogResult;
+	}
+
+	/// <summary>The window of the startup layout with that Str_ID.</summary>
+	public static WndUsr Wnd(WndFrame frame, string strID) { return frame.wndUsr[frame.doc.WndIdx("Str_ID", strID)]; }
+
+	/// <summary>The window's control of that type and module (and name, when not null) aimed at nIO/nCh/nAux.</summary>
+	public static ModCtl Find(WndFrame frame, WndUsr wnd, string strType, string strMod, string strName, int nIO, int nCh, int nAux)
+	{
+		for (int j = 0; j < frame.doc.WndCtlCount(wnd.nWndID); j++)
+		{
+			ModCtl m = wnd.modCtl[j];
+			Ctl ctl = frame.doc.ctl[m.nCtlID];
+			if (m.StrType() == strType && ctl.GetParamStr("Str_Module") == strMod && (strName == null || ctl.GetParamStr("Str_Name") == strName)
+				&& m.nIO == nIO && m.nCh == nCh && m.nAux == nAux) return m;
+		}
+		return null;
+	}
+
 	static IEnumerable<Form> EnumForms()
 	{
 		foreach (Form f in Application.OpenForms)
