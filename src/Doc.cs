@@ -132,6 +132,7 @@ namespace XConsole
                 bProg[nDev] = false;
                 bDevMicExist[nDev] = false;
                 strProduct[nDev] = "XD";
+                strDevName[nDev] = "";
                 for (int nN = 0; nN < 31; nN++)
                 {
                     strDevProgName[nDev, nN] = "";
@@ -163,9 +164,7 @@ namespace XConsole
                     }
                 }
             }
-            // This loop is bounded by 8, so it sets counts only for devices 0..7; devices 8..15
-            // keep a count of 0 until set elsewhere.
-            for (int nCh = 0; nCh < 8; nCh++)
+            for (int nCh = 0; nCh < Sys.nDevMax; nCh++)
             {
                 nDevChInCount[nCh] = 8;
                 nDevChOutCount[nCh] = 8;

@@ -17,6 +17,18 @@ public class DocTests
 		Assert.EndsWith("[Offline] [User]", frame.Text);
 		TreeView tree = TestApp.Field<TreeView>(frame.wndDevList, "treeViewDevList");
 		Assert.Equal(2, tree.Nodes.Count);
+		Assert.Equal("Device 2 (Offline)", tree.Nodes[1].Text);
+	}
+
+	[Fact]
+	public void DeviceNineSavesItsInputsAndOutputs()
+	{
+		Doc doc = TestApp.Load().doc;
+		string strFile = Path.Combine(Path.GetTempPath(), "Device9.xdat");
+		doc.XmlDatSave(8, strFile, true);
+		string str = File.ReadAllText(strFile);
+		Assert.Contains("<In8>", str);
+		Assert.Contains("<Out8>", str);
 	}
 
 	[Fact]
