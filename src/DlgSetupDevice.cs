@@ -146,6 +146,7 @@ namespace XConsole
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Device Setup";
 			this.Load += new System.EventHandler(this.OnLoad);
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnClosed);
 			this.ResumeLayout(false);
 		}
 
@@ -154,16 +155,21 @@ namespace XConsole
 			textBoxName.Text = doc.strDevName[nDev];
 			for (int n = 0; n < 16; n++) { comboBoxDevNum.Items.Add(sys.NumToStr(n + 1)); }
 			comboBoxDevNum.SelectedIndex = nDev;
-			for (int i = 0; i < 4; i++)
-			{
-				textBoxNet[0, i].Text = sys.NumToStr(doc.nDevIP[i]);
-				textBoxNet[1, i].Text = sys.NumToStr(doc.nDevGateway[i]);
-				textBoxNet[2, i].Text = sys.NumToStr(doc.nDevSubnet[i]);
-			}
-			textBoxNetworkID.Text = sys.NumToStr(doc.nDevNetworkID);
+			for (int i = 0; i < 12; i++) { textBoxNet[i / 4, i % 4].Text = sys.NumToStr(Port.nDevNet[nDev, i]); }
+			textBoxNetworkID.Text = sys.NumToStr(Port.nDevNet[nDev, 12]);
 			for (int n = 0; n < Sys.nProgMax; n++) { comboBoxPresets.Items.Add(sys.NumToStr(n + 1, 2, 0) + "  " + doc.strDevProgName[nDev, n]); }
 			if (doc.nDevOemProgNum[nDev] >= 0 && doc.nDevOemProgNum[nDev] < Sys.nProgMax) { comboBoxPresets.SelectedIndex = doc.nDevOemProgNum[nDev]; }
 			comboBoxPresets.Enabled = (doc.nSecurityLevel == 3);
+		}
+
+		/// <summary>
+		/// WndUsr sends the network settings shown to this device after OK; they are what it holds.
+		/// </summary>
+		private void OnClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
+		{
+			if (DialogResult != DialogResult.OK) { return; }
+			for (int i = 0; i < 12; i++) { Port.nDevNet[nDev, i] = sys.StrToInt32(textBoxNet[i / 4, i % 4].Text); }
+			Port.nDevNet[nDev, 12] = sys.StrToInt32(textBoxNetworkID.Text);
 		}
 	}
 }

@@ -45,6 +45,12 @@ namespace XConsole
 		private char[,] strProgName = new char[Sys.nProgMax, Sys.nProgNameLen];
 		private bool[] bProgHeld = new bool[Sys.nProgMax];
 
+		/// <summary>
+		/// Network settings of each device, as read from it or as DlgSetupDevice last sent to it:
+		/// IP (0..3), gateway (4..7), subnet (8..11) and network ID (12). Doc holds one set only.
+		/// </summary>
+		public static int[,] nDevNet = new int[Sys.nDevMax, 13];
+
 		public Port(WndFrame _wndFrame, Doc _doc, Sys _sys, int _nDev)
 		{
 			wndFrame = _wndFrame; doc = _doc; sys = _sys; nDev = _nDev;
@@ -361,15 +367,8 @@ namespace XConsole
 				case Sys.strPortMicExist:		doc.bDevMicExist[nDev] = nDat != 0; break;
 				case Sys.strPortMicEnable:		if(nAux < Sys.nChMax) doc.bDevMicEnable[nDev, nAux] = nDat != 0; break;
 				case Sys.strPortMicPhantom:		if(nAux < Sys.nChMax) doc.bDevMicPhantom[nDev, nAux] = nDat != 0; break;
-				case Sys.strPortDevIP:
-					if(nAux < 4)
-						doc.nDevIP[nAux] = nDat;
-					else if(nAux < 8)
-						doc.nDevGateway[nAux-4] = nDat;
-					else if(nAux < 12)
-						doc.nDevSubnet[nAux-8] = nDat;
-					break;
-				case Sys.strPortDevNetworkID:	doc.nDevNetworkID = nDat; break;
+				case Sys.strPortDevIP:			if(nAux < 12) nDevNet[nDev, nAux] = nDat; break;
+				case Sys.strPortDevNetworkID:	nDevNet[nDev, 12] = nDat; break;
 				case Sys.strPortOemProgNum:		doc.nDevOemProgNum[nDev] = nDat; break;
 				case Sys.strPortFIRTaps:		// taps of a channel pair, kept on its first channel (WndFrame.Send)
 					if(nIO<2 && nCh<Sys.nChMax && doc.dat[nDev, nIO, nCh].GetParamCount("Int_XTP0")>0)

@@ -219,7 +219,41 @@ public class DeviceDialogTests
 
 			frame = stand.Connect();
 			Assert.Equal("Stage Left", frame.doc.strDevName[0]);
-			Assert.Equal(new[] { 192, 168, 1, 50 }, frame.doc.nDevIP);
+			Assert.Equal(new[] { 192, 168, 1, 50 }, new[] { Port.nDevNet[0, 0], Port.nDevNet[0, 1], Port.nDevNet[0, 2], Port.nDevNet[0, 3] });
+			Close(frame);
+		}
+	}
+
+	[Fact]
+	public void DeviceSetupShowsAndSetsEachDevicesOwnNetwork()
+	{
+		using (Stand stand = new Stand("--set 0,%EN0,0,0,3=51 --set 1,%EN0,0,0,3=52 --set 1,%nN0,0,0,0=9"))
+		{
+			WndFrame frame = stand.Connect(2);
+			Func<int, string, string> setup = (nDev, strIP4) =>
+			{
+				WndUsr wnd;
+				int nID = Button(frame, "%P_DEVICE", nDev, 0, 0, out wnd);
+				string strShown = "";
+				TestApp.Answer(f =>
+				{
+					DlgSetupDevice dlg = (DlgSetupDevice)f;
+					strShown = dlg.textBoxIP1.Text + "." + dlg.textBoxIP4.Text + " " + dlg.textBoxNetworkID.Text;
+					if (strIP4 == null) { return DialogResult.Cancel; }
+					dlg.textBoxIP4.Text = strIP4;
+					return DialogResult.OK;
+				}, () => wnd.ModCtlSignal(nID, 1));
+				return strShown;
+			};
+			Assert.Equal("127.51 0", setup(0, null));
+			Assert.Equal("127.52 9", setup(1, null));
+			setup(0, "60");
+			Assert.True(Pump(() => stand.Has("dev 0: %EN0 io 0 ch 0 aux 3 = 60")));
+			Assert.False(stand.Has("dev 1: %EN0"));
+			Assert.Equal("127.60 0", setup(0, null));
+			frame.UpSync(1, true);
+			Assert.Equal("127.60 0", setup(0, null));
+			Assert.Equal("127.52 9", setup(1, null));
 			Close(frame);
 		}
 	}
