@@ -456,11 +456,10 @@ namespace XConsole
 				{
 					comboBoxSrcCh.SelectedIndex = idxSrcCh;
 				}
-				else
+				else if(comboBoxSrcCh.Items.Count>0)
 				{
 					// If the old channel no longer exists on the new device, the first channel is
-					// chosen; a device with no channels has an empty list and setting index 0
-					// would throw.
+					// chosen; a device with no channels keeps an empty list.
 					comboBoxSrcCh.SelectedIndex = 0;
 				}
 			}
@@ -486,7 +485,7 @@ namespace XConsole
 				{
 					comboBoxTrgCh.SelectedIndex = idxTrgCh;
 				}
-				else
+				else if(comboBoxTrgCh.Items.Count>0)
 				{
 					comboBoxTrgCh.SelectedIndex = 0;
 				}

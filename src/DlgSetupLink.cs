@@ -714,6 +714,7 @@ namespace XConsole
             // 
             // comboBoxLink
             // 
+            this.comboBoxLink.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxLink.FormattingEnabled = true;
             this.comboBoxLink.Location = new System.Drawing.Point(92, 24);
             this.comboBoxLink.Name = "comboBoxLink";

@@ -199,7 +199,7 @@ namespace XConsole
             dlgOpenFile.Filter = "Data files (*.xdat)|*.xdat";
             if (dlgOpenFile.ShowDialog() == DialogResult.OK)
             {
-                Process.Start("IExplore.exe", dlgOpenFile.FileName);
+                Process.Start("IExplore.exe", "\"" + dlgOpenFile.FileName + "\"");
             }
         }
         //***********************************************************************************
@@ -579,12 +579,12 @@ namespace XConsole
                 }
 
             // The file name after the last backslash or slash is kept for display.
-            int nFileName = strFile.LastIndexOfAny(new char[] { '\\', '/' });
+            int nFileName = strFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
             if (nFileName < 0)
             {
                 nFileName = 0;
             }
-            strFileName[nDev] = sys.SubString(strFile, nFileName + 1, -1);
+            strFileName[nDev] = sys.SubString(strFile, nFileName, -1);
             // Loading a file marks the device as not holding a program.
             bProg[nDev] = false;
 
@@ -680,12 +680,12 @@ namespace XConsole
             }
             doc.Save(writer);
             writer.Close();
-            int nFileName = strFile.LastIndexOfAny(new char[] { '\\', '/' });
+            int nFileName = strFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
             if (nFileName < 0)
             {
                 nFileName = 0;
             }
-            strFileName[nDev] = sys.SubString(strFile, nFileName + 1, -1);
+            strFileName[nDev] = sys.SubString(strFile, nFileName, -1);
             bProg[nDev] = false;
         }
         //***********************************************************************************
@@ -881,7 +881,8 @@ namespace XConsole
             XmlCreateElement(doc, "Version", "9.05", doc.DocumentElement);
             for (int nPresetNumber = 0; nPresetNumber < 30; nPresetNumber++) //always look for all 30 presets per device
             {
-                DirectoryInfo di = new DirectoryInfo(Pathh);
+                // Pathh + "." names the folder itself, or the current folder when Pathh is empty.
+                DirectoryInfo di = new DirectoryInfo(Pathh + ".");
                 FileInfo[] rgFiles = di.GetFiles();
 
                 // Check if any files exist. set flag to make sure
@@ -2131,7 +2132,7 @@ namespace XConsole
 		//*****************************************************************************  
         public bool CtlNew(Int32 nWndID, string strCtlType)
         {
-            if (WndCtlCount(nWndID) < 1000)
+            if (CtlCount() < Sys.nCtlMax && WndCtlCount(nWndID) < Sys.nCtlMaxPerWnd)
             {
                 ctl[CtlCount()].Init(CtlCount(), strCtlType);
                 wnd[nWndID].nChildCtlID.Add(CtlCount());

@@ -357,6 +357,7 @@ namespace XConsole
 			rect = Rect(rect);
 			SolidBrush myBrush = new SolidBrush(color);
 			g.FillRectangle(myBrush, rect );
+			myBrush.Dispose();
 
 			ControlPaint.DrawBorder3D(g, rect, style);
 		}
@@ -368,6 +369,7 @@ namespace XConsole
             LinearGradientBrush myBrush = new LinearGradientBrush(rect, colorTop, colorBottom, LinearGradientMode.Vertical);
 
             g.FillRectangle(myBrush, rect);
+            myBrush.Dispose();
 
 			DrawBorder3D(g, rect, style);
 		}
@@ -383,6 +385,7 @@ namespace XConsole
 			LinearGradientBrush brush = new LinearGradientBrush(r_top, colorTop, colorBottom, LinearGradientMode.Vertical);
 			brush.WrapMode = WrapMode.TileFlipX;
 			g.FillRectangle(brush, rect);
+			brush.Dispose();
 
 			DrawBorder3D(g, rect, style);
 		}
@@ -878,14 +881,14 @@ namespace XConsole
 				nDat = nNum % 16;
 			else if(nDigit == 1)
 			{
-				if(nNum > nCommPortMax)
+				if(nNum >= nCommPortMax)
 					nDat = (nNum % nCommPortMax) / 16;
 				else
 					nDat = nNum / 16;
 			}
 			else if(nDigit == 2)
 			{
-				if(nNum > 4096)
+				if(nNum >= 4096)
 					nDat = (nNum % 4096) / nCommPortMax;
 				else
 					nDat = nNum / nCommPortMax;

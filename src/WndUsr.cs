@@ -640,10 +640,9 @@ namespace XConsole
 					for (i=0; i<doc.nWndCount; i++) { 
 						for (j=0; j<doc.WndCtlCount(i); j++) {
 							// Buttons that open the same child window act as a radio group across
-							// all windows, but only below security level 2. The check nID != j
-							// compares slots without checking the window, so the same slot in
-							// other windows is also skipped.
-							if (doc.nSecurityLevel<2 && strChildID == doc.ctl[(int)doc.wnd[i].nChildCtlID[j]].GetParamStr("Str_ChildID") && nID != j && parent.wndUsr[i].modCtl[j]!=null) { parent.wndUsr[i].modCtl[j].SetDat(0); }
+							// all windows, but only below security level 2. Only the pressed
+							// button itself (slot nID of this window) is skipped.
+							if (doc.nSecurityLevel<2 && strChildID == doc.ctl[(int)doc.wnd[i].nChildCtlID[j]].GetParamStr("Str_ChildID") && (i != nWndID || nID != j) && parent.wndUsr[i].modCtl[j]!=null) { parent.wndUsr[i].modCtl[j].SetDat(0); }
 						}
 					}	
 					if (nDat == 0) 
@@ -1138,9 +1137,8 @@ namespace XConsole
 					ctl.SetParamStr("Str_Name",			dlg.textBox1.Text);
 					ctl.SetParamStr("Str_ChildID",		dlg.textBox2.Text);
 					ctl.SetParamStr("Str_Process",		dlg.textBox3.Text);
-					// Convert.ToInt32 throws on non-numeric text.
-					ctl.SetParamInt("Int_TextLength",	Convert.ToInt32(dlg.textBox4.Text));
-					ctl.SetParamInt("Int_Count",		Convert.ToInt32(dlg.textBox5.Text));
+					ctl.SetParamInt("Int_TextLength",	sys.StrToInt32(dlg.textBox4.Text));
+					ctl.SetParamInt("Int_Count",		sys.StrToInt32(dlg.textBox5.Text));
 
 					ctl.SetParamRaw("Int_Focus",		dlg.textBox6.Text);
 
@@ -1337,7 +1335,7 @@ namespace XConsole
 
 			if (doc.bSetup && bGroupSelect)
 			{
-				e.Graphics.DrawRectangle(new Pen(Color.LightGray), rectGroupSelect);
+				e.Graphics.DrawRectangle(Pens.LightGray, rectGroupSelect);
 			}
 		}
 
@@ -1420,7 +1418,8 @@ namespace XConsole
 		private void OnKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			
-			if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
+			// A window with no controls has no slot to act on; Escape still closes it.
+			if (modCtl[nModSelected] != null && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right))
 			{
 				// An open label edit is committed before focus moves away.
 				if (modCtl[nModSelected].StrType() == "Label" && modCtl[nModSelected].bTextClicked) 
@@ -1433,7 +1432,7 @@ namespace XConsole
 				e.Handled = true;
 			}
 	
-			if (e.KeyCode == Keys.Return || (modCtl[nModSelected].StrType() == "Button" && e.KeyCode == Keys.Space)) { modCtl[nModSelected].KeyEnter();	}	
+			if (modCtl[nModSelected] != null && (e.KeyCode == Keys.Return || (modCtl[nModSelected].StrType() == "Button" && e.KeyCode == Keys.Space))) { modCtl[nModSelected].KeyEnter();	}	
 
 			if (e.KeyCode == Keys.Escape) { Close(); }
 		}

@@ -79,6 +79,22 @@ public class CadTests
 	}
 
 	[Fact]
+	public void NewWindowHasNoControlsAndClosesOnEscape()
+	{
+		WndFrame frame = new WndFrame();
+		TestApp.Answer(DialogResult.Cancel, delegate { frame.Show(); Application.DoEvents(); });
+		TestApp.Answer(DialogResult.OK, delegate { TestApp.Call(frame, "OnMenuCAD", null, EventArgs.Empty); });
+		int nWnd = frame.doc.nWndCount;
+		TestApp.Call(frame, "OnMenuSetupWndNew", null, EventArgs.Empty);
+		WndUsr wnd = frame.wndUsr[nWnd];
+		Assert.True(wnd.Visible);
+		Assert.Equal(0, frame.doc.WndCtlCount(nWnd));
+		TestApp.Call(wnd, "OnKeyDown", null, new KeyEventArgs(Keys.Right));
+		TestApp.Call(wnd, "OnKeyDown", null, new KeyEventArgs(Keys.Escape));
+		Assert.False(wnd.Visible);
+	}
+
+	[Fact]
 	public void WindowDetailsRenamesWindow()
 	{
 		WndFrame frame = LoadCad();

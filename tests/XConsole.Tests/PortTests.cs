@@ -142,6 +142,12 @@ public class PortTests
 			Assert.Contains("<Preset01_Quiet>", xml);
 			Assert.Contains("<Preset02_Loud>", xml);
 			Assert.True(stub.Has("dev 0: preset 1 recalled"));
+			// A bare file name packs the presets of the current folder.
+			string strCwd = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = dir;
+			try { frame.port[0].Upload("bare.xpdt"); }
+			finally { Environment.CurrentDirectory = strCwd; }
+			Assert.Contains("<Preset02_Loud>", File.ReadAllText(Path.Combine(dir, "bare.xpdt")));
 			Close(frame);
 		}
 		using (Stand stub = new Stand(""))
