@@ -52,17 +52,18 @@ public class LinkCopyLockTests
 			Assert.NotEmpty(stand.Lines("dev 1: EQL0 io 0 ch 2 aux 3 = 90"));
 			Assert.Empty(stand.Lines("dev 1: POL0", 0));
 			Stand.Close(frame);
-
-			// A device that reports no inputs leaves both channel lists empty.
-			doc.nDevChInCount[1] = 0;
+		}
+		// A device that reports no inputs leaves both channel lists empty.
+		using (Stand stand = new Stand("--in 0"))
+		{
+			WndFrame frame = stand.Connect(1);
 			int[] nCounts = null;
 			TestApp.Answer(delegate (Form f) {
-				F<ComboBox>(f, "comboBoxSrcDev").SelectedIndex = 1;
-				F<ComboBox>(f, "comboBoxTrgDev").SelectedIndex = 1;
 				nCounts = new int[] { F<ComboBox>(f, "comboBoxSrcCh").Items.Count, F<ComboBox>(f, "comboBoxTrgCh").Items.Count };
 				return DialogResult.Cancel;
 			}, delegate { TestApp.Call(frame, "OnMenuCopy", null, EventArgs.Empty); });
 			Assert.Equal(new int[] { 0, 0 }, nCounts);
+			Stand.Close(frame);
 		}
 	}
 
