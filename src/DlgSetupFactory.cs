@@ -5,7 +5,7 @@ using System.Drawing;
 namespace XConsole
 {
 	/// <summary>
-	/// Factory view of the build's general settings (Sys block 0); it only shows them and sends
+	/// Factory view of the build's general settings; it only shows them and sends
 	/// nothing.
 	/// </summary>
 	public class DlgSetupFactory : System.Windows.Forms.Form

@@ -12,7 +12,6 @@ namespace XConsole
 {
 	public class Sys
 	{
-		// Block 0
 		// General Stuff(Version, Company etc) 18
 		public const string strAppVersion = "9.05";
 		public const bool bOEM = true;
@@ -28,10 +27,6 @@ namespace XConsole
 
 		public const int nError = -10000;
         public const int nProgMax = 30;
-		/// <summary>
-		/// Also the offset and, times three, the radix of the base-96 number encoding, and 0x20 in
-		/// HexToNum. Changing it changes the wire format, not just the link count.
-		/// </summary>
 		public const int nLinkMax = 32;
 		public const int nLinkGrpMax = 8;
 		/// <summary>
@@ -65,7 +60,6 @@ namespace XConsole
         public const int nPortDatHeader = 0x10;
         public const int nPortProcHeader = 0x1F;
 
-        // Block 1
         // Resource Allocation 18
         public const int nLockDevInMic = 0;
         public const int nLockDevInSignal = 1;
@@ -302,7 +296,7 @@ namespace XConsole
 		/// <summary>
 		/// One frequency in Hz per graphic EQ band, with 31 entries to match nGEQBandMax.
 		/// </summary>
-		public int[] nGEQFreq = new int[31] {20, 25, 32, 40, 50, 63, 80, 100, 125, 160, 200, 250, 315, 400, 500, 630, 800, 1000, 1250, 1600, 2000, 2500, 3200, 4000, 5000, 6300, 8000, 10000, 12500, 16000, 20000};
+		public int[] nGEQFreq = new int[nGEQBandMax] {20, 25, 32, 40, 50, 63, 80, 100, 125, 160, 200, 250, 315, 400, 500, 630, 800, 1000, 1250, 1600, 2000, 2500, 3200, 4000, 5000, 6300, 8000, 10000, 12500, 16000, 20000};
 
         /// <summary>
         /// True only once the form's window handle exists.
@@ -490,8 +484,7 @@ namespace XConsole
 		/// </summary>
 		public int StrToInt32(string str)
 		{
-			char[] c = new char[XConsole.Sys.nLinkMax];
-			c = str.ToCharArray();
+			char[] c = str.ToCharArray();
 			bool bSigned = false;
 			int nRet = 0;
 			for(int i = 0; i < str.Length; i++)
@@ -520,8 +513,7 @@ namespace XConsole
 		/// </summary>
 		public double StrToDouble(string str)
 		{
-			char[] c = new char[XConsole.Sys.nLinkMax];
-			c = str.ToCharArray();
+			char[] c = str.ToCharArray();
 			bool bDecimal = false, bSigned = false;
 			int nExp = 1;
 			double nRet = 0;
@@ -533,7 +525,7 @@ namespace XConsole
 				{
 					nRet *= 10;
 
-					nRet += (double)(c[i] - '0');
+					nRet += c[i] - '0';
 					if(bDecimal)
 						nExp *= 10;
 				}
@@ -618,7 +610,7 @@ namespace XConsole
 		
 		/// <summary>
 		/// Writes nNum as up to four base-96 digits, most significant first, each offset by
-		/// nLinkMax so every digit is a byte from 32 to 127. Leading zero digits come out as spaces
+		/// 32 so every digit is a byte from 32 to 127. Leading zero digits come out as spaces
 		/// and are stripped, and zero itself becomes a single space. Only values up to 96^4 - 1
 		/// (84934655) fit. Example: 100 = 1*96 + 4 gives "!$", bytes 33 and 36.
 		/// </summary>
@@ -629,7 +621,7 @@ namespace XConsole
 			string strTemp = "";
 			for(; nExp >= 0; nExp--)
 			{
-				nPow = (int)Math.Pow((double)(nLinkMax * 3), nExp);
+				nPow = (int)Math.Pow(96, nExp);
 				byte nDat;
 				if(nExp == 0)
 					nDat = (byte)nNum;
@@ -641,7 +633,7 @@ namespace XConsole
 				else
 					nDat = 0;
 				
-				strTemp += (char)(nDat + nLinkMax);
+				strTemp += (char)(nDat + 32);
 			}
 			nExp = 0;
 			for(; nExp < strTemp.Length; nExp++)
@@ -660,7 +652,7 @@ namespace XConsole
 		
 		/// <summary>
 		/// nDigit counts from the least significant digit at 0. A digit beyond the encoded length
-		/// returns nLinkMax, the byte for a zero digit. For 100, digit 0 is 36, digit 1 is 33 and
+		/// returns 32, the byte for a zero digit. For 100, digit 0 is 36, digit 1 is 33 and
 		/// digit 2 is 32.
 		/// </summary>
 		public byte ConvNumToAsc(int nNum, int nDigit) // u8 encoding
@@ -668,7 +660,7 @@ namespace XConsole
 			string strTemp = ConvNumToAscStr(nNum);
 			if(nDigit < strTemp.Length)
 				return (byte)strTemp[strTemp.Length - nDigit - 1];
-			return (byte)XConsole.Sys.nLinkMax;
+			return 32;
 		}
 		
 		/// <summary>
@@ -688,8 +680,8 @@ namespace XConsole
 			int nRet = 0;
 			for(int i = 0; i < nDigits; i++)
 			{
-				nRet *= (XConsole.Sys.nLinkMax * 3);
-				nRet += nBuf[nIdx + i] - XConsole.Sys.nLinkMax;
+				nRet *= 96;
+				nRet += nBuf[nIdx + i] - 32;
 			}
 			return nRet;
 		}
@@ -703,9 +695,9 @@ namespace XConsole
 			int nRet = 0;
 			for(int i = 0; i < nDigits; i++)
 			{
-				nRet *= (XConsole.Sys.nLinkMax * 3);
+				nRet *= 96;
 				if(nIdx + i < nArray.Count)
-					nRet += (int)nArray[nIdx + i] - XConsole.Sys.nLinkMax;
+					nRet += (int)nArray[nIdx + i] - 32;
 			}
 			return nRet;
 		}
@@ -871,8 +863,8 @@ namespace XConsole
 		}
 		
 		/// <summary>
-		/// Returns hex digit nDigit, with 0 as the least significant, where nCommPortMax serves as
-		/// 256. For 0x1A3 (419), digits 0, 1 and 2 give '3', 'A' and '1'.
+		/// Returns hex digit nDigit, with 0 as the least significant. For 0x1A3 (419), digits 0, 1
+		/// and 2 give '3', 'A' and '1'.
 		/// </summary>
 		public char NumToHex(int nNum, int nDigit)
 		{
@@ -881,24 +873,24 @@ namespace XConsole
 				nDat = nNum % 16;
 			else if(nDigit == 1)
 			{
-				if(nNum >= nCommPortMax)
-					nDat = (nNum % nCommPortMax) / 16;
+				if(nNum >= 256)
+					nDat = (nNum % 256) / 16;
 				else
 					nDat = nNum / 16;
 			}
 			else if(nDigit == 2)
 			{
 				if(nNum >= 4096)
-					nDat = (nNum % 4096) / nCommPortMax;
+					nDat = (nNum % 4096) / 256;
 				else
-					nDat = nNum / nCommPortMax;
+					nDat = nNum / 256;
 			}
 			else
 				nDat = nNum / 4096;
 			
 			char c = (char)nDat;
 			if(c < 10)
-				c += (char)('0');
+				c += '0';
 			else
 				c += (char)('A' - 10);
 			
@@ -907,7 +899,7 @@ namespace XConsole
 		
 		/// <summary>
 		/// Reads a two-character hex byte, high digit first, in either case. '0' and unrecognized
-		/// characters count as zero, and nLinkMax stands for 0x20. ('A', '3') gives 163.
+		/// characters count as zero. ('A', '3') gives 163.
 		/// </summary>
 		public int HexToNum(char nHex1, char nHex0) // u16 encoding
 		{
@@ -915,7 +907,7 @@ namespace XConsole
 			if(nHex1 == '1')
 				nRet = 16;
 			else if(nHex1 == '2')
-				nRet = nLinkMax;
+				nRet = 32;
 			else if(nHex1 == '3')
 				nRet = 48;
 			else if(nHex1 == '4')
