@@ -114,7 +114,7 @@ namespace XConsole
 		/// <summary>
 		/// Fixed at 16 entries; only the first nDev are created and used.
 		/// </summary>
-		private System.Windows.Forms.TreeNode[] treeNode = new TreeNode[16];
+		private System.Windows.Forms.TreeNode[] treeNode = new TreeNode[Sys.nDevMax];
 		
 		public void UpdateList()
 		{

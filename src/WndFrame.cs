@@ -62,10 +62,10 @@ namespace XConsole
 
 		DatInfo datInfo = new DatInfo();	
 		CtlInfo ctlInfo = new CtlInfo();
-		public WndUsr[] wndUsr = new WndUsr[50];
-		public Port[] port = new Port[16];
+		public WndUsr[] wndUsr = new WndUsr[Sys.nWndMax];
+		public Port[] port = new Port[Sys.nDevMax];
 
-		public bool[] bVersionOK = new bool[16];
+		public bool[] bVersionOK = new bool[Sys.nDevMax];
 
 		System.Collections.ArrayList strPortCmd	= new System.Collections.ArrayList();
 		System.Collections.ArrayList nPortIO			= new System.Collections.ArrayList();
@@ -86,7 +86,7 @@ namespace XConsole
 			
 			menuCAD.Enabled = false;
 
-			for(int i=0; i<16; i++)
+			for(int i=0; i<Sys.nDevMax; i++)
 				bVersionOK[i] = true;
 	
 		}
@@ -776,7 +776,7 @@ namespace XConsole
 			doc.bPortConnect = true;
 
 			int i;
-			for(i=0; i<16; i++)
+			for(i=0; i<Sys.nDevMax; i++)
 			{
 				if(doc.config.GetParamInt("Int_CommOnline", i)==1)
 				{
@@ -1109,14 +1109,14 @@ namespace XConsole
 			// 31, and the frame closes with a checksum byte and 0x02.
 			if(bWrite) // Tx Write
 			{
-				strCmd[nPtr++] = 0x01;
-				strCmd[nPtr++] = (byte)'W';
+				strCmd[nPtr++] = Sys.nPortStartHeader;
+				strCmd[nPtr++] = Sys.nPortWr;
 				strCmd[nPtr++] = 127;
 			}
 			else // Tx Read
 			{
-				strCmd[nPtr++] = 0x01;
-				strCmd[nPtr++] = (byte)'R';
+				strCmd[nPtr++] = Sys.nPortStartHeader;
+				strCmd[nPtr++] = Sys.nPortRd;
 				strCmd[nPtr++] = 127;
 			}
 
@@ -1133,7 +1133,7 @@ namespace XConsole
 						strMod = (string)strTargetCmd[0];
 						if(strMod.Length>=4)
 						{
-							strCmd[nPtr++] = 0x03;
+							strCmd[nPtr++] = Sys.nPortCmdHeader;
 							for(i=0; i<4; i++)
 								strCmd[nPtr++] = (byte)strMod[i];
 						}
@@ -1145,7 +1145,7 @@ namespace XConsole
 				if(bDevOnce)
 				{
 					bDevOnce = false;
-					strCmd[nPtr++] = 0x08;
+					strCmd[nPtr++] = Sys.nPortTargetDevHeader;
 					strCmd[nPtr++] = sys.ConvNumToAsc(nDev);
 				}
 				if(nTargetIO.Count>0)
@@ -1154,7 +1154,7 @@ namespace XConsole
 					// nCol. Later lookups in this frame therefore reuse the earlier values.
 					if((int)nTargetIO[0] >= 0)
 					{
-						strCmd[nPtr++] = 9;
+						strCmd[nPtr++] = Sys.nPortTargetIOHeader;
 						nIO = (int)nTargetIO[0];
 						strCmd[nPtr++] = sys.ConvNumToAsc(nIO);
 					}
@@ -1165,7 +1165,7 @@ namespace XConsole
 				{
 					if((int)nTargetCh[0] >= 0)
 					{
-						strCmd[nPtr++] = 10;
+						strCmd[nPtr++] = Sys.nPortTargetChHeader;
 						nCh = (int)nTargetCh[0];
 						strCmd[nPtr++] = sys.ConvNumToAsc(nCh);
 					}
@@ -1176,7 +1176,7 @@ namespace XConsole
 				{
 					if((int)nTargetAux[0] >= 0)
 					{
-						strCmd[nPtr++] = 11;
+						strCmd[nPtr++] = Sys.nPortTargetAuxHeader;
 						nAux = (int)nTargetAux[0];
 						strCmd[nPtr++] = sys.ConvNumToAsc(nAux);
 					}
@@ -1187,7 +1187,7 @@ namespace XConsole
 				{
 					if((int)nTargetCol[0] >= 0)
 					{
-						strCmd[nPtr++] = 12;
+						strCmd[nPtr++] = Sys.nPortTargetColHeader;
 						nCol = (int)nTargetCol[0];
 						strCmd[nPtr++] = sys.ConvNumToAsc(nCol);
 					}
@@ -1205,7 +1205,7 @@ namespace XConsole
 					{
 						string strTemp = sys.ConvNumToAscStr((int)nTargetDat[0]);
 				
-						strCmd[nPtr++] = (byte)(16 + strTemp.Length-1);
+						strCmd[nPtr++] = (byte)(Sys.nPortDatHeader + strTemp.Length-1);
 						for(i=0; i<strTemp.Length; i++)
 							strCmd[nPtr++] = (byte)strTemp[i];
 					}
@@ -1217,7 +1217,7 @@ namespace XConsole
 						{
 							string strTemp = sys.ConvNumToAscStr(nDat);
 					
-							strCmd[nPtr++] = (byte)(16 + strTemp.Length-1);
+							strCmd[nPtr++] = (byte)(Sys.nPortDatHeader + strTemp.Length-1);
 							for(i=0; i<strTemp.Length; i++)
 								strCmd[nPtr++] = (byte)strTemp[i];
 						}
@@ -1226,7 +1226,7 @@ namespace XConsole
 					nTargetDat.RemoveAt(0);
 				}
 				
-				strCmd[nPtr++] = 31; // Break
+				strCmd[nPtr++] = Sys.nPortProcHeader; // Break
 			}
 
 			// The checksum is a byte sum over header and body that wraps modulo 256. It is passed
@@ -1236,7 +1236,7 @@ namespace XConsole
 				nChksum += strCmd[i];
 
 			strCmd[nPtr++] = sys.ConvNumToAsc(nChksum); // Checksum
-			strCmd[nPtr++] = 2;
+			strCmd[nPtr++] = Sys.nPortEndHeader;
 			port[nDev].TxAdd(strCmd, nPtr);
 			return;
 		}
@@ -1265,7 +1265,7 @@ namespace XConsole
 			doc.XmlConfigOpen(true); // SW's use this to also initialize everything at start
 			doc.XmlModulesOpen();
 			
-			for(i=0; i<16; i++)
+			for(i=0; i<Sys.nDevMax; i++)
 				doc.XmlDatOpen(i, true, "");
 
 			doc.XmlCADOpen(true);
@@ -1275,7 +1275,7 @@ namespace XConsole
 
 			wndDevList = new WndDevList(this, doc, sys);
 
-			for(i=0; i<16; i++)
+			for(i=0; i<Sys.nDevMax; i++)
 				port[i] = new Port(this, doc, sys, i);
 
 			this.MenuUpdate();
@@ -1510,7 +1510,7 @@ namespace XConsole
 				
 			// Init status variables
 			dlgConnect.nType = doc.config.GetParamInt("Int_CommType");
-			for(i=0; i<16; i++)
+			for(i=0; i<Sys.nDevMax; i++)
 			{
 				if(doc.config.GetParamInt("Int_CommOnline", i)==1)
 					dlgConnect.bOnline[i] = true;
@@ -1526,7 +1526,7 @@ namespace XConsole
 			SerialPort.GetPortNames();
 			// Checks COM1 to COM256 one by one; PortCheck is zero-based, so index i stands for
 			// COM(i+1).
-			for(i=0; i<256; i++)
+			for(i=0; i<Sys.nCommPortMax; i++)
 			{
 				dlgConnect.bComPortAvailable[i] = PortCheck(i);
 			}
@@ -1535,7 +1535,7 @@ namespace XConsole
 			{
 				// Write changes
 				doc.config.SetParamInt("Int_CommType", dlgConnect.nType);
-				for(i=0; i<16; i++)
+				for(i=0; i<Sys.nDevMax; i++)
 				{
 					if(dlgConnect.bOnline[i])
 						doc.config.SetParamInt("Int_CommOnline", 1, i);
