@@ -35,16 +35,16 @@ namespace XConsole
         /// Controls of all windows are stored together here in window order; each window keeps the
         /// indices of its controls in nChildCtlID.
         /// </summary>
-        public Ctl[] ctl = new Ctl[1000];
-        public Wnd[] wnd = new Wnd[50];
-        public Mod[] mod = new Mod[100];
+        public Ctl[] ctl = new Ctl[Sys.nCtlMax];
+        public Wnd[] wnd = new Wnd[Sys.nWndMax];
+        public Mod[] mod = new Mod[Sys.nModMax];
 
         public int nWndCount;
         public int nModCount;
 
-        public string[] strStatus = new string[16];
-        public bool[] bSaveIn = new bool[8];
-        public bool[] bSaveOut = new bool[8];
+        public string[] strStatus = new string[Sys.nDevMax];
+        public bool[] bSaveIn = new bool[Sys.nChMax];
+        public bool[] bSaveOut = new bool[Sys.nChMax];
 
         public bool bSetup;
         public int nSecurityLevel;
@@ -63,13 +63,13 @@ namespace XConsole
         /// <summary>
         /// Audio data per device (16), side (0 input, 1 output) and channel (8).
         /// </summary>
-        public Dat[,,] dat = new Dat[16, 2, 8];
+        public Dat[,,] dat = new Dat[Sys.nDevMax, 2, Sys.nChMax];
 
-        public bool[] bProg = new bool[16];
-        public int[] nProgNum = new int[16];
-        public bool[] bProgModified = new bool[16];
-        public string[] strFileName = new string[16];
-        public string[] strProduct = new string[16];
+        public bool[] bProg = new bool[Sys.nDevMax];
+        public int[] nProgNum = new int[Sys.nDevMax];
+        public bool[] bProgModified = new bool[Sys.nDevMax];
+        public string[] strFileName = new string[Sys.nDevMax];
+        public string[] strProduct = new string[Sys.nDevMax];
         public string strCompany = "";
 
         public string strDevVer;
@@ -77,40 +77,40 @@ namespace XConsole
         public bool bGraphPlotGEQ = true;
         public bool bGraphPlotMag = true;
         public bool bGraphPlotPhase;
-        public bool[] bGraphPlotCh = new bool[8];
+        public bool[] bGraphPlotCh = new bool[Sys.nChMax];
 
-        public string[] strLinkName = new string[32];
-        public int[] nLinkIO = new int[32];
-        public int[,] nLinkDev = new int[32, 8];
-        public int[,] nLinkCh = new int[32, 8];
+        public string[] strLinkName = new string[Sys.nLinkMax];
+        public int[] nLinkIO = new int[Sys.nLinkMax];
+        public int[,] nLinkDev = new int[Sys.nLinkMax, Sys.nLinkGrpMax];
+        public int[,] nLinkCh = new int[Sys.nLinkMax, Sys.nLinkGrpMax];
 
-        public string[] strDevProductName = new string[16];
-        public string[] strDevName = new string[16];
+        public string[] strDevProductName = new string[Sys.nDevMax];
+        public string[] strDevName = new string[Sys.nDevMax];
         /// <summary>
         /// Program names for each device; XmlPackedDataSave and ProgName use indices 0..29.
         /// </summary>
-        public string[,] strDevProgName = new string[16, 31];
+        public string[,] strDevProgName = new string[Sys.nDevMax, 31];
         public string strDevMasterPassword = "\x02";
-        public int[] nDevChInCount = new int[16];
-        public int[] nDevChOutCount = new int[16];
-        public int[] nDevSampling = new int[16];
+        public int[] nDevChInCount = new int[Sys.nDevMax];
+        public int[] nDevChOutCount = new int[Sys.nDevMax];
+        public int[] nDevSampling = new int[Sys.nDevMax];
         public int[] nDevIP = new int[4];
         public int[] nDevGateway = new int[4];
         public int[] nDevSubnet = new int[4];
-        public int[] nDevOemProgNum = new int[16];
+        public int[] nDevOemProgNum = new int[Sys.nDevMax];
         // Key code lock of X Panel functionality
-        public int[,] nDevLock = new int[16, 18];
+        public int[,] nDevLock = new int[Sys.nDevMax, Sys.nLockDevMax];
 
-        public bool[] bDevMicExist = new bool[16];
-        public bool[,] bDevMicEnable = new bool[16, 8];
-        public bool[,] bDevMicPhantom = new bool[16, 8];
+        public bool[] bDevMicExist = new bool[Sys.nDevMax];
+        public bool[,] bDevMicEnable = new bool[Sys.nDevMax, Sys.nChMax];
+        public bool[,] bDevMicPhantom = new bool[Sys.nDevMax, Sys.nChMax];
         public int nDevNetworkID;
         public bool bPortConnect;
 
         /// <summary>
         /// A flag for each of the 16 devices.
         /// </summary>
-        public bool[] bUpsyncPass = new bool[16];
+        public bool[] bUpsyncPass = new bool[Sys.nDevMax];
 
         public string strXmlFileName = "";
         public string strDownloadPresetFileName = "";
@@ -126,7 +126,7 @@ namespace XConsole
             wndFrame = _wndFrame;
             sys = _sys;
             config.Init();
-            for (int nDev = 0; nDev < 16; nDev++)
+            for (int nDev = 0; nDev < Sys.nDevMax; nDev++)
             {
                 nDevSampling[nDev] = 1;
                 bProg[nDev] = false;
@@ -137,18 +137,18 @@ namespace XConsole
                 {
                     strDevProgName[nDev, nN] = "";
                 }
-                for (int nN = 0; nN < 18; nN++)
+                for (int nN = 0; nN < Sys.nLockDevMax; nN++)
                 {
                     nDevLock[nDev, nN] = 0;// Key code lock of X Panel functionality
                 }
-                for (int nCh = 0; nCh < 8; nCh++)
+                for (int nCh = 0; nCh < Sys.nChMax; nCh++)
                 {
                     bDevMicEnable[nDev, nCh] = false;
                     bDevMicPhantom[nDev, nCh] = false;
                 }
                 for (int nIO = 0; nIO < 2; nIO++)
                 {
-                    for (int nCh = 0; nCh < 8; nCh++)
+                    for (int nCh = 0; nCh < Sys.nChMax; nCh++)
                     {
                         dat[nDev, nIO, nCh] = new Dat();
                         if (nIO == 0)
@@ -164,20 +164,20 @@ namespace XConsole
                     }
                 }
             }
-            for (int nCh = 0; nCh < Sys.nDevMax; nCh++)
+            for (int nDev = 0; nDev < Sys.nDevMax; nDev++)
             {
-                nDevChInCount[nCh] = 8;
-                nDevChOutCount[nCh] = 8;
+                nDevChInCount[nDev] = Sys.nChMax;
+                nDevChOutCount[nDev] = Sys.nChMax;
             }
-            for (int n = 0; n < 50; n++)
+            for (int n = 0; n < Sys.nWndMax; n++)
             {
                 wnd[n] = new Wnd();
             }
-            for (int n = 0; n < 1000; n++)
+            for (int n = 0; n < Sys.nCtlMax; n++)
             {
                 ctl[n] = new Ctl();
             }
-            for (int n = 0; n < 100; n++)
+            for (int n = 0; n < Sys.nModMax; n++)
             {
                 mod[n] = new Mod();
             }
@@ -702,7 +702,7 @@ namespace XConsole
             int nIO = 0;
             int nCh = 0;
             bool bDownloadPresetExist = false;
-            int nRetm;
+            int nRet;
             string value;
             bool bAudioFolder = false;
             bool bFormatFolder = false;
@@ -710,7 +710,7 @@ namespace XConsole
             ArrayList strFolder = new ArrayList();
             int nPresetNum = -1;
 
-            nRetm = 0;
+            nRet = 0;
 
                 XmlTextReader reader = new XmlTextReader(strFile);
                 reader.WhitespaceHandling = WhitespaceHandling.None;
@@ -732,7 +732,7 @@ namespace XConsole
                                 if (value == "XData")
                                 {
                                     bDownloadPresetExist = true;
-                                    nRetm = 1;
+                                    nRet = 1;
                                 }
                                 bFormatFolder = false;
                             }
@@ -793,7 +793,7 @@ namespace XConsole
                                                 {
                                                     strDownloadPresetFileName = "";
                                                 }
-                                                nRetm = 2;
+                                                nRet = 2;
                                             }
                                         }
                                     }
@@ -841,7 +841,7 @@ namespace XConsole
                     DlgMsgBox msg;
                     msg = new DlgMsgBox("Data File Error", "Error", Color.Red, 0);
                     msg.ShowDialog();
-                    return (nRetm);
+                    return (nRet);
                 }
                 finally
                 {
@@ -850,11 +850,11 @@ namespace XConsole
                         reader.Close();
                     }
                 }
-            return (nRetm);
+            return (nRet);
         }
         //***********************************************************************************
         /// <summary>
-        /// Xml Packaed Data Save
+        /// Xml Packed Data Save
         /// </summary>
         /// <param name="nDev"></param>
         /// <param name="strFile"></param>
@@ -866,10 +866,10 @@ namespace XConsole
             XmlDocument doc = new XmlDocument();
 
             int nIdx = Math.Max(strFile.LastIndexOf('\\'), strFile.LastIndexOf('/'));
-            string Pathh = "";
+            string strPath = "";
             if (nIdx >= 0)
             {
-                Pathh = strFile.Substring(0, nIdx + 1);
+                strPath = strFile.Substring(0, nIdx + 1);
             }
 
             XmlTextWriter writer = new XmlTextWriter(strFile, null);
@@ -879,10 +879,10 @@ namespace XConsole
             doc.Load(new StringReader(strDocElem));
             XmlCreateElement(doc, "Format", "XData", doc.DocumentElement);
             XmlCreateElement(doc, "Version", "9.05", doc.DocumentElement);
-            for (int nPresetNumber = 0; nPresetNumber < 30; nPresetNumber++) //always look for all 30 presets per device
+            for (int nPresetNumber = 0; nPresetNumber < Sys.nProgMax; nPresetNumber++) //always look for all 30 presets per device
             {
-                // Pathh + "." names the folder itself, or the current folder when Pathh is empty.
-                DirectoryInfo di = new DirectoryInfo(Pathh + ".");
+                // strPath + "." names the folder itself, or the current folder when strPath is empty.
+                DirectoryInfo di = new DirectoryInfo(strPath + ".");
                 FileInfo[] rgFiles = di.GetFiles();
 
                 // Check if any files exist. set flag to make sure
@@ -909,7 +909,7 @@ namespace XConsole
                     // Temporarily load the xdat file for reading and writing,
                     // then write it into the big, packaged xdat
 
-                    XmlDatOpen(nDev, false, Pathh + value + ".xdat");
+                    XmlDatOpen(nDev, false, strPath + value + ".xdat");
 
                     preset = XmlCreateElement(doc, value, "", doc.DocumentElement);
                     for (nN = 0; nN < nDevChInCount[nDev]; nN++)
@@ -972,7 +972,7 @@ namespace XConsole
             {
                 filename = Application.StartupPath + "\\XStartup.xcad";
             }
-            for (Int32 i = 0; i < 50; i++)
+            for (Int32 i = 0; i < Sys.nWndMax; i++)
             {
                 // All slots are reset first so no leftover windows remain.
                 wnd[i].Init(i);
@@ -1116,7 +1116,7 @@ namespace XConsole
         {
             int nN, nI, nP, nCtl;
             string filename;
-            XmlElement own, wdaes, owner, child, ctlat, ctlElem;
+            XmlElement own, child, owner, wndOwn, wndChild, ctlElem;
             XmlDocument doc = new XmlDocument();
 
             if (bAuto == false)
@@ -1145,20 +1145,20 @@ namespace XConsole
             XmlCreateElement(doc, "Format", "XCAD", doc.DocumentElement);
             XmlCreateElement(doc, "Version", "9.05", doc.DocumentElement);
             own = XmlCreateElement(doc, "Own", "", doc.DocumentElement);
-            wdaes = XmlCreateElement(doc, "Child", "", doc.DocumentElement);
+            child = XmlCreateElement(doc, "Child", "", doc.DocumentElement);
             for (nN = 0; nN < nWndCount; nN++)
             {
-                owner = XmlCreateElement(doc, "Window", "", wdaes);
-                child = XmlCreateElement(doc, "Own", "", owner);
-                ctlat = XmlCreateElement(doc, "Child", "", owner);
+                owner = XmlCreateElement(doc, "Window", "", child);
+                wndOwn = XmlCreateElement(doc, "Own", "", owner);
+                wndChild = XmlCreateElement(doc, "Child", "", owner);
                 for (nI = 0; nI < wnd[nN].strParam.Count; nI++)
                 {
-                    XmlCreateElement(doc, wnd[nN].GetParamTitle(nI), wnd[nN].GetParamRaw(nI), child);
+                    XmlCreateElement(doc, wnd[nN].GetParamTitle(nI), wnd[nN].GetParamRaw(nI), wndOwn);
                 }
                 for (nI = 0; nI < wnd[nN].nChildCtlID.Count; nI++)
                 {
                     nCtl = (int)wnd[nN].nChildCtlID[nI];
-                    ctlElem = XmlCreateElement(doc, ctl[nCtl].strType, "", ctlat);
+                    ctlElem = XmlCreateElement(doc, ctl[nCtl].strType, "", wndChild);
                     for (nP = 0; nP < ctl[nCtl].strParam.Count; nP++)
                     {
                         XmlCreateElement(doc, ctl[nCtl].GetParamTitle(nP), ctl[nCtl].GetParamRaw(nP), ctlElem);
@@ -1313,7 +1313,7 @@ namespace XConsole
         {
             // Out-of-range indices return 0, not the -10000 "Off" marker, so callers see a plain
             // zero for a bad address.
-            if ((nDev < 0) || (nDev >= 16) || (nIO < 0) || (nIO >= 2) || (nCh < 0) || (nCh >= 8) || (nAux < 0))
+            if ((nDev < 0) || (nDev >= Sys.nDevMax) || (nIO < 0) || (nIO >= 2) || (nCh < 0) || (nCh >= Sys.nChMax) || (nAux < 0))
             {
                 return (0);
             }
@@ -1322,7 +1322,7 @@ namespace XConsole
             int nRange1, nRange2, nRange3;
             // -10000 is returned when the module is unknown or the step is at or past the module
             // maximum; DatGetStr turns a result starting with this number into "Off".
-            double nDatAdj = -10000;
+            double nDatAdj = Sys.nError;
             string str = dat[nDev, nIO, nCh].GetParamName(strTitle);
             int nDat = dat[nDev, nIO, nCh].GetParamInt(strTitle, nAux);
             int nMod = ModIdx(str);
@@ -1344,7 +1344,7 @@ namespace XConsole
                 {
                     if (nRange1 > 0)
                     {
-                        fDatAdj = ((fMax1 - fMin1) * nDat) / (double)nRange1 + fMin1;
+                        fDatAdj = ((fMax1 - fMin1) * nDat) / nRange1 + fMin1;
                     }
                     else
                     {
@@ -1355,7 +1355,7 @@ namespace XConsole
                 {
                     if (nRange2 > 0)
                     {
-                        fDatAdj = ((fMax2 - fMin2) * (nDat - nRange1 - 1)) / (double)nRange2 + fMin2;
+                        fDatAdj = ((fMax2 - fMin2) * (nDat - nRange1 - 1)) / nRange2 + fMin2;
                     }
                     else
                     {
@@ -1368,7 +1368,7 @@ namespace XConsole
                     {
                         // The -2 skips the last step of both earlier sections. Example:
                         // nRange1=10, nRange2=5, step 17 is index 0 of section 3 and maps to Min3.
-                        fDatAdj = ((fMax3 - fMin3) * (nDat - nRange1 - nRange2 - 2)) / (double)nRange3 + fMin3;
+                        fDatAdj = ((fMax3 - fMin3) * (nDat - nRange1 - nRange2 - 2)) / nRange3 + fMin3;
                     }
                     else
                     {
@@ -1381,7 +1381,7 @@ namespace XConsole
         }
         //***********************************************************************************
         /// <summary>
-        /// Dat Get Srt
+        /// Dat Get Str
         /// </summary>
         /// <param name="strTitle"></param>
         /// <param name="nDev"></param>
@@ -1392,7 +1392,7 @@ namespace XConsole
         /// <returns></returns>
         public string DatGetStr(string strTitle, int nDev, int nIO, int nCh, int nAux, bool bUnit)
         {
-            if ((nDev < 0) || (nDev >= 16) || (nIO < 0) || (nIO >= 2) || (nCh < 0) || (nCh >= 8) || (nAux < 0))
+            if ((nDev < 0) || (nDev >= Sys.nDevMax) || (nIO < 0) || (nIO >= 2) || (nCh < 0) || (nCh >= Sys.nChMax) || (nAux < 0))
             {
                 return ("");
             }
@@ -1452,7 +1452,7 @@ namespace XConsole
             }
             // Any text that begins with the -10000 marker, with or without a unit, is shown as
             // "Off".
-            if ((str.Length >= sys.NumToStr(-10000).Length) && (sys.SubString(str, 0, sys.NumToStr(-10000).Length) == sys.NumToStr(-10000)))
+            if ((str.Length >= sys.NumToStr(Sys.nError).Length) && (sys.SubString(str, 0, sys.NumToStr(Sys.nError).Length) == sys.NumToStr(Sys.nError)))
             {
                 str = "Off";
             }
@@ -1472,13 +1472,13 @@ namespace XConsole
         {
             if ((nDev < 0) || (nIO < 0) || (nCh < 0) || (nAux < 0))
             {
-                return (-10000);
+                return (Sys.nError);
             }
             string strMod = dat[nDev, nIO, nCh].GetParamName(strTitle);
             int nDat = dat[nDev, nIO, nCh].GetParamInt(strTitle, nAux);
             if (nDat < 0)
             {
-                return (-10000);
+                return (Sys.nError);
             }
             if (nDat < ModDatMax(nDev, strMod))
             {
@@ -1502,8 +1502,8 @@ namespace XConsole
         public int DatSet(string strTitle, int nDev, int nIO, int nCh, int nAux, int nDat, bool bCommOut, bool bLinkEnable)
         {
             int n, nN;
-            int[] nDevNum = new int[8];
-            int[] nChNum = new int[8];
+            int[] nDevNum = new int[Sys.nLinkGrpMax];
+            int[] nChNum = new int[Sys.nLinkGrpMax];
 
             if ((nDev < 0) || (nIO < 0) || (nCh < 0) || (nAux < 0))
             {
@@ -1531,7 +1531,7 @@ namespace XConsole
                 // and its flag for this parameter family is set.
                 if (bLinkEnable)
                 {
-                    for (n = 0; n < 32; n++)
+                    for (n = 0; n < Sys.nLinkMax; n++)
                     {
                         if (config.GetParamInt("Int_LinkEnable", n) != 0)
                         {
@@ -1592,7 +1592,7 @@ namespace XConsole
                                 if ((nIO == config.GetParamInt("Int_LinkIO", n)) || (config.GetParamInt("Int_LinkDevices", n) != 0))
                                 {
                                     bOkay = false;
-                                    for (nN = 0; nN < 8; nN++)
+                                    for (nN = 0; nN < Sys.nLinkGrpMax; nN++)
                                     {
                                         string strNumIdx = "Int_LinkDev1";
                                         // Link members are stored 1-based in config; subtracting 1
@@ -1620,13 +1620,13 @@ namespace XConsole
                                     }
                                     if (bOkay)
                                     {
-                                        for (nN = 0; nN < 8; nN++)
+                                        for (nN = 0; nN < Sys.nLinkGrpMax; nN++)
                                         {
                                             // The source itself is skipped here; it was already
                                             // stored above and is sent at the end.
                                             if ((nDev != nDevNum[nN]) || (nCh != nChNum[nN]))
                                             {
-                                                if ((nDevNum[nN] >= 0) && (nDevNum[nN] < 16) && (nChNum[nN] >= 0) && (nChNum[nN] < 8))
+                                                if ((nDevNum[nN] >= 0) && (nDevNum[nN] < Sys.nDevMax) && (nChNum[nN] >= 0) && (nChNum[nN] < Sys.nChMax))
                                                 {
                                                     // Linked copies are written straight into dat
                                                     // without calling DatSet again, so a link never
@@ -1845,7 +1845,7 @@ namespace XConsole
         /// <returns></returns>
         public string ProgName(int nDev)
         {
-            if (nProgNum[nDev] < 30)
+            if (nProgNum[nDev] < Sys.nProgMax)
             {
                 return (strDevProgName[nDev, nProgNum[nDev]]);
             }
@@ -1902,15 +1902,14 @@ namespace XConsole
                     nChIn -= nDevChInCount[nDev];
                 }
 
-                for (nN = 0; nN < 8; nN++)
+                for (nN = 0; nN < Sys.nPEQBandMax; nN++)
                 {
-                    if (DatGet("Int_EQT0", nDev, nIO, nChIn, nN) == 0) //EQtype_Para = 0
+                    if (DatGet("Int_EQT0", nDev, nIO, nChIn, nN) == Sys.nEQTypeParam)
                     {
                         // The table is indexed by 180 minus the gain step; the table holds 171
                         // entries, so the gain step must fall within 10..180 for the lookup to
                         // stay in range.
                         nGQ = 180 - DatGet("Int_EQL0", nDev, nIO, nChIn, nN);
-                        int nBW = DatGet("Int_EQB0", nDev, nIO, nChIn, nN);
                         dInv = (DatGet("Int_EQB0", nDev, nIO, nChIn, nN) * 0.01 + 0.02) / bw[nGQ];
                         if (dInv > 3.6)
                         {
@@ -1956,7 +1955,7 @@ namespace XConsole
         /// <returns></returns>
         public bool WndNew()
         {
-            if (nWndCount < 50)
+            if (nWndCount < Sys.nWndMax)
             {
                 wnd[nWndCount].Init(nWndCount);
                 wnd[nWndCount].SetLocation(new Point(300 + nWndCount * 8, 20 + nWndCount * 8));
@@ -2016,7 +2015,7 @@ namespace XConsole
         /// <returns></returns>
         public bool ModNew()
         {
-            if (nModCount < 100)
+            if (nModCount < Sys.nModMax)
             {
                 mod[nModCount].Init(nModCount);
                 nModCount++;
@@ -2176,7 +2175,7 @@ namespace XConsole
             Int32 nCtlCount = 0;
             for (int n = 0; n < nWndCount; n++)
             {
-                nCtlCount += (Int32)(wnd[n].nChildCtlID.Count);
+                nCtlCount += wnd[n].nChildCtlID.Count;
             }
             return (nCtlCount);
         }
