@@ -43,7 +43,7 @@ namespace XConsole
 		/// Slot j here matches doc.wnd[nWndID].nChildCtlID[j]; a window holds at most 500 controls,
 		/// a higher count throws when the slots are filled.
 		/// </summary>
-		public  ModCtl[]			modCtl				= new ModCtl[500];
+		public  ModCtl[]			modCtl				= new ModCtl[Sys.nCtlMaxPerWnd];
 		public	ContextMenu			contextMenu			= new System.Windows.Forms.ContextMenu();
 		public	MenuItem[]			menuItem			= new System.Windows.Forms.MenuItem[20];
 
@@ -113,7 +113,7 @@ namespace XConsole
 				FormBorderStyle = FormBorderStyle.Sizable;
 			} 
 			nTopHeight = SystemInformation.CaptionHeight;
-			Point p = new Point();
+			Point p;
 			// The stored rectangle is the client area; the form is shifted up and left by the
 			// frame and caption. Example: stored (100,50), border 4, caption 23 gives a form at
 			// (96,23).
@@ -418,11 +418,10 @@ namespace XConsole
 				string strMod	= ModGetCtlStr(j, "Str_Module");
 				string strProc	= ModGetCtlStr(j, "Str_Process");
 				string strName	= ModGetCtlStr(j, "Str_Name");
-				string strID	= ModGetCtlStr(j, "Str_ChildID");
 				
 				// A value of -10000 from DatGet is treated as no data; in setup mode, or with no
 				// module, a control is always shown.
-				if (doc.bSetup || strMod=="" || doc.DatGet(datInfo.GetTitleFromMod(strMod), modCtl[j].nDev, modCtl[j].nIO, modCtl[j].nCh, modCtl[j].nAux)!=-10000) { bEnable = true; }
+				if (doc.bSetup || strMod=="" || doc.DatGet(datInfo.GetTitleFromMod(strMod), modCtl[j].nDev, modCtl[j].nIO, modCtl[j].nCh, modCtl[j].nAux)!=Sys.nError) { bEnable = true; }
 					
 				// Disabling Features
 				if (strProc == "%P_MICSETUP")
@@ -467,7 +466,7 @@ namespace XConsole
 		public void ModCtlDatUpdate()
 		{
 			string strText;
-			int nAxis;
+			int nCount;
 			string strTitle, title;
 			
 			for (int j=0; j<doc.WndCtlCount(nWndID); j++)
@@ -512,42 +511,42 @@ namespace XConsole
 								strText = "";
 								if (!ModLocked("EQL0", nIO1, nAux1))
 								{
-									nAxis = 0;
-									for (int i=0; i<8; i++)
+									nCount = 0;
+									for (int i=0; i<Sys.nPEQBandMax; i++)
 									{
 										// Counts PEQ bands whose bypass value is 0 and whose level
 										// differs from 0.
-										if (doc.DatGet("Int_EQb0", nDev1, nIO1, nCh1, i)==0 && doc.DatGetUsr("Int_EQL0", nDev1, nIO1, nCh1, i)!=0) { nAxis++; }
+										if (doc.DatGet("Int_EQb0", nDev1, nIO1, nCh1, i)==0 && doc.DatGetUsr("Int_EQL0", nDev1, nIO1, nCh1, i)!=0) { nCount++; }
 									}
-									if (nAxis>0) { strText = sys.NumToStr(nAxis) + " PEQ\n";}
+									if (nCount>0) { strText = sys.NumToStr(nCount) + " PEQ\n";}
 								}
 								if (!ModLocked("EQL1", nIO1, nAux1) && doc.IsDatExist("Int_EQL1", nDev1, nIO1, nCh1))
 								{
-									nAxis = 0;
-									for (int i=0; i<31; i++)
+									nCount = 0;
+									for (int i=0; i<Sys.nGEQBandMax; i++)
 									{
 										// The GEQ check reads bypass at aux 0 on every pass, so
 										// one flag gates all 31 bands.
-										if (doc.DatGet("Int_EQb1", nDev1, nIO1, nCh1, 0)==0 && doc.DatGetUsr("Int_EQL1", nDev1, nIO1, nCh1, i)!=0) { nAxis++; }
+										if (doc.DatGet("Int_EQb1", nDev1, nIO1, nCh1, 0)==0 && doc.DatGetUsr("Int_EQL1", nDev1, nIO1, nCh1, i)!=0) { nCount++; }
 									}
-									if (nAxis>0) { strText +=  sys.NumToStr(nAxis) + " GEQ\n";}
+									if (nCount>0) { strText +=  sys.NumToStr(nCount) + " GEQ\n";}
 								}
 								if (!ModLocked("XRT0", nIO1, nAux1) && doc.IsDatExist("Int_XRT0", nDev1, nIO1, nCh1))
 								{
-									nAxis = 0;
+									nCount = 0;
 									for (int i=0; i<2; i++)
 									{
 										// Bit 1 marks the first crossover filter and bit 2 the
 										// second: 1 gives HP, 2 gives LP, both give BP.
-										if (doc.DatGet("Int_XRT0", nDev1, nIO1, nCh1, i)!=0) { if (i==0) { nAxis += 1; } else { nAxis += 2; }}
+										if (doc.DatGet("Int_XRT0", nDev1, nIO1, nCh1, i)!=0) { if (i==0) { nCount += 1; } else { nCount += 2; }}
 									}
-									if (nAxis>0) { if (nAxis==1) { strText += "HP"; } else if (nAxis==2) { strText += "LP"; } else if (nAxis==3) { strText += "BP"; }}
+									if (nCount>0) { if (nCount==1) { strText += "HP"; } else if (nCount==2) { strText += "LP"; } else if (nCount==3) { strText += "BP"; }}
 								}
 								if (strText=="") { strText = "Bypass"; }
 							}
 							else if (title == "%V_MIXNUM")
 							{
-								nAxis = 0;
+								nCount = 0;
 								strText = "";
 								for (int i=0; i<doc.DatGetCount("Int_MIX0", nDev1, nIO1, nCh1); i++)
 								{
@@ -626,7 +625,6 @@ namespace XConsole
 			
 			int nCtlID = modCtl[nID].nCtlID;
 			string strTitle = datInfo.GetTitleFromMod(doc.ctl[nCtlID].GetParamStr("Str_Module"));	
-			string title = doc.ctl[nCtlID].GetParamStr("Str_Name");
 
 			// Button
 			if (modCtl[nID].StrType() == "Button")
@@ -667,7 +665,7 @@ namespace XConsole
 							{
 								DlgMsgBox dlg = new DlgMsgBox("Are you sure to reset all PEQ bands?", "Confirm", Color.Red, 1);
 								if (dlg.ShowDialog() == DialogResult.OK) {
-								for (j=0; j<8; j++) 
+								for (j=0; j<Sys.nPEQBandMax; j++) 
 								{ 
 									// Reset values for each of the 8 PEQ bands: level 120,
 									// frequency 980, bandwidth 31, bypass off.
@@ -681,7 +679,7 @@ namespace XConsole
 							{
 								DlgMsgBox dlg = new DlgMsgBox("Are you sure to reset all GEQ bands?", "Confirm", Color.Red, 1);
 								if (dlg.ShowDialog() == DialogResult.OK) {
-								for (j=0; j<31; j++) { doc.DatSet("Int_EQL1", nDev, nIO, nCh, j, 120, true, true); }
+								for (j=0; j<Sys.nGEQBandMax; j++) { doc.DatSet("Int_EQL1", nDev, nIO, nCh, j, 120, true, true); }
 								doc.DatSet("Int_EQb1", nDev, nIO, nCh, 0, 0, true, true);
 								}
 							}
@@ -797,11 +795,10 @@ namespace XConsole
 									}
 									else
 									{													
-										// The return value is not used; the name is sent padded
+										// The name is sent padded
 										// with spaces to 12 characters below, one character per
 										// call, before the store.
-										sys.StrEncode(dlg.textBoxName.Text, 12);
-										for (i=0; i<12; i++)
+										for (i=0; i<Sys.nProgNameLen; i++)
 										{	
 											char chBuff;
 											if (i<dlg.textBoxName.Text.Length) { chBuff = dlg.textBoxName.Text[i]; } else { chBuff = ' '; }
@@ -1087,12 +1084,12 @@ namespace XConsole
 				dlg.comboBoxMod.Text	= ctl.GetParamStr("Str_Module");
 			
 				dlg.comboBoxDev.Items.Add("Generic"); 
-				for (i=0; i<16; i++) { dlg.comboBoxDev.Items.Add("Dev"+sys.NumToStr(i+1));	}
+				for (i=0; i<Sys.nDevMax; i++) { dlg.comboBoxDev.Items.Add("Dev"+sys.NumToStr(i+1));	}
 				dlg.comboBoxIO.Items.Add("Generic");
 				dlg.comboBoxIO.Items.Add("In");
 				dlg.comboBoxIO.Items.Add("Out");
 				dlg.comboBoxCh.Items.Add("Generic"); 
-				for (i=0; i<8; i++) { dlg.comboBoxCh.Items.Add(sys.NumToStr(i+1)); }
+				for (i=0; i<Sys.nChMax; i++) { dlg.comboBoxCh.Items.Add(sys.NumToStr(i+1)); }
 				dlg.comboBoxAux.Items.Add("Generic");
 				for (i=0; i<31; i++) { dlg.comboBoxAux.Items.Add(sys.NumToStr(i+1)); }
 				
@@ -1281,12 +1278,9 @@ namespace XConsole
 		private void OnPaint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			int				i;
-			StringFormat	format = new StringFormat();
-			format.Alignment	= StringAlignment.Center;
-			format.LineAlignment	= StringAlignment.Center;
 
 			// Title
-			string[] strStr   = new string[10];
+			string[] strStr;
 			string	str	  = doc.wnd[nWndID].GetParamStr("Str_Name");
 			// Title tags start with "%": IO gives In or Out, Ch the channel number plus host name,
 			// Dev and Aux their 1-based numbers, with the rest of the piece kept; e.g. "%Ch Gain"
@@ -1465,11 +1459,11 @@ namespace XConsole
 			if (doc.bSetup)
 			{
 				DlgSetupUsrWnd			wndDlg = new DlgSetupUsrWnd(this, doc, sys);
-				wndDlg.comboBoxDev.Items.Add("Generic"); for (int i=0; i<16; i++) { wndDlg.comboBoxDev.Items.Add("Dev"+sys.NumToStr(i+1)); }
+				wndDlg.comboBoxDev.Items.Add("Generic"); for (int i=0; i<Sys.nDevMax; i++) { wndDlg.comboBoxDev.Items.Add("Dev"+sys.NumToStr(i+1)); }
 				wndDlg.comboBoxOut.Items.Add("Generic");
 				wndDlg.comboBoxOut.Items.Add("In");
 				wndDlg.comboBoxOut.Items.Add("Out");
-				wndDlg.comboBoxCh.Items.Add("Generic"); for (int i=0; i<8; i++) { wndDlg.comboBoxCh.Items.Add(sys.NumToStr(i+1)); }
+				wndDlg.comboBoxCh.Items.Add("Generic"); for (int i=0; i<Sys.nChMax; i++) { wndDlg.comboBoxCh.Items.Add(sys.NumToStr(i+1)); }
 				wndDlg.comboBoxAux.Items.Add("Generic"); for (int i=0; i<31; i++) { wndDlg.comboBoxAux.Items.Add(sys.NumToStr(i+1)); }
 				wndDlg.comboBoxDev.SelectedIndex	= doc.wnd[nWndID].GetParamInt("Int_TargetDev")+1;
 				wndDlg.comboBoxOut.SelectedIndex	= doc.wnd[nWndID].GetParamInt("Int_TargetIO")+1;
