@@ -423,7 +423,7 @@ namespace XConsole
 		/// </summary>
 		void UpdateCh()
 		{
-			int		nDev,nCh;
+			int		n,nCh;
 			// The previous channel indices are read before the lists are cleared so a selection
 			// can survive a device or IO change.
 			int		idxSrcCh	= comboBoxSrcCh.SelectedIndex;
@@ -445,10 +445,10 @@ namespace XConsole
 				{
 					nCh = doc.nDevChOutCount[comboBoxSrcDev.SelectedIndex];
 				}
-				for(nDev=0;nDev<nCh;nDev++)
+				for(n=0;n<nCh;n++)
 				{
 					// Channels are listed from 1, so list index 0 is channel 1.
-					comboBoxSrcCh.Items.Add(nDev+1);
+					comboBoxSrcCh.Items.Add(n+1);
 				}
 
 				// UPDATE
@@ -475,9 +475,9 @@ namespace XConsole
 				{
 					nCh = doc.nDevChOutCount[comboBoxTrgDev.SelectedIndex];
 				}
-				for(nDev=0;nDev<nCh;nDev++)
+				for(n=0;n<nCh;n++)
 				{
-					comboBoxTrgCh.Items.Add(nDev+1);
+					comboBoxTrgCh.Items.Add(n+1);
 				}
 
 				// UPDATE
@@ -500,7 +500,7 @@ namespace XConsole
 			int		n;
 
 			// Add Device
-			for(n=0;n<16;n++)
+			for(n=0;n<Sys.nDevMax;n++)
 			{
 				comboBoxSrcDev.Items.Add(sys.NumToStr(n+1));
 				comboBoxTrgDev.Items.Add(sys.NumToStr(n+1));
@@ -542,7 +542,7 @@ namespace XConsole
 		/// </summary>
 		private void OnCopy(object sender, EventArgs e)
 		{
-			int		nModule,nParam,nDev;
+			int		nModule,nParam;
 			bool	bOn;
 			string	strModule	= "";
 

@@ -15,26 +15,26 @@ namespace XConsole
         /// Each array holds one slot per link, indexed 0..31, and acts as the working copy between
         /// load and OK. The controls show only the slot at nLink.
         /// </summary>
-        bool[]   bEnable = new bool[32];
-        bool[]   bLinkDevices = new bool[32];
-        int[]    nIO = new int[32];
-        string[] strName = new string[32];
+        bool[]   bEnable = new bool[Sys.nLinkMax];
+        bool[]   bLinkDevices = new bool[Sys.nLinkMax];
+        int[]    nIO = new int[Sys.nLinkMax];
+        string[] strName = new string[Sys.nLinkMax];
         /// <summary>
         /// The array is indexed [link, pair] with pair 0..7, and each value is a combo index where
         /// 0 means "None". nCh uses the same layout.
         /// </summary>
-        int[,]   nDev = new int[32, 8];
-        int[,]   nCh = new int[32, 8];
-        bool[]   bModMute = new bool[32];
-        bool[]   bModGain = new bool[32];
-        bool[]   bModPol = new bool[32];
-        bool[]   bModDelay = new bool[32];
-        bool[]   bModEQ = new bool[32];
-        bool[]   bModGEQ = new bool[32];
-        bool[]   bModXOver = new bool[32];
-        bool[]   bModComp = new bool[32];
-        bool[]   bModLimit = new bool[32];
-        bool[]   bModMix = new bool[32];
+        int[,]   nDev = new int[Sys.nLinkMax, Sys.nLinkGrpMax];
+        int[,]   nCh = new int[Sys.nLinkMax, Sys.nLinkGrpMax];
+        bool[]   bModMute = new bool[Sys.nLinkMax];
+        bool[]   bModGain = new bool[Sys.nLinkMax];
+        bool[]   bModPol = new bool[Sys.nLinkMax];
+        bool[]   bModDelay = new bool[Sys.nLinkMax];
+        bool[]   bModEQ = new bool[Sys.nLinkMax];
+        bool[]   bModGEQ = new bool[Sys.nLinkMax];
+        bool[]   bModXOver = new bool[Sys.nLinkMax];
+        bool[]   bModComp = new bool[Sys.nLinkMax];
+        bool[]   bModLimit = new bool[Sys.nLinkMax];
+        bool[]   bModMix = new bool[Sys.nLinkMax];
         Sys      sys;
         Doc      doc;
         /// <summary>
@@ -224,7 +224,7 @@ namespace XConsole
         private void OnLoad(object sender, EventArgs e)
         {
             int i;
-            for (i = 0; i < 32; i++)
+            for (i = 0; i < Sys.nLinkMax; i++)
             {
                 strName[i] = doc.config.GetParamStr("Str_LinkName",i);
                 if (doc.config.GetParamInt("Int_LinkEnable", i) != 0)
@@ -326,7 +326,7 @@ namespace XConsole
                 {
                     bModMix[i] = true;
                 }
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < Sys.nLinkGrpMax; j++)
                 {
                     // The key is built by cutting the final character off "Int_LinkDev1" and
                     // adding the pair number. For j = 2 that gives "Int_LinkDev" + "3", so each
@@ -361,7 +361,7 @@ namespace XConsole
             comboBoxDev6.Items.Add("None");
             comboBoxDev7.Items.Add("None");
             comboBoxDev8.Items.Add("None");
-            for (i = 0; i < 16; i++)
+            for (i = 0; i < Sys.nDevMax; i++)
             {
                 comboBoxDev1.Items.Add(i + 1);
                 comboBoxDev2.Items.Add(i + 1);
@@ -390,7 +390,7 @@ namespace XConsole
             comboBoxCh6.Items.Add("None");
             comboBoxCh7.Items.Add("None");
             comboBoxCh8.Items.Add("None");
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < Sys.nChMax; i++)
             {
                 comboBoxCh1.Items.Add(i + 1);
                 comboBoxCh2.Items.Add(i + 1);
@@ -421,7 +421,7 @@ namespace XConsole
             checkBoxLimit.Checked = bModLimit[0];
             checkBoxMix.Checked = bModMix[0];
 
-            for (i = 0; i < 32; i++)
+            for (i = 0; i < Sys.nLinkMax; i++)
             {
                 comboBoxLink.Items.Add(i + 1);
             }
@@ -451,7 +451,7 @@ namespace XConsole
             Redraw();
             // All 32 links are written back, not just the ones changed. Links never shown in this
             // session are written with the values read in OnLoad.
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < Sys.nLinkMax; i++)
             {
                 doc.config.SetParamStr("Str_LinkName", strName[i],i);
                 if (bEnable[i] == true)
@@ -553,7 +553,7 @@ namespace XConsole
                 {
                     doc.config.SetParamInt("Int_LinkModMix", 0, i);
                 }
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < Sys.nLinkGrpMax; j++)
                 {
                     // These keys must be built exactly as in OnLoad so that saving writes to the
                     // same entries that loading reads.

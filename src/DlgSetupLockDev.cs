@@ -54,92 +54,92 @@ public class DlgSetupLockDev : System.Windows.Forms.Form
         /// </summary>
         private bool SendFlag(int nDev, int nLockKey)
         {
-            if (nLockKey == 0 && checkBoxInMic.Checked)
+            if (nLockKey == Sys.nLockDevInMic && checkBoxInMic.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 1 && checkBoxInSignal.Checked)
+            if (nLockKey == Sys.nLockDevInSignal && checkBoxInSignal.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 2 && checkBoxInEQ.Checked)
+            if (nLockKey == Sys.nLockDevInEQ && checkBoxInEQ.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 3 && checkBoxInGEQ.Checked)
+            if (nLockKey == Sys.nLockDevInGEQ && checkBoxInGEQ.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 4 && checkBoxInXOver.Checked)
+            if (nLockKey == Sys.nLockDevInXOver && checkBoxInXOver.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 5 && checkBoxInComp.Checked)
+            if (nLockKey == Sys.nLockDevInComp && checkBoxInComp.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 6 && checkBoxInName.Checked)
+            if (nLockKey == Sys.nLockDevInName && checkBoxInName.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 7 && checkBoxOutSignal.Checked)
+            if (nLockKey == Sys.nLockDevOutSignal && checkBoxOutSignal.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 8 && checkBoxOutEQ.Checked)
+            if (nLockKey == Sys.nLockDevOutEQ && checkBoxOutEQ.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 9 && checkBoxOutXOver.Checked)
+            if (nLockKey == Sys.nLockDevOutXOver && checkBoxOutXOver.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 10 && checkBoxOutXOver.Checked)
+            if (nLockKey == Sys.nLockDevOutFIR && checkBoxOutXOver.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 11 && checkBoxOutLimit.Checked)
+            if (nLockKey == Sys.nLockDevOutLimit && checkBoxOutLimit.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 12 && checkBoxOutMix.Checked)
+            if (nLockKey == Sys.nLockDevOutMix && checkBoxOutMix.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 13 && checkBoxOutName.Checked)
+            if (nLockKey == Sys.nLockDevOutName && checkBoxOutName.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 14 && checkBoxPresetRecall.Checked)
+            if (nLockKey == Sys.nLockDevPresetRecall && checkBoxPresetRecall.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 15 && checkBoxPresetStore.Checked)
+            if (nLockKey == Sys.nLockDevPresetStore && checkBoxPresetStore.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 16 && checkBoxSystem.Checked)
+            if (nLockKey == Sys.nLockDevSystem && checkBoxSystem.Checked)
             {
                 return true;
             }
 
-            if (nLockKey == 17 && checkBoxMute.Checked)
+            if (nLockKey == Sys.nLockDevMute && checkBoxMute.Checked)
             {
                 return true;
             }
@@ -155,87 +155,87 @@ public class DlgSetupLockDev : System.Windows.Forms.Form
 		{
 			// Boxes are only ever set to checked here, never cleared; this relies on the designer
 			// leaving every box unchecked, so a zero entry shows as unlocked.
-			if (doc.nDevLock[0,0] != 0)
+			if (doc.nDevLock[0,Sys.nLockDevInMic] != 0)
             {
                 checkBoxInMic.Checked = true;
             }
 
-            if (doc.nDevLock[0,1] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevInSignal] != 0)
             {
                 checkBoxInSignal.Checked = true;
             }
 
-            if (doc.nDevLock[0,2] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevInEQ] != 0)
             {
                 checkBoxInEQ.Checked = true;
             }
 
-            if (doc.nDevLock[0,3] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevInGEQ] != 0)
             {
                 checkBoxInGEQ.Checked = true;
             }
 
-            if (doc.nDevLock[0,4] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevInXOver] != 0)
             {
                 checkBoxInXOver.Checked = true;
             }
 
-            if (doc.nDevLock[0,5] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevInComp] != 0)
             {
                 checkBoxInComp.Checked = true;
             }
 
-            if (doc.nDevLock[0,6] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevInName] != 0)
             {
                 checkBoxInName.Checked = true;
             }
 
-            if (doc.nDevLock[0,7] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevOutSignal] != 0)
             {
                 checkBoxOutSignal.Checked = true;
             }
 
-            if (doc.nDevLock[0,8] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevOutEQ] != 0)
             {
                 checkBoxOutEQ.Checked = true;
             }
 
-            if (doc.nDevLock[0,9] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevOutXOver] != 0)
             {
                 checkBoxOutXOver.Checked = true;
             }
 
-            if (doc.nDevLock[0,11] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevOutLimit] != 0)
             {
                 checkBoxOutLimit.Checked = true;
             }
 
-            if (doc.nDevLock[0,12] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevOutMix] != 0)
             {
                 checkBoxOutMix.Checked = true;
             }
 
-            if (doc.nDevLock[0,13] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevOutName] != 0)
             {
                 checkBoxOutName.Checked = true;
             }
 
-            if (doc.nDevLock[0,14] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevPresetRecall] != 0)
             {
                 checkBoxPresetRecall.Checked = true;
             }
 
-            if (doc.nDevLock[0,15] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevPresetStore] != 0)
             {
                 checkBoxPresetStore.Checked = true;
             }
 
-            if (doc.nDevLock[0,16] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevSystem] != 0)
             {
                 checkBoxSystem.Checked = true;
             }
 
-            if (doc.nDevLock[0,17] != 0)
+            if (doc.nDevLock[0,Sys.nLockDevMute] != 0)
             {
                 checkBoxMute.Checked = true;
             }
@@ -257,7 +257,7 @@ public class DlgSetupLockDev : System.Windows.Forms.Form
 
                 // All 18 keys are sent every time, both locked and unlocked, so the device state
                 // matches the dialog fully rather than changing only some keys.
-                for (int j = 0; j < 18; j++)
+                for (int j = 0; j < Sys.nLockDevMax; j++)
                 {
                     if (SendFlag(i, j))
                     {
