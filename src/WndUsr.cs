@@ -363,23 +363,23 @@ namespace XConsole
 			bool bDat = false;
 			if (doc.nSecurityLevel < 2)
 			{
-				if ( (nIO==0 && doc.nDevLock[nDev, 1]!=0) || (nIO==1 && doc.nDevLock[nDev, 7]!=0) )
+				if ( (nIO==0 && doc.nDevLock[nDev, Sys.nLockDevInSignal]!=0) || (nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutSignal]!=0) )
 					{ if (strMod=="LVL0" || strMod=="POL0" || sys.SubString(strMod, 0, 3)=="DLY") { bDat = true; } }
-				if ( (nIO==0 && doc.nDevLock[nDev, 2]!=0) || (nIO==1 && doc.nDevLock[nDev, 8]!=0) )
+				if ( (nIO==0 && doc.nDevLock[nDev, Sys.nLockDevInEQ]!=0) || (nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutEQ]!=0) )
 					{ if (sys.SubString(strMod, 0, 2)=="EQ" && sys.SubString(strMod, 3, 1)=="0") { bDat = true; } }
-				if ( nIO==0 && doc.nDevLock[nDev, 3]!=0)
+				if ( nIO==0 && doc.nDevLock[nDev, Sys.nLockDevInGEQ]!=0)
 					{ if (sys.SubString(strMod, 0, 2)=="EQ" && sys.SubString(strMod, 3, 1)=="1") { bDat = true; } }
-				if ( (nIO==0 && doc.nDevLock[nDev, 4]!=0) || (nIO==1 && doc.nDevLock[nDev, 9]!=0) )
+				if ( (nIO==0 && doc.nDevLock[nDev, Sys.nLockDevInXOver]!=0) || (nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutXOver]!=0) )
 					{	if (sys.SubString(strMod, 0, 2)=="XR" || sys.SubString(strMod, 0, 2)=="XF") { bDat = true; } }
-				if ( nIO==0 && doc.nDevLock[nDev, 5]!=0 )
+				if ( nIO==0 && doc.nDevLock[nDev, Sys.nLockDevInComp]!=0 )
 					{	if (sys.SubString(strMod, 0, 2)=="CM" || (nAux==1 && strMod=="MTR0")) { bDat = true; } }
-				if ( nIO==1 && doc.nDevLock[nDev, 11]!=0 )
+				if ( nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutLimit]!=0 )
 					{	if (sys.SubString(strMod, 0, 2)=="LM" || (nAux==1 && strMod=="MTR0")) { bDat = true; } }
-				if ( nIO==1 && doc.nDevLock[nDev, 12]!=0 )	// Mix Output Locked
+				if ( nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutMix]!=0 )	// Mix Output Locked
 					{	if (strMod=="MIX0") { bDat = true; } }
-				if ( (nIO==0 && doc.nDevLock[nDev, 6]!=0) || (nIO==1 && doc.nDevLock[nDev, 13]!=0) )
+				if ( (nIO==0 && doc.nDevLock[nDev, Sys.nLockDevInName]!=0) || (nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutName]!=0) )
 					{	if (strMod=="NCH0") { bDat = true; } }
-				if (doc.nDevLock[nDev, 17]!=0) // Mute Locked
+				if (doc.nDevLock[nDev, Sys.nLockDevMute]!=0) // Mute Locked
 					{	if (strMod=="MUT0") { bDat = true; } }
 			}
 			return bDat;
@@ -438,7 +438,7 @@ namespace XConsole
 				// device.
 				if (!doc.ProductHigh(nDev) && sys.SubString(strMod, 0, 2)=="EQ" &&  sys.SubString(strMod, 3, 1)=="1") { bEnable = false; }
 				if (ModLocked(strMod, modCtl[j].nIO, modCtl[j].nAux)) { bEnable = false; }
-				if (doc.nSecurityLevel < 2 &&  modCtl[j].nIO==1 && doc.nDevLock[nDev, 12]!=0 && strName=="%V_MIXNUM") 
+				if (doc.nSecurityLevel < 2 &&  modCtl[j].nIO==1 && doc.nDevLock[nDev, Sys.nLockDevOutMix]!=0 && strName=="%V_MIXNUM") 
 				{ bEnable = false; }
 					
 				if (bEnable == true)
