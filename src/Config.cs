@@ -34,9 +34,9 @@ namespace XConsole
 			strParam.Add("Int_GraphPlotMin:-20");
 			strParam.Add("Int_GraphPlotMax:20");
 			String[] strColor={"255,255,0", "0,255,0", "0,255,255", "255,0,255", "255,128,0", "128,128,255", "255,0,0", "255,255,255"};
-			for(i=0; i<8; i++)
+			for(i=0; i<Sys.nChMax; i++)
 				strParam.Add("Color_GraphMag"+(i+1)+":"+strColor[i]);
-			for(i=0; i<8; i++)
+			for(i=0; i<Sys.nChMax; i++)
 				strParam.Add("Color_GraphPhase"+(i+1)+":"+strColor[7-i]);
 			String strName="Link1";
 			for(i=1; i<Sys.nLinkMax; i++)

@@ -12,22 +12,22 @@ namespace XConsole
 	public class DlgSetupConnect : System.Windows.Forms.Form
 	{
 		public int nType;								// 0 serial, 1 TCP
-		public bool[] bOnline = new bool[16];
-		public int[] nPort = new int[16];				// zero-based: 0 is COM1
-		public int[,] nIP = new int[16, 4];
-		public bool[] bComPortAvailable = new bool[256];	// index i stands for COM(i+1)
+		public bool[] bOnline = new bool[Sys.nDevMax];
+		public int[] nPort = new int[Sys.nDevMax];				// zero-based: 0 is COM1
+		public int[,] nIP = new int[Sys.nDevMax, 4];
+		public bool[] bComPortAvailable = new bool[Sys.nCommPortMax];	// index i stands for COM(i+1)
 
 		// Port number behind each item of comboBoxPort[i]
-		ArrayList[] nPortItem = new ArrayList[16];
+		ArrayList[] nPortItem = new ArrayList[Sys.nDevMax];
 
 		private System.Windows.Forms.GroupBox groupBoxType;
 		private System.Windows.Forms.RadioButton radioButtonSerial;
 		private System.Windows.Forms.RadioButton radioButtonTCP;
 		private System.Windows.Forms.Label labelPort;
 		private System.Windows.Forms.Label labelIP;
-		private System.Windows.Forms.CheckBox[] checkBoxOnline = new System.Windows.Forms.CheckBox[16];
-		private System.Windows.Forms.ComboBox[] comboBoxPort = new System.Windows.Forms.ComboBox[16];
-		private System.Windows.Forms.NumericUpDown[,] numericIP = new System.Windows.Forms.NumericUpDown[16, 4];
+		private System.Windows.Forms.CheckBox[] checkBoxOnline = new System.Windows.Forms.CheckBox[Sys.nDevMax];
+		private System.Windows.Forms.ComboBox[] comboBoxPort = new System.Windows.Forms.ComboBox[Sys.nDevMax];
+		private System.Windows.Forms.NumericUpDown[,] numericIP = new System.Windows.Forms.NumericUpDown[Sys.nDevMax, 4];
 		private System.Windows.Forms.Button buttonOK;
 		private System.Windows.Forms.Button buttonCancel;
 
@@ -40,11 +40,11 @@ namespace XConsole
 		{
 			radioButtonSerial.Checked = (nType == 0);
 			radioButtonTCP.Checked = (nType != 0);
-			for(int i=0; i<16; i++)
+			for(int i=0; i<Sys.nDevMax; i++)
 			{
 				checkBoxOnline[i].Checked = bOnline[i];
 				nPortItem[i] = new ArrayList();
-				for(int n=0; n<256; n++)
+				for(int n=0; n<Sys.nCommPortMax; n++)
 				{
 					if(bComPortAvailable[n] || n == nPort[i])
 					{
@@ -61,7 +61,7 @@ namespace XConsole
 
 		private void OnType(object sender, System.EventArgs e)
 		{
-			for(int i=0; i<16; i++)
+			for(int i=0; i<Sys.nDevMax; i++)
 			{
 				comboBoxPort[i].Enabled = radioButtonSerial.Checked;
 				for(int j=0; j<4; j++)
@@ -72,7 +72,7 @@ namespace XConsole
 		private void OnOK(object sender, System.EventArgs e)
 		{
 			nType = radioButtonSerial.Checked ? 0 : 1;
-			for(int i=0; i<16; i++)
+			for(int i=0; i<Sys.nDevMax; i++)
 			{
 				bOnline[i] = checkBoxOnline[i].Checked;
 				if(comboBoxPort[i].SelectedIndex >= 0)
@@ -138,7 +138,7 @@ namespace XConsole
 			// 
 			// checkBoxOnline, comboBoxPort, numericIP: one row per device
 			// 
-			for(int i=0; i<16; i++)
+			for(int i=0; i<Sys.nDevMax; i++)
 			{
 				int nY = 72 + i*24;
 				this.checkBoxOnline[i] = new System.Windows.Forms.CheckBox();

@@ -153,7 +153,7 @@ namespace XConsole
 		private void OnLoad(object sender, System.EventArgs e)
 		{
 			textBoxName.Text = doc.strDevName[nDev];
-			for (int n = 0; n < 16; n++) { comboBoxDevNum.Items.Add(sys.NumToStr(n + 1)); }
+			for (int n = 0; n < Sys.nDevMax; n++) { comboBoxDevNum.Items.Add(sys.NumToStr(n + 1)); }
 			comboBoxDevNum.SelectedIndex = nDev;
 			for (int i = 0; i < 12; i++) { textBoxNet[i / 4, i % 4].Text = sys.NumToStr(Port.nDevNet[nDev, i]); }
 			textBoxNetworkID.Text = sys.NumToStr(Port.nDevNet[nDev, 12]);

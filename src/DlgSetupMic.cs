@@ -20,7 +20,7 @@ namespace XConsole
 		private System.Windows.Forms.ComboBox[] comboBoxType;
 		private System.Windows.Forms.ComboBox[] comboBoxGain;
 		private System.Windows.Forms.CheckBox[] checkBoxPhantom;
-		private System.Windows.Forms.Label[] labelCh = new Label[8];
+		private System.Windows.Forms.Label[] labelCh = new Label[Sys.nChMax];
 		private System.Windows.Forms.Label labelType;
 		private System.Windows.Forms.Label labelGain;
 		private System.Windows.Forms.Button buttonOK;
@@ -46,7 +46,7 @@ namespace XConsole
 			// 
 			// labelCh, comboBoxType, comboBoxGain, checkBoxPhantom 1..8: one row per input
 			// 
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Sys.nChMax; i++)
 			{
 				int y = 32 + 28 * i;
 				this.labelCh[i] = new System.Windows.Forms.Label();
@@ -142,9 +142,9 @@ namespace XConsole
 					double fDat = fMin + (doc.mod[nMod].GetParamDbl("Dbl_DataMax1", 0) - fMin) * n / (nSteps - 1);
 					str = sys.NumToStr(fDat, Math.Max(doc.mod[nMod].GetParamInt("Int_Decimal"), 0)) + doc.mod[nMod].GetParamStr("Str_Unit");
 				}
-				for (int i = 0; i < 8; i++) { comboBoxGain[i].Items.Add(str); }
+				for (int i = 0; i < Sys.nChMax; i++) { comboBoxGain[i].Items.Add(str); }
 			}
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Sys.nChMax; i++)
 			{
 				string strName = doc.DatGetStr("Int_NCH0", nDev, 0, i, 0, false);
 				labelCh[i].Text = "In " + (i + 1) + ((strName != "") ? ": " + strName : "");
