@@ -795,9 +795,8 @@ namespace XConsole
 									}
 									else
 									{													
-										// The name is sent padded
-										// with spaces to 12 characters below, one character per
-										// call, before the store.
+										// The name is sent padded with spaces to nProgNameLen
+										// characters, one character per call, before the store.
 										for (i=0; i<Sys.nProgNameLen; i++)
 										{	
 											char chBuff;
